@@ -1,0 +1,34 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+[Serializable]
+public class AmbientCreepyNoise : MonoBehaviour
+{
+	public AudioClip[] noises;
+	public float delay; //Upper bound, in seconds, of the random wait after each noise check
+	
+	public void Start()
+	{
+	
+	}
+
+	public void Update()
+	{
+		// A new coroutine starts every frame, so the wait at its end never spaces the noises out.
+		StartCoroutine(CreepyNoises());
+	}
+	
+	public IEnumerator CreepyNoises ()
+	{
+		// There is a 5 in 250 (2%) chance per frame, and only when nothing is playing.
+		if(UnityEngine.Random.Range(0,250) < 5 && !audio.isPlaying)
+		{
+			audio.clip = noises[UnityEngine.Random.Range(0, noises.Length)];
+			audio.Play();
+		}
+		yield return new WaitForSeconds(UnityEngine.Random.Range(1f,delay));
+	}
+
+}

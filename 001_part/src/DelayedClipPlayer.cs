@@ -1,0 +1,18 @@
+using UnityEngine;
+using System.Collections;
+
+public class DelayedClipPlayer : MonoBehaviour {
+	public AudioClip sound;
+	public int startDelay;
+	private bool played;
+	
+	IEnumerator OnTriggerEnter() {
+		// The clip plays once per object; startDelay is in whole seconds.
+		if (!played) {
+			yield return new WaitForSeconds(startDelay);
+			audio.clip = sound;
+			audio.Play();
+			played = true;
+		}
+	}
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+using System.Collections;
+
+public class DelayedSourcePlayer : MonoBehaviour {
+	public GameObject Obj;
+	public bool played;
+	public float delay;
+	
+	IEnumerator OnTriggerEnter () {
+		// Plays another object's audio source once, after a delay in seconds.
+		if (!played) {
+			yield return new WaitForSeconds (delay);
+			Obj.audio.Play ();
+			played = true;
+		}
+	}
+}

@@ -1,0 +1,64 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class Level4Alert : MonoBehaviour
+{
+	public bool showingLighter;
+	public double alphaincLighter = 0.015;
+	public double alphaLighter = 0.0001;
+	public Texture2D save;
+	private menustatemanager stateManager;
+	
+	public void Start ()
+	{
+		GameObject player = GameObject.FindGameObjectWithTag("Player");
+        stateManager = player.GetComponent(typeof(menustatemanager)) as menustatemanager;
+	}
+	
+	public void Update ()
+	{
+		bool kk = true;
+		
+		// Only the saved notice lives here: it fades in to 1 and out to 0 at alphaincLighter per
+		// frame, then clears the Lighter's saved flag.
+		if(((Lighter)GameObject.FindGameObjectWithTag("Lighter").GetComponent(typeof(Lighter))).saved == kk)
+		{
+				if(!(alphaLighter > 1))
+				{
+					if(!showingLighter)
+					{alphaLighter = alphaLighter + alphaincLighter;}
+				}
+				if(alphaLighter >= 1)
+				{
+					showingLighter = true;
+				}
+				if(!(alphaLighter < 0))
+				{
+					if(showingLighter == true)
+					{alphaLighter = alphaLighter - alphaincLighter;}
+				}
+				if(alphaLighter <= 0)
+				{
+					showingLighter = false;
+					((Lighter)GameObject.FindGameObjectWithTag("Lighter").GetComponent(typeof(Lighter))).saved = false;
+				}
+		}
+	}
+			
+	public void OnGUI() 
+	{
+		bool kk = true;
+		GUI.matrix = stateManager.ResolutionTransformMatrix;
+		GUI.depth = 0;
+		if(((Lighter)GameObject.FindGameObjectWithTag("Lighter").GetComponent(typeof(Lighter))).saved == kk)
+		{
+			double e = alphaLighter;
+			Color f = GUI.color;
+			f.a = (float)e; 
+			GUI.color = f; 
+			// The -780 offset leaves only the bottom 300 pixels of the texture on screen.
+			GUI.DrawTexture(new Rect(0, -780, 1920, 1080), save);
+		}
+	}
+}

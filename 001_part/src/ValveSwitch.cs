@@ -1,0 +1,94 @@
+using UnityEngine;
+using Boo.Lang;
+using Boo.Lang.Runtime;
+using UnityScript.Lang;
+
+[System.Serializable]
+public class ValveSwitch : MonoBehaviour
+{
+	public GameObject valve;
+	public int state;
+	public int frames;
+	
+	public ValveSwitch ()
+	{
+	}
+
+	public virtual void  Start ()
+	{
+	}
+
+	public virtual void  Update ()
+	{
+		if (Input.GetKeyDown("e") || Input.GetMouseButtonDown(0) || Input.GetKeyDown(KeyCode.JoystickButton2))
+		{
+			// Casts a ray from the screen centre, where the player looks, with a reach of 10
+			// units.
+			Ray ray1 = Camera.main.ScreenPointToRay(new Vector3((Screen.width / 2), (Screen.height / 2), 0));
+			RaycastHit raycastHit;
+			raycastHit = default(RaycastHit);
+		
+			if (Physics.Raycast(ray1, out raycastHit, 10f)) 
+			{
+				if (raycastHit.collider.gameObject.tag == "Switch")
+				{
+				
+					MonoBehaviour.print(raycastHit.collider.gameObject.name);
+				
+					if (raycastHit.collider.gameObject.name == "Switch01") 
+					{
+						RuntimeServices.SetProperty(GameObject.FindGameObjectWithTag("WaterLevel").GetComponent("IcicleStab"), "state",1);
+											
+						// A Level Two Manager state of 0 means the water is running, so the turn
+						// shuts it off. Any other value turns it back on.
+						if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(GameObject.FindGameObjectWithTag("GameController").GetComponent("Level Two Manager"), "state"), 0)) 
+						{
+							state = 1;
+					
+							// 80 frames at 1 degree each turns the valve through 80 degrees.
+							frames = 80;
+						
+							RuntimeServices.SetProperty(GameObject.FindGameObjectWithTag("GameController").GetComponent("Level Two Manager"), "waterOff", true); 
+						
+						} 
+						else 
+						{
+							state = 2;
+					
+							frames = 80;
+						
+							RuntimeServices.SetProperty(GameObject.FindGameObjectWithTag("GameController").GetComponent("Level Two Manager"), "waterOn", true); 
+						} 
+					}
+			   }
+			}
+		}
+		// state only picks the rotation direction. It drops back to 0 once frames run out.
+		if (frames > 0) 
+		{
+			int currentState = state;
+			if (currentState == 0)
+			{
+			} 
+			else 
+			{
+				if (currentState == 1)
+				{
+					valve.transform.RotateAround(valve.transform.position, Vector3.right, 1); //get the object to rotate
+				} 
+				else 
+				{
+					if (currentState == 2)
+						valve.transform.RotateAround(valve.transform.position, Vector3.right, -1);
+				}
+			}
+			frames -= 1;
+		} 
+		else 
+		{
+			if (state != 0)
+				state = 0;
+		}
+	}
+	
+}
