@@ -6,7 +6,7 @@ public class CameraShake : MonoBehaviour {
 	
 	private Vector3 originPosition;
 	private Quaternion originRotation;
-	private float shake_decay;
+	public float shake_decay;
 	private float shake_intensity;
 	private bool harlemShake;
 	public GameObject player;

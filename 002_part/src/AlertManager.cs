@@ -34,13 +34,13 @@ public class AlertManager : MonoBehaviour {
 			// leaves the queue.
 			if ( ! currentAlertStarted ) { //makes sure the next alert trigger wont pop up again and you cant re-enter the alert
 				currentAlertStarted = true ;
-				alert . FadeInCoroutine (  ); //where the animations happen, and when you act on the popup.
+				alert . StartCoroutine ( alert . FadeInCoroutine (  ) ); //where the animations happen, and when you act on the popup.
 			}
 			
 			if ( alert . needsToBeSeen ) { //if the alert needs to be initiated in the game scene before displaying
 				if ( alertHit . collider != alert . gameObject . collider || alertHit . collider == null ) {
 				//boolean logic: what happens when you remove your crosshair over the object that acivates the alert.
-					alert . GuiDisplayTimer (  );
+					alert . StartCoroutine ( alert . GuiDisplayTimer (  ) );
 				}
 				
 				else if ( alert . takesInput ) { //if the alert takes the player input into account with each frame of unity
@@ -52,18 +52,18 @@ public class AlertManager : MonoBehaviour {
 						
 						     if ( Input . GetMouseButtonDown ( int.Parse ( temp ) ) ) { 
 							//intParse converts the temp string into an integer, which then gets the current mousebutton by 0,1,2
-						     	alert . FadeOutCoroutine (  ); //fades out the popup
+						     	alert . StartCoroutine ( alert . FadeOutCoroutine (  ) ); //fades out the popup
 						}
 					}
 					
 					else if ( Input . GetKeyDown ( alert . removalKey ) ) { //else the removal key is a keyboard key
-						alert . FadeOutCoroutine (  ); //then simply fade out the popup.
+						alert . StartCoroutine ( alert . FadeOutCoroutine (  ) ); //then simply fade out the popup.
 					}
 				}
 			}
 			
 			else if ( alert . readyForLerpOut ) { //else if the FadeInCoroutine is completed and it is ready to fadeout
-				alert . GuiDisplayTimer (  ); 
+				alert . StartCoroutine ( alert . GuiDisplayTimer (  ) ); 
 				//allows the text to fade out
 			}
 			
@@ -72,12 +72,12 @@ public class AlertManager : MonoBehaviour {
 					//if it is a mouse key the action needs to be taken.
 					string newTemp = alert . removalKey; //obtains the current removal key
 					     if ( Input . GetMouseButtonDown ( int.Parse ( newTemp ) ) ) { 
-					     	alert . FadeOutCoroutine (  ); 
+					     	alert . StartCoroutine ( alert . FadeOutCoroutine (  ) ); 
 					     }//same as up above
 				}
 				
 				else  if ( Input . GetKeyDown ( alert . removalKey ) ) { //else just fade out of its a keyboard key.
-					alert . FadeOutCoroutine (  );
+					alert . StartCoroutine ( alert . FadeOutCoroutine (  ) );
 				}
 			}
 			

@@ -30,7 +30,7 @@ public class PlayerAlert : MonoBehaviour
 	public float duration;
 	private float startTime;
 	public bool readyForLerpIn;
-	private bool readyForLerpOut;
+	public bool readyForLerpOut;
 	private RaycastHit hit;
 	private UnityEngine.Component alertManager;
 	public bool enqueued;
