@@ -69,8 +69,9 @@ namespace UnityEngine
                 return false;
             }
             foreach (var g in objects.ToList()) DestroyNow(g);
-            objects.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
+            objects.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); contacts.Clear();
             LoadedLevel = name;
+            QuitRequested = false;
             Build(build);
             return true;
         }
@@ -89,8 +90,17 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>A prefab: an object kept out of the scene that Instantiate clones.</summary>
+        public static GameObject Prefab(string name)
+        {
+            var g = new GameObject(name) { prefab = true };
+            objects.Remove(g);
+            return g;
+        }
+
         internal static void Awaken(Component c)
         {
+            if (c.go.prefab) return;
             if (building > 0) { pendingAwake.Add((c, true)); return; }
             c.OnAwake();
             if (c is MonoBehaviour mb) Call(mb, "Awake");
@@ -125,6 +135,34 @@ namespace UnityEngine
         {
             foreach (var mb in go.components.OfType<MonoBehaviour>().ToList())
                 if (!mb.destroyed) Call(mb, name, args);
+        }
+
+        static readonly List<(GameObject who, Collider trigger)> contacts = new List<(GameObject, Collider)>();
+
+        /// <summary>An object reaches another: trigger messages to the scripts of both for a trigger
+        /// (then OnTriggerStay each frame until Exit); for a solid one a controller hit to the mover's
+        /// scripts and a collision to the other's.</summary>
+        public static void Enter(GameObject who, GameObject obj)
+        {
+            Collider c = obj.collider, own = who.collider;
+            if (c.isTrigger)
+            {
+                contacts.Add((who, c));
+                Send(obj, "OnTriggerEnter", own);
+                Send(who, "OnTriggerEnter", c);
+                return;
+            }
+            var dir = obj.transform.position - who.transform.position;
+            dir.y = 0;
+            Send(who, "OnControllerColliderHit", new ControllerColliderHit(own as CharacterController, c, dir.normalized));
+            Send(obj, "OnCollisionEnter", new Collision(own));
+        }
+
+        public static void Exit(GameObject who, GameObject obj)
+        {
+            contacts.RemoveAll(x => x.who == who && x.trigger == obj.collider);
+            Send(obj, "OnTriggerExit", who.collider);
+            Send(who, "OnTriggerExit", obj.collider);
         }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
@@ -172,6 +210,12 @@ namespace UnityEngine
                 foreach (var mb in Scripts()) if (Alive(mb) && mb.enabled) Call(mb, "FixedUpdate");
                 foreach (var rb in objects.Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.components.OfType<Rigidbody>()).ToList())
                     rb.Integrate(Time.fixedDeltaTime * Time.timeScale);
+            }
+            contacts.RemoveAll(x => !x.who || !x.trigger);
+            foreach (var (who, trigger) in contacts.ToList())
+            {
+                Send(trigger.gameObject, "OnTriggerStay", who.collider);
+                Send(who, "OnTriggerStay", trigger);
             }
             foreach (var mb in Scripts()) if (Alive(mb) && mb.enabled && mb.started) Call(mb, "Update");
             foreach (var co in coroutines.ToList())

@@ -58,7 +58,7 @@ namespace UnityEngine
     public class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool activeSelf_ = true;
+        internal bool activeSelf_ = true, prefab;
         public string tag = "Untagged";
         public int layer;
 

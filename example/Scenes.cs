@@ -1,0 +1,189 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>
+/// The example host's scene builders: for each scene name, in code, the objects that scene's
+/// scripts look up (by tag, name and component), with blank placeholder textures and clips.
+/// </summary>
+public static class Scenes
+{
+    public static readonly string[] Levels = { "Level1Real", "Level2A", "Level3Real", "Level4RealNoSeriouslyThisOneIsIt", "Level 5" };
+
+    public static void Register()
+    {
+        Engine.Scenes["newTitleNew"] = Title;
+        Engine.Scenes["Level1Real"] = Level1;
+        Engine.Scenes["Level2A"] = () => Rig("Level2A");
+        Engine.Scenes["Level3Real"] = () => Rig("Level3Real");
+        Engine.Scenes["Level4RealNoSeriouslyThisOneIsIt"] = () => Rig("Level4RealNoSeriouslyThisOneIsIt");
+        Engine.Scenes["Level 5"] = () => Rig("Level 5");
+    }
+
+    // ---- helpers ----
+
+    public static Texture2D Tex(string name) => new Texture2D(256, 256) { name = name };
+    public static AudioClip Clip(string name, float seconds = 1) => AudioClip.Create(name, (int)(44100 * seconds), 1, 44100, false);
+
+    public static GameObject Obj(string name, Vector3 position, string tag = "Untagged", GameObject parent = null)
+    {
+        var g = new GameObject(name) { tag = tag };
+        if (parent != null) g.transform.parent = parent.transform;
+        g.transform.position = position;
+        return g;
+    }
+
+    /// <summary>Adds a component with Unity's serialized defaults: empty arrays and strings, and a
+    /// blank placeholder for each texture or clip the scene would have assigned.</summary>
+    public static T Add<T>(GameObject g, Action<T> set = null) where T : Component
+    {
+        var c = g.AddComponent<T>();
+        if (c is MonoBehaviour)
+            foreach (var f in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public))
+            {
+                if (f.GetValue(c) != null) continue;
+                if (f.FieldType.IsArray) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+                else if (f.FieldType == typeof(string)) f.SetValue(c, "");
+                else if (typeof(Texture).IsAssignableFrom(f.FieldType)) f.SetValue(c, Tex(f.Name));
+                else if (f.FieldType == typeof(AudioClip)) f.SetValue(c, Clip(f.Name));
+            }
+        set?.Invoke(c);
+        return c;
+    }
+
+    public static BoxCollider Box(GameObject g, Vector3 size, bool trigger = false) =>
+        Add<BoxCollider>(g, b => { b.size = size; b.isTrigger = trigger; });
+
+    public static AudioSource Audio(GameObject g, string clip, float seconds = 1, bool playOnAwake = false) =>
+        Add<AudioSource>(g, a => { a.clip = Clip(clip, seconds); a.playOnAwake = playOnAwake; });
+
+    public static GUISkin Skin(params string[] styles)
+    {
+        var skin = new GUISkin { name = "skin" };
+        skin.customStyles.AddRange(styles.Select(s => new GUIStyle(s)));
+        return skin;
+    }
+
+    // ---- title ----
+
+    static void Title()
+    {
+        var title = Obj("Title", Vector3.zero);
+        Add<menustatemanager>(title);
+        Add<mainmenu>(title, m => m.skin = Skin("style1", "style2", "style3", "style4"));
+        Add<optionsmenu>(title);
+        Add<HeatManagement_Menu>(title);
+        Add<IceScreen_Menu>(title, i => { i.player = title; i.breathEffect = Engine.Prefab("Breath"); });
+    }
+
+    // ---- the player's rig, on every level ----
+
+    /// <summary>The GameController with checkpoint, the player with its scripts, the main camera,
+    /// the second camera and the lighter. Returns the player.</summary>
+    public static GameObject Rig(string level)
+    {
+        var controller = Obj("GameController", Vector3.zero, "GameController");
+        Add<checkpoint>(controller);
+
+        var player = Obj("Player", new Vector3(0, 1, 0), "Player");
+        Add<CharacterController>(player);
+        Add<CharacterMotor>(player);
+        Add<FPSInputController>(player);
+        Add<Sprint>(player);
+        Add<HeatManagement>(player);
+        Add<RayCaster>(player);
+        Add<BullRush>(player);
+        Add<SoundCast>(player);
+        var state = Add<menustatemanager>(player);
+        Add<optionsmenu>(player);
+        Add<PlayerEvents>(player);
+        Add<AlertManager>(player);
+        foreach (var clip in new[] { "Inhaling", "HeavyBreathing", "TeethChattering", "ReliefBreathing" })
+            Audio(player, clip, 2);
+        Add<BreathController>(player);
+        Add<MouseLook>(player);
+        Add<PushObjects>(player);
+        Add<LevelJump>(player);
+        var steps = Obj("Footsteps", player.transform.position, parent: player);
+        Audio(steps, "Footsteps", 0.5f);
+        Add<SoundFootstepsControl>(steps);
+        Add<FCWood>(steps, f => { f.playerController = player; f.footstepSounds = new[] { Clip("WoodStep1", 0.5f), Clip("WoodStep2", 0.5f) }; });
+
+        var cam = Obj("Main Camera", new Vector3(0, 1.8f, 0), "MainCamera", player);
+        Add<Camera>(cam);
+        Add<MouseLook>(cam);
+        Add<CameraBob>(cam);
+        Add<CameraShake>(cam, s => s.player = player);
+        Add<IceScreen>(cam, i => { i.player = player; i.breathEffect = Engine.Prefab("Breath"); });
+        Add<RayCaster>(cam);
+        var cam2 = Obj("Lighter Camera", cam.transform.position, parent: cam);
+        Add<Camera>(cam2, c => c.depth = 1);
+        Add<MouseLook>(cam2);
+
+        var lighter = Obj("Lighter", cam.transform.position + new Vector3(0.3f, -0.3f, 0.5f), "Lighter", cam2);
+        Add<Animation>(lighter, a =>
+        {
+            a.AddClip(new AnimationClip { length = 1 }, "LighterStrike");
+            a.AddClip(new AnimationClip { length = 2, wrapMode = WrapMode.Loop }, "LighterIdle");
+            a.AddClip(new AnimationClip { length = 1 }, "LighterDown");
+        });
+        Audio(lighter, "Kindle");
+        Obj("Case", lighter.transform.position, parent: lighter);
+        var zippo = Obj("Zippo", lighter.transform.position, parent: lighter);
+        Add<MeshRenderer>(zippo);
+        var flame = Obj("Flame", zippo.transform.position, parent: zippo);
+        Add<Light>(Obj("FlameLight", flame.transform.position, parent: flame), l => l.enabled = false);
+        var particles = Obj("FlameParticles", flame.transform.position, parent: flame);
+        Add<ParticleSystem>(particles);
+        Audio(particles, "LighterBurn", 1);
+        var fire = Engine.Prefab("Fire");
+        Add<Light>(fire);
+        Add<Lighter>(lighter, l => { l.fire = fire; l.maxRange = 3; l.maxIntensity = 1; l.startRange = 2; });
+
+        Add<Pause>(player, p => { p.cam = cam; p.playerCam = cam2; p.stateManager = state; p.skin = Skin("continue", "checkpoint", "help", "quit", "back"); });
+        return player;
+    }
+
+    // ---- levels ----
+
+    static void Level1()
+    {
+        var player = Rig("Level1Real");
+        Add<LevelOneDoors>(GameObject.FindGameObjectWithTag("GameController"));
+        Add<openCamera>(player);
+        Add<LevelOneTriggers>(player);
+        Add<Level1Alerts>(player);
+        PlayerPlace(player);
+    }
+
+    /// <summary>The objects the player's own jobs use: heat zones, kindling, a checkpoint, a box,
+    /// a weapon, a note, the breakable door and a wooden floor.</summary>
+    static void PlayerPlace(GameObject player)
+    {
+        Box(Obj("Floor", new Vector3(0, -0.5f, 0)), new Vector3(200, 1, 200));
+        Box(Obj("WoodFloor", new Vector3(0, -0.45f, 40), "Wood"), new Vector3(10, 1, 10));
+        var cold = Obj("ColdZone", new Vector3(20, 1, 0));
+        Box(cold, new Vector3(4, 4, 4), true);
+        Add<HeatChange>(cold, h => h.change = -5);
+        var warm = Obj("FireZone", new Vector3(-20, 1, 0));
+        Box(warm, new Vector3(4, 4, 4), true);
+        Add<HeatChange>(warm, h => h.change = 10);
+        Box(Obj("Kindling", new Vector3(0, 1.8f, 5), "Kindling"), Vector3.one);
+        Box(Obj("Checkpoint", new Vector3(5, 1.8f, 5), "Checkpoint"), Vector3.one);
+        var box = Obj("Box", new Vector3(0, 1.8f, -5));
+        Box(box, Vector3.one);
+        Add<Rigidbody>(box, r => r.useGravity = false);
+        Audio(box, "BoxDrop");
+        Add<MoveableObject>(box, m => m.lighter = GameObject.FindGameObjectWithTag("Lighter"));
+        var weapon = Obj("Pipe", new Vector3(-5, 1, -5), "weapon");
+        Box(weapon, new Vector3(2, 2, 2), true);
+        Add<Rigidbody>(Obj("PipeBody", weapon.transform.position, parent: weapon), r => r.isKinematic = true);
+        var note = Obj("Note", new Vector3(-5, 1.8f, 5));
+        Box(note, Vector3.one);
+        Add<Narrative_Event>(note, n => n.skin = Skin("back"));
+        var door = Obj("Door", new Vector3(0, 1, 15));
+        Box(door, new Vector3(2, 3, 0.2f));
+        player.GetComponent<BullRush>().door = door;
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>Drives the example's scenes for a test: a fresh prefs file, the scene loaded, frames run.</summary>
+public static class Play
+{
+    public static readonly object Lock = new object();
+
+    public static void Start(string scene, Action<string> prefs = null)
+    {
+        PlayerPrefs.UseFile(Path.Combine(Path.GetTempPath(), $"test-{Guid.NewGuid():N}.prefs"));
+        prefs?.Invoke(scene);
+        Time.timeScale = 1;
+        Scenes.Register();
+        Engine.Load(scene);
+    }
+
+    public static void Frames(int n) { for (int i = 0; i < n; i++) Engine.Step(); }
+    public static void Press(string key, int frames = 1) { Input.Hold(key, frames); Frames(frames); }
+    public static GameObject Find(string name) => GameObject.Find(name);
+    public static GameObject Player => GameObject.FindGameObjectWithTag("Player");
+    public static T Get<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
+    public static IEnumerable<GuiDraw> Drawn(string what) => Engine.LastGui.Where(d => d.what == what);
+    public static void Look(string name) => Camera.main.transform.LookAt(GameObject.Find(name).transform);
+}
