@@ -55,11 +55,16 @@ public static class Program
                 break;
             case "press": Input.Hold(rest); break;
             case "hold": Input.Hold(string.Join(" ", words.Skip(1).SkipLast(1)), int.Parse(words[^1])); break;
-            case "axis": Input.HoldAxis(words[1], F(words[2]), words.Length > 3 ? int.Parse(words[3]) : 1); break;
+            case "axis":
+                // The name may hold a space ("Mouse X"): the value, and the frame count, come last.
+                var t = words.Skip(1).ToArray();
+                bool counted = t.Length >= 3 && float.TryParse(t[^2], NumberStyles.Float, CultureInfo.InvariantCulture, out _);
+                int take = counted ? 2 : 1;
+                Input.HoldAxis(string.Join(" ", t.SkipLast(take)), F(t[^take]), counted ? int.Parse(t[^1]) : 1);
+                break;
             case "click": Input.Click(F(words[1]), F(words[2])); break;
             case "look":
-                var target = GameObject.Find(rest) ?? throw new ArgumentException($"no object named {rest}");
-                Camera.main.transform.LookAt(target.transform);
+                Scenes.Look(GameObject.Find(rest) ?? throw new ArgumentException($"no object named {rest}"));
                 break;
             case "enter": Engine.Enter(Player(), GameObject.Find(rest) ?? throw new ArgumentException($"no object named {rest}")); break;
             case "exit": Engine.Exit(Player(), GameObject.Find(rest) ?? throw new ArgumentException($"no object named {rest}")); break;
@@ -81,7 +86,7 @@ public static class Program
         if (player != null)
         {
             var heat = player.GetComponent<HeatManagement>();
-            Console.WriteLine($"player: heat {heat.heatLevel:F1} (rate {heat.tempState:F2}), fuel {PlayerPrefs.GetInt("Fuel")}, position {player.transform.position}");
+            Console.WriteLine($"player: heat {heat.heatLevel:F1} (rate {heat.tempState:F2}), fuel {PlayerPrefs.GetInt("Fuel")}, position {player.transform.position}, looking at {player.GetComponent<RayCaster>().hit.collider?.name ?? "nothing"}");
         }
         Console.WriteLine("drawn last frame:");
         foreach (var d in Engine.LastGui.Where(d => d.alpha > 0.001f)) Console.WriteLine("  " + d);

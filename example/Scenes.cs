@@ -65,6 +65,17 @@ public static class Scenes
         return skin;
     }
 
+    /// <summary>Turns the player (yaw) and its camera (pitch) so the centre of view meets the object,
+    /// as a player would with the mouse.</summary>
+    public static void Look(GameObject target)
+    {
+        var cam = Camera.main.transform;
+        var d = target.transform.position - cam.position;
+        var player = GameObject.FindGameObjectWithTag("Player").transform;
+        player.rotation = Quaternion.Euler(0, (float)Math.Atan2(d.x, d.z) * Mathf.Rad2Deg, 0);
+        cam.localRotation = Quaternion.Euler(-(float)Math.Atan2(d.y, Math.Sqrt(d.x * d.x + d.z * d.z)) * Mathf.Rad2Deg, 0, 0);
+    }
+
     // ---- title ----
 
     static void Title()
@@ -106,9 +117,11 @@ public static class Scenes
         Add<PushObjects>(player);
         Add<LevelJump>(player);
         var steps = Obj("Footsteps", player.transform.position, parent: player);
-        Audio(steps, "Footsteps", 0.5f);
+        Add<AudioSource>(steps, a => { a.clip = Clip("Footsteps", 0.5f); a.loop = true; });
         Add<SoundFootstepsControl>(steps);
-        Add<FCWood>(steps, f => { f.playerController = player; f.footstepSounds = new[] { Clip("WoodStep1", 0.5f), Clip("WoodStep2", 0.5f) }; });
+        var wood = Obj("WoodSteps", player.transform.position, parent: player);
+        Audio(wood, "WoodStep");
+        Add<FCWood>(wood, f => { f.playerController = player; f.footstepSounds = new[] { Clip("WoodStep1", 0.5f), Clip("WoodStep2", 0.5f) }; });
 
         var cam = Obj("Main Camera", new Vector3(0, 1.8f, 0), "MainCamera", player);
         Add<Camera>(cam);
@@ -182,6 +195,10 @@ public static class Scenes
         var note = Obj("Note", new Vector3(-5, 1.8f, 5));
         Box(note, Vector3.one);
         Add<Narrative_Event>(note, n => n.skin = Skin("back"));
+        var hint = Obj("HintStrike", new Vector3(10, 1, -10));
+        Box(hint, new Vector3(2, 2, 2), true);
+        Add<PlayerAlert>(hint, a => { a.takesInput = true; a.removalKey = "f"; a.removeable = true; });
+        Box(Obj("AlertLighter", new Vector3(10, 1, 10), "Alert"), new Vector3(2, 2, 2), true);
         var door = Obj("Door", new Vector3(0, 1, 15));
         Box(door, new Vector3(2, 3, 0.2f));
         player.GetComponent<BullRush>().door = door;

@@ -18,11 +18,20 @@ public static class Play
         Engine.Load(scene);
     }
 
+    /// <summary>Level 1 with its intro skipped (Space), the player in control.</summary>
+    public static GameObject Level1(Action<string> prefs = null)
+    {
+        Start("Level1Real", prefs);
+        Press("space");
+        Frames(2);
+        return Player;
+    }
+
     public static void Frames(int n) { for (int i = 0; i < n; i++) Engine.Step(); }
     public static void Press(string key, int frames = 1) { Input.Hold(key, frames); Frames(frames); }
     public static GameObject Find(string name) => GameObject.Find(name);
     public static GameObject Player => GameObject.FindGameObjectWithTag("Player");
     public static T Get<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
     public static IEnumerable<GuiDraw> Drawn(string what) => Engine.LastGui.Where(d => d.what == what);
-    public static void Look(string name) => Camera.main.transform.LookAt(GameObject.Find(name).transform);
+    public static void Look(string name) => Scenes.Look(GameObject.Find(name));
 }

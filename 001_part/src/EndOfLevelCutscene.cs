@@ -48,7 +48,7 @@ public partial class EndOfLevelCutscene : MonoBehaviour
 		
 		// camPos becomes 1 only on the first frame lower is seen as true, so the cutscene starts
 		// once per lowering.
-		if (((dynamic)levelManager.GetComponent ("Level Four Manager")).lower)
+		if (((dynamic)levelManager.GetComponent ("WaterLevel")).lower)
 		{
 			if (camDone == 0)
 				camPos = 1;

@@ -21,7 +21,7 @@ public class LevelJump : MonoBehaviour
             Application.LoadLevel("Level1Real");
         else
             if (Input.GetKeyDown(KeyCode.F2))
-            Application.LoadLevel("Level2Real");
+            Application.LoadLevel("Level2A");
         else
                 if (Input.GetKeyDown(KeyCode.F3))
             Application.LoadLevel("Level3Real");

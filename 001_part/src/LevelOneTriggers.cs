@@ -114,7 +114,7 @@ public class LevelOneTriggers : MonoBehaviour
 				
 				// Tells the door script to slam door one. It relies on the GameController's
 				// component being named "Level One Manager".
-				RuntimeServices.SetProperty(GameObject.FindGameObjectWithTag("GameController").GetComponent("Level One Manager"), "opening",1);			
+				RuntimeServices.SetProperty(GameObject.FindGameObjectWithTag("GameController").GetComponent("LevelOneDoors"), "opening",1);			
 			}
 			
 			if (collision.gameObject.name == "CeilingFall" && !ceiling) 

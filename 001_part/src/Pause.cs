@@ -150,11 +150,16 @@ public class Pause : UnityEngine.MonoBehaviour
 				// level reloaded is the one stored under "Level", not necessarily the loaded
 				// scene.
 				UnityEngine.PlayerPrefs.SetInt ( "Died", 1 ) ;                
+				UnityEngine.Time.timeScale                            =  1                                          ;                    
 				UnityEngine.Application.LoadLevel ( UnityEngine.PlayerPrefs.GetString ( "Level" ) ) ;                
 			}
 			if ( buttonSelect[ 2 ]  )    
 				help                                                  =  true                                       ;                    
-			if ( buttonSelect[ 3 ]  ) UnityEngine.Application.LoadLevel ( "newTItleNew" ) ;        
+			if ( buttonSelect[ 3 ]  )    
+			{
+				UnityEngine.Time.timeScale                            =  1                                          ;                    
+				UnityEngine.Application.LoadLevel ( "newTitleNew" ) ;        
+			}
 		}
 		UnityEngine.GUI.EndGroup (  ) ;        
 		// A second group is drawn so that help shows on its own after the menu group closes. This

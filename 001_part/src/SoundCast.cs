@@ -13,7 +13,7 @@ public class SoundCast : MonoBehaviour
 	public virtual void Update()
 	{
 		RaycastHit floor;
-		if (!Physics.Raycast(transform.position, Vector3.down, out floor, 2))
+		if (!Physics.Raycast(transform.position, Vector3.down, out floor, 10))
 			floorState = 0;
 		else if (floor.collider.gameObject.tag == "Wood")
 			floorState = 2;

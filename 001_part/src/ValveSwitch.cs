@@ -41,14 +41,14 @@ public class ValveSwitch : MonoBehaviour
 											
 						// A Level Two Manager state of 0 means the water is running, so the turn
 						// shuts it off. Any other value turns it back on.
-						if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(GameObject.FindGameObjectWithTag("GameController").GetComponent("Level Two Manager"), "state"), 0)) 
+						if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(GameObject.FindGameObjectWithTag("GameController").GetComponent("LevelTwoWater"), "state"), 0)) 
 						{
 							state = 1;
 					
 							// 80 frames at 1 degree each turns the valve through 80 degrees.
 							frames = 80;
 						
-							RuntimeServices.SetProperty(GameObject.FindGameObjectWithTag("GameController").GetComponent("Level Two Manager"), "waterOff", true); 
+							RuntimeServices.SetProperty(GameObject.FindGameObjectWithTag("GameController").GetComponent("LevelTwoWater"), "waterOff", true); 
 						
 						} 
 						else 
@@ -57,7 +57,7 @@ public class ValveSwitch : MonoBehaviour
 					
 							frames = 80;
 						
-							RuntimeServices.SetProperty(GameObject.FindGameObjectWithTag("GameController").GetComponent("Level Two Manager"), "waterOn", true); 
+							RuntimeServices.SetProperty(GameObject.FindGameObjectWithTag("GameController").GetComponent("LevelTwoWater"), "waterOn", true); 
 						} 
 					}
 			   }

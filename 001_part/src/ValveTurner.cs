@@ -64,7 +64,7 @@ public class ValveTurner : MonoBehaviour
 				{
 				    counterHandle--;
 					// Player controls are locked only while no cutscene camera is running.
-					if (((dynamic)player.GetComponent ("Level Four Triggers")).camPos == 0)
+					if (((dynamic)player.GetComponent ("EndOfLevelCutscene")).camPos == 0)
 					{
 				 		Camera.main.GetComponent<CameraBob>().enabled = false;
 						player.GetComponent<MouseLook>().enabled = false;
@@ -89,7 +89,7 @@ public class ValveTurner : MonoBehaviour
 								// one 13-unit water drop.
 								audio.Stop ();
 								isValveRotating = false;
-								((dynamic)levelManager.GetComponent ("Level Four Manager")).lower = true;
+								((dynamic)levelManager.GetComponent ("WaterLevel")).lower = true;
 				}
 			}
 			

@@ -29,7 +29,7 @@ public class WhiteFadeTrigger : MonoBehaviour {
 	public void OnTriggerEnter(Collider hit) {
 		// Sets the state property through Boo's runtime, since the manager is looked up by name
 		// and not by type.
-		Boo.Lang.Runtime.RuntimeServices.SetProperty(GameObject.FindGameObjectWithTag("GameController").GetComponent("Level Five Manager"), "state", 1);
+		Boo.Lang.Runtime.RuntimeServices.SetProperty(GameObject.FindGameObjectWithTag("GameController").GetComponent("CreditsScreen"), "state", 1);
 	}
 
 	public void OnGUI () {

@@ -80,7 +80,7 @@ public class checkpoint : MonoBehaviour
 		MonoBehaviour.print("Loading Level 1");
 		if (PlayerPrefs.GetInt("1Lights") == 1)
 		{
-			UnityRuntimeServices.Invoke(GameObject.FindGameObjectWithTag("Player").GetComponent("Level One Triggers"), "LightsOff", new object[0], typeof(MonoBehaviour));
+			UnityRuntimeServices.Invoke(GameObject.FindGameObjectWithTag("Player").GetComponent("LevelOneTriggers"), "LightsOff", new object[0], typeof(MonoBehaviour));
 		}
 		if (PlayerPrefs.GetInt("1Door") == 1)
 		{
@@ -103,8 +103,8 @@ public class checkpoint : MonoBehaviour
 		MonoBehaviour.print("Loading Level 2");
 		if (PlayerPrefs.GetInt("2Catwalk") == 1)
 		{
-			RuntimeServices.SetProperty(GameObject.FindGameObjectWithTag("Player").GetComponent("Level Two Triggers"), "catwalk", true);
-			object value = UnityRuntimeServices.GetProperty(GameObject.FindGameObjectWithTag("Player").GetComponent("Level Two Triggers"), "fallingObjs");
+			RuntimeServices.SetProperty(GameObject.FindGameObjectWithTag("Player").GetComponent("Level2Triggers"), "catwalk", true);
+			object value = UnityRuntimeServices.GetProperty(GameObject.FindGameObjectWithTag("Player").GetComponent("Level2Triggers"), "fallingObjs");
 			// The dynamic property read returns object, so it is coerced before the array cast.
 			if (!(value is GameObject[]))
 			{
@@ -128,7 +128,7 @@ public class checkpoint : MonoBehaviour
 		}
 		if (PlayerPrefs.GetInt("2Chase") == 1)
 		{
-			RuntimeServices.SetProperty(GameObject.Find("Chase01").GetComponent("Level Two Chase"), "state", 1);
+			RuntimeServices.SetProperty(GameObject.Find("Chase01").GetComponent("Chase"), "state", 1);
 		}
 		if (PlayerPrefs.GetInt("2Door") == 1)
 		{
@@ -235,33 +235,33 @@ public class checkpoint : MonoBehaviour
 		if (PlayerPrefs.GetInt("4Restaurant") == 1)
 		{
 			validNumber++;
-			RuntimeServices.SetProperty(GameObject.Find("Valve1").GetComponent("Level Four Valves"), "onOff", true);
-			RuntimeServices.SetProperty(GameObject.Find("Valve1").GetComponent("Level Four Valves"), "usedOnce", true);
-			RuntimeServices.SetProperty(GameObject.Find("Valve1").GetComponent("Level Four Valves"), "isValveRotating", false);
-			RuntimeServices.SetProperty(GameObject.Find("Valve1").GetComponent("Level Four Valves"), "valve1", true);
+			RuntimeServices.SetProperty(GameObject.Find("Valve1").GetComponent("ValveTurner"), "onOff", true);
+			RuntimeServices.SetProperty(GameObject.Find("Valve1").GetComponent("ValveTurner"), "usedOnce", true);
+			RuntimeServices.SetProperty(GameObject.Find("Valve1").GetComponent("ValveTurner"), "isValveRotating", false);
+			RuntimeServices.SetProperty(GameObject.Find("Valve1").GetComponent("ValveTurner"), "valve1", true);
 		}
 		if (PlayerPrefs.GetInt("4Candy") == 1)
 		{
 			validNumber++;
-			RuntimeServices.SetProperty(GameObject.Find("Valve2").GetComponent("Level Four Valves"), "onOff", true);
-			RuntimeServices.SetProperty(GameObject.Find("Valve2").GetComponent("Level Four Valves"), "usedOnce", true);
-			RuntimeServices.SetProperty(GameObject.Find("Valve2").GetComponent("Level Four Valves"), "isValveRotating", false);
-			RuntimeServices.SetProperty(GameObject.Find("Valve2").GetComponent("Level Four Valves"), "valve2", true);
+			RuntimeServices.SetProperty(GameObject.Find("Valve2").GetComponent("ValveTurner"), "onOff", true);
+			RuntimeServices.SetProperty(GameObject.Find("Valve2").GetComponent("ValveTurner"), "usedOnce", true);
+			RuntimeServices.SetProperty(GameObject.Find("Valve2").GetComponent("ValveTurner"), "isValveRotating", false);
+			RuntimeServices.SetProperty(GameObject.Find("Valve2").GetComponent("ValveTurner"), "valve2", true);
 		}
 		if (PlayerPrefs.GetInt("4Gift") == 1)
 		{
 			validNumber++;
-			RuntimeServices.SetProperty(GameObject.Find("Valve3").GetComponent("Level Four Valves"), "onOff", true);
-			RuntimeServices.SetProperty(GameObject.Find("Valve3").GetComponent("Level Four Valves"), "usedOnce", true);
-			RuntimeServices.SetProperty(GameObject.Find("Valve3").GetComponent("Level Four Valves"), "isValveRotating", false);
-			RuntimeServices.SetProperty(GameObject.Find("Valve3").GetComponent("Level Four Valves"), "valve3", true);
+			RuntimeServices.SetProperty(GameObject.Find("Valve3").GetComponent("ValveTurner"), "onOff", true);
+			RuntimeServices.SetProperty(GameObject.Find("Valve3").GetComponent("ValveTurner"), "usedOnce", true);
+			RuntimeServices.SetProperty(GameObject.Find("Valve3").GetComponent("ValveTurner"), "isValveRotating", false);
+			RuntimeServices.SetProperty(GameObject.Find("Valve3").GetComponent("ValveTurner"), "valve3", true);
 		}
 		// With no valves saved the manager is left alone, so Reload is only called when there is
 		// progress. Example: Restaurant and Gift saved gives numValves = 2.
 		if (validNumber > 0)
 		{
-			RuntimeServices.SetProperty(GameObject.FindGameObjectWithTag("GameController").GetComponent("Level Four Manager"), "numValves", validNumber);
-			UnityRuntimeServices.Invoke(GameObject.FindGameObjectWithTag("GameController").GetComponent("Level Four Manager"), "Reload", new object[0], typeof(MonoBehaviour));
+			RuntimeServices.SetProperty(GameObject.FindGameObjectWithTag("GameController").GetComponent("WaterLevel"), "numValves", validNumber);
+			UnityRuntimeServices.Invoke(GameObject.FindGameObjectWithTag("GameController").GetComponent("WaterLevel"), "Reload", new object[0], typeof(MonoBehaviour));
 		}
 	}
 	
@@ -303,7 +303,7 @@ public class checkpoint : MonoBehaviour
 	/// </summary>
 	public virtual void Level1Save()
 	{
-		if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(GameObject.FindGameObjectWithTag("Player").GetComponent("Level One Triggers"), "lighting"), true))
+		if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(GameObject.FindGameObjectWithTag("Player").GetComponent("LevelOneTriggers"), "lighting"), true))
 		{
 			PlayerPrefs.SetInt("1Lights", 1);
 		}
@@ -315,12 +315,12 @@ public class checkpoint : MonoBehaviour
 	
 	public virtual void Level2Save()
 	{
-		if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(GameObject.FindGameObjectWithTag("Player").GetComponent("Level Two Triggers"), "catwalk"), true))
+		if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(GameObject.FindGameObjectWithTag("Player").GetComponent("Level2Triggers"), "catwalk"), true))
 		{
 			PlayerPrefs.SetInt("2Catwalk", 1);
 		}
 		// Any chase state other than 0 counts as started.
-		if (!RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(GameObject.Find("Chase01").GetComponent("Level Two Chase"), "state"), 0))
+		if (!RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(GameObject.Find("Chase01").GetComponent("Chase"), "state"), 0))
 		{
 			PlayerPrefs.SetInt("2Chase", 1);
 		}
@@ -357,15 +357,15 @@ public class checkpoint : MonoBehaviour
 	
 	public virtual void Level4Save()
 	{
-		if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(GameObject.Find("Valve1").GetComponent("Level Four Valves"), "onOff"), true))
+		if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(GameObject.Find("Valve1").GetComponent("ValveTurner"), "onOff"), true))
 		{
 			PlayerPrefs.SetInt("4Restaurant", 1);
 		}
-		if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(GameObject.Find("Valve2").GetComponent("Level Four Valves"), "onOff"), true))
+		if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(GameObject.Find("Valve2").GetComponent("ValveTurner"), "onOff"), true))
 		{
 			PlayerPrefs.SetInt("4Candy", 1);
 		}
-		if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(GameObject.Find("Valve3").GetComponent("Level Four Valves"), "onOff"), true))
+		if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(GameObject.Find("Valve3").GetComponent("ValveTurner"), "onOff"), true))
 		{
 			PlayerPrefs.SetInt("4Gift", 1);
 		}

@@ -31,7 +31,7 @@ namespace UnityEngine
         bool playing;
         float started;
 
-        public bool isPlaying => playing && clip != null && (loop || Time.time - started < clip.length);
+        public bool isPlaying => enabled && playing && clip != null && (loop || Time.time - started < clip.length);
         public void Play()
         {
             playing = true;
@@ -44,6 +44,8 @@ namespace UnityEngine
             if (c != null) Engine.sounds.Add($"{name}: {c.name} (one shot)");
         }
         internal override void OnAwake() { if (playOnAwake && enabled) Play(); }
+        /// <summary>As in Unity, enabling a play-on-awake source starts it and disabling stops it.</summary>
+        internal override void OnEnabledChanged() { if (!enabled) Stop(); else if (playOnAwake) Play(); }
     }
 
     public enum LightType { Spot, Directional, Point }

@@ -161,7 +161,13 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        public bool enabled = true;
+        bool enabled_ = true;
+        public bool enabled
+        {
+            get => enabled_;
+            set { if (enabled_ != value) { enabled_ = value; OnEnabledChanged(); } }
+        }
+        internal virtual void OnEnabledChanged() { }
         public bool isActiveAndEnabled => enabled && go.activeInHierarchy;
     }
 

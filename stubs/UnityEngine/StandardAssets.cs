@@ -27,7 +27,6 @@ public class CharacterMotor : MonoBehaviour
 public class MouseLook : MonoBehaviour
 {
     public float sensitivityX = 15, sensitivityY = 15;
-    float rotationY;
 
     void Update()
     {
@@ -35,9 +34,9 @@ public class MouseLook : MonoBehaviour
             transform.Rotate(0, Input.GetAxis("Mouse X") * sensitivityX, 0);
         else
         {
-            rotationY = Mathf.Clamp(rotationY + Input.GetAxis("Mouse Y") * sensitivityY, -60, 60);
             var e = transform.localEulerAngles;
-            transform.localEulerAngles = new Vector3(-rotationY, e.y, e.z);
+            float pitch = Mathf.Clamp(Mathf.DeltaAngle(0, e.x) - Input.GetAxis("Mouse Y") * sensitivityY, -60, 60);
+            transform.localEulerAngles = new Vector3(pitch, e.y, e.z);
         }
     }
 }
