@@ -90,7 +90,7 @@ public static class Program
         }
         Console.WriteLine("drawn last frame:");
         foreach (var d in Engine.LastGui.Where(d => d.alpha > 0.001f)) Console.WriteLine("  " + d);
-        Console.WriteLine("sounds: " + string.Join("; ", Engine.Sounds));
+        Console.WriteLine("sounds: " + string.Join("; ", Engine.Sounds.GroupBy(x => x).Select(g => g.Count() > 1 ? $"{g.Key} x{g.Count()}" : g.Key)));
         Console.WriteLine("log: " + string.Join(" | ", Engine.Log));
         Engine.Sounds.Clear();
         Engine.Log.Clear();

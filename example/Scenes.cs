@@ -94,7 +94,7 @@ public static class Scenes
     /// the second camera and the lighter. Returns the player.</summary>
     public static GameObject Rig(string level)
     {
-        var controller = Obj("GameController", Vector3.zero, "GameController");
+        var controller = GameObject.FindGameObjectWithTag("GameController") ?? Obj("GameController", Vector3.zero, "GameController");
         Add<checkpoint>(controller);
 
         var player = Obj("Player", new Vector3(0, 1, 0), "Player");
@@ -162,11 +162,105 @@ public static class Scenes
 
     static void Level1()
     {
+        var controller = GameObject.FindGameObjectWithTag("GameController") ?? Obj("GameController", Vector3.zero, "GameController");
+        // The water valve is the first object tagged Switch: checkpoint finds it by that tag.
+        var waterLevel = Obj("WaterLevel1", new Vector3(30, 0, 30), "WaterLevel");
+        Add<MeshRenderer>(waterLevel).material.SetFloat("_Opacity", 0.18f);
+        Audio(waterLevel, "IcicleCrack");
+        Add<IcicleStab>(waterLevel, i => i.endPos = new Vector3(30, -2, 30));
+        var waterCold = Obj("WaterCold", waterLevel.transform.position, parent: waterLevel);
+        Box(waterCold, new Vector3(6, 2, 6), true);
+        Add<HeatChange>(waterCold, h => h.change = -0.15f);
+        var source = Obj("WaterSource", new Vector3(30, 3, 34));
+        Add<ParticleEmitter>(source);
+        Audio(source, "WaterRunning", 3, true).loop = true;
+        var coldArea = Obj("ColdArea", new Vector3(30, 1, 26));
+        Box(coldArea, new Vector3(4, 4, 4), true);
+        Add<HeatChange>(coldArea, h => h.change = -2.5f);
+        var spray = Obj("WaterSpray", new Vector3(30, 1, 33));
+        var valve = Obj("WaterValve", new Vector3(5, 1.8f, 0), "Switch");
+        Box(valve, Vector3.one);
+        Audio(valve, "ValveTurn", 2);
+        Add<Event_WaterControl>(valve, w =>
+        {
+            w.waterSources = new[] { source }; w.coldAreas = new[] { coldArea }; w.waterSprays = new[] { spray };
+            w.waterLevels = new[] { waterLevel }; w.controlsWaterLevel = true;
+        });
+
+        var hinge = Obj("DoorHinge", new Vector3(-10, 1, 20));
+        var frame = Obj("DoorFrame", hinge.transform.position, parent: hinge);
+        Obj("FrameLeft", hinge.transform.position, parent: frame);
+        Obj("FrameRight", hinge.transform.position, parent: frame);
+        Box(Obj("DoorPanel", hinge.transform.position, parent: frame), new Vector3(2, 3, 0.2f));
+        var doorValve = Obj("DoorValve", new Vector3(-5, 1.8f, 0));
+        Box(doorValve, Vector3.one);
+        Audio(doorValve, "DoorValveTurn", 4);
+        Add<Event_DoorControl>(doorValve, d => { d.doorHinge = hinge; d.isEnabled = true; });
+        var doorTwo = Obj("DoorTwo", new Vector3(-20, 1, 20));
+        Audio(doorTwo, "Creak");
+        var doorThree = Obj("DoorThree", new Vector3(-25, 1, 20));
+        Audio(doorThree, "Creak");
+        Add<LevelOneDoors>(controller, d => { d.doorControlArray = new[] { doorValve }; d.doorTwo = doorTwo; d.doorThree = doorThree; });
+        var lever = Obj("Lever", new Vector3(5, 1.8f, -5));
+        var switch1 = Obj("Switch01", new Vector3(5, 1.8f, -5), "Switch");
+        Box(switch1, Vector3.one);
+        Add<SwitchController>(switch1, c => c.valve = lever);
+        Box(Obj("Switch02", new Vector3(-5, 1.8f, -5), "Switch"), Vector3.one);
+
         var player = Rig("Level1Real");
-        Add<LevelOneDoors>(GameObject.FindGameObjectWithTag("GameController"));
         Add<openCamera>(player);
-        Add<LevelOneTriggers>(player);
+        GameObject Lamp(string name, Vector3 at) { var g = Obj(name, at); Add<Light>(g); return g; }
+        var falling = new[] { Obj("CeilingPiece1", new Vector3(48, 6, -122)), Obj("CeilingPiece2", new Vector3(48, 6, -124)) };
+        Audio(falling[1], "CeilingCrash");
+        var dust = Engine.Prefab("Dust");
+        Add<ParticleSystem>(dust);
+        Add<LevelOneTriggers>(player, t =>
+        {
+            t.lights = new[] { Lamp("RoomLight1", new Vector3(0, 4, 0)), Lamp("RoomLight2", new Vector3(10, 4, 0)) };
+            t.redLights = new[] { Lamp("RedLight", new Vector3(5, 4, 0)) };
+            t.speakerlights = new[] { Lamp("SpeakerLight", new Vector3(-5, 4, 0)) };
+            t.fallingObj = falling; t.dust = dust;
+        });
+        var water = Engine.Prefab("PipeWater");
+        Add<ParticleEmitter>(water);
+        Add<Triggers>(player, t => { t.water = water; t.waterSpray = Engine.Prefab("PipeSpray"); t.fallingObj = Obj("LooseTile", new Vector3(48, 6, -126)); t.lights = new GameObject[0]; });
         Add<Level1Alerts>(player);
+        foreach (var name in new[] { "LightOff", "Event_SlamDoor", "CeilingFall", "LevelTwo", "PipeSpawn", "DoorClose" })
+            Box(Obj(name, new Vector3(50, 1, 50), "Trigger"), new Vector3(2, 2, 2), true);
+
+        var speaker = Obj("Speaker", new Vector3(-5, 2, -20));
+        Box(speaker, new Vector3(6, 4, 6), true);
+        Add<AudioSource>(speaker);
+        Add<SpeakerAudio>(speaker, a => { a.sound = Clip("SpeakerVoice", 3); a.startDelay = 1; a.speakerLight = Lamp("SpeakerLamp", new Vector3(-5, 3, -20)); });
+        var radio = Obj("Radio", new Vector3(-8, 2, -20));
+        Box(radio, new Vector3(2, 2, 2), true);
+        Audio(radio, "Static", 2);
+        Add<DelayedClipPlayer>(radio, a => a.startDelay = 2);
+        var pipes = Obj("PipeKnock", new Vector3(-8, 2, -24));
+        Box(pipes, new Vector3(2, 2, 2), true);
+        Add<DelayedSourcePlayer>(pipes, a => { a.Obj = radio; a.delay = 0.5f; });
+        var music = Obj("Music", Vector3.zero);
+        Audio(music, "Music");
+        Add<MusicManager>(music);
+
+        var sparkRoot = Obj("Sparks", new Vector3(60, 2, 0));
+        Add<ParticleSystem>(sparkRoot);
+        Add<ParticleSystem>(Obj("SparksInner", sparkRoot.transform.position, parent: sparkRoot));
+        var fireFx = Obj("FireParticles", new Vector3(60, 1, 0));
+        Add<ParticleEmitter>(fireFx);
+        var electricity = Obj("Electricity", new Vector3(60, 2, 0));
+        Audio(electricity, "Electricity", 2);
+        var electrical = Obj("ElectricalFire", new Vector3(60, 1, 0));
+        Box(electrical, new Vector3(4, 4, 4), true);
+        Audio(electrical, "Hum");
+        var fireCold = Obj("FireColdArea", new Vector3(60, 1, 5));
+        fireCold.SetActive(false);
+        Add<Event_ElectricalFire>(electrical, e =>
+        {
+            e.sparksParticleArray = new[] { sparkRoot }; e.fireParticleArray = new[] { fireFx };
+            e.lights = new[] { Lamp("FlashLight", new Vector3(60, 4, 0)) }; e.fireLights = new[] { Lamp("FireLight", new Vector3(60, 1, 0)) };
+            e.audioSource = electricity; e.coldArea = fireCold;
+        });
         PlayerPlace(player);
     }
 

@@ -33,5 +33,6 @@ public static class Play
     public static GameObject Player => GameObject.FindGameObjectWithTag("Player");
     public static T Get<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
     public static IEnumerable<GuiDraw> Drawn(string what) => Engine.LastGui.Where(d => d.what == what);
-    public static void Look(string name) => Scenes.Look(GameObject.Find(name));
+    /// <summary>Turns to face the object and lets a frame pass, so every RayCaster sees it.</summary>
+    public static void Look(string name) { Scenes.Look(GameObject.Find(name)); Frames(1); }
 }

@@ -11,6 +11,9 @@ public class LevelOneDoors : MonoBehaviour
 	private Component[] eventComponentArray;
 	public GameObject doorTwo;
 	public GameObject doorThree;
+	// Set by SwitchController: the door opens while its flag is true and closes while it is false.
+	public bool doorTwoOpen;
+	public bool doorThreeOpen;
 	public AudioClip creaky;
 	private bool oneSound = true;
 	
@@ -105,7 +108,7 @@ public class LevelOneDoors : MonoBehaviour
 				{
 					// Moves the quaternion y component by 0.01 per frame up to 0.7. The speed
 					// depends on frame rate.
-					if (doorTwo.transform.rotation.y < 0.7f) {
+					if (doorTwoOpen) if (doorTwo.transform.rotation.y < 0.7f) {
 						float openedY = (doorTwo.transform.rotation.y + 0.01f);
 						Quaternion openRotation = doorTwo.transform.rotation;
 						openRotation.y = openedY;
@@ -114,7 +117,7 @@ public class LevelOneDoors : MonoBehaviour
 						opening = 0;
 					}
 					
-					if (doorTwo.transform.rotation.y > 0) {
+					if (!doorTwoOpen) if (doorTwo.transform.rotation.y > 0) {
 						float closedY = (doorTwo.transform.rotation.y - 0.01f);
 						Quaternion closeRotation = doorTwo.transform.rotation;
 						closeRotation.y = closedY;
@@ -129,7 +132,7 @@ public class LevelOneDoors : MonoBehaviour
 				{
 					if (opening == 3) 
 					{
-						if (doorThree.transform.rotation.y < 0.7f) {
+						if (doorThreeOpen) if (doorThree.transform.rotation.y < 0.7f) {
 							float openedY = (doorThree.transform.rotation.y + 0.01f);
 							Quaternion openRotation = doorThree.transform.rotation;
 							openRotation.y = openedY;
@@ -139,7 +142,7 @@ public class LevelOneDoors : MonoBehaviour
 						} else {
 							opening = 0;
 						}
-						if (doorThree.transform.rotation.y > 0) {
+						if (!doorThreeOpen) if (doorThree.transform.rotation.y > 0) {
 							float closedY = (doorThree.transform.rotation.y - 0.01f);
 							Quaternion closeRotation = doorThree.transform.rotation;
 							closeRotation.y = closedY;

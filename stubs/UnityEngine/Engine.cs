@@ -123,6 +123,7 @@ namespace UnityEngine
         internal static void Call(MonoBehaviour mb, string name, params object[] args)
         {
             var m = Method(mb.GetType(), name, args.Length);
+            if (m == null && args.Length > 0 && (m = Method(mb.GetType(), name, 0)) != null) args = new object[0];
             if (m == null) return;
             object r;
             try { r = m.Invoke(mb, args); }
