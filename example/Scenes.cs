@@ -15,7 +15,7 @@ public static class Scenes
     {
         Engine.Scenes["newTitleNew"] = Title;
         Engine.Scenes["Level1Real"] = Level1;
-        Engine.Scenes["Level2A"] = () => Rig("Level2A");
+        Engine.Scenes["Level2A"] = Level2;
         Engine.Scenes["Level3Real"] = () => Rig("Level3Real");
         Engine.Scenes["Level4RealNoSeriouslyThisOneIsIt"] = () => Rig("Level4RealNoSeriouslyThisOneIsIt");
         Engine.Scenes["Level 5"] = () => Rig("Level 5");
@@ -261,6 +261,111 @@ public static class Scenes
             e.lights = new[] { Lamp("FlashLight", new Vector3(60, 4, 0)) }; e.fireLights = new[] { Lamp("FireLight", new Vector3(60, 1, 0)) };
             e.audioSource = electricity; e.coldArea = fireCold;
         });
+        PlayerPlace(player);
+    }
+
+    /// <summary>An object with an icicle's stab (IcicleStab) and its crack sound.</summary>
+    static GameObject Icicle(string name, Vector3 at, GameObject parent = null)
+    {
+        var g = Obj(name, at, parent: parent);
+        Add<MeshRenderer>(g);
+        Audio(g, "IcicleCrack");
+        Add<IcicleStab>(g, i => i.endPos = at + new Vector3(0, -3, 0));
+        return g;
+    }
+
+    static GameObject Emitter(string name, Vector3 at, GameObject parent = null)
+    {
+        var g = Obj(name, at, parent: parent);
+        Add<ParticleEmitter>(g);
+        Audio(g, "WaterRunning", 3).loop = true;
+        return g;
+    }
+
+    static GameObject Zone(string name, Vector3 at, float change, string tag = "Untagged")
+    {
+        var g = Obj(name, at, tag);
+        Box(g, new Vector3(4, 4, 4), true);
+        Add<HeatChange>(g, h => h.change = change);
+        return g;
+    }
+
+    static GameObject Trigger(string name, Vector3 at, string tag = "Trigger")
+    {
+        var g = Obj(name, at, tag);
+        Box(g, new Vector3(2, 2, 2), true);
+        return g;
+    }
+
+    static void Level2()
+    {
+        var controller = Obj("GameController", Vector3.zero, "GameController");
+        var waterLevel = Icicle("WaterLevel2", new Vector3(0, 0, 30));
+        waterLevel.tag = "WaterLevel";
+        for (int i = 0; i < 2; i++) Add<ParticleEmitter>(Obj("Fountain" + i, new Vector3(10 + i, 1, 30), "StupidWater"));
+        Add<LevelTwoWater>(controller, w =>
+        {
+            w.waterWalls = new[] { Emitter("WaterWall1", new Vector3(10, 2, 20)), Emitter("WaterWall2", new Vector3(12, 2, 20)) };
+            w.coldAreas = new[] { Zone("WallCold1", new Vector3(10, 1, 18), -5), Zone("WallCold2", new Vector3(12, 1, 18), -5) };
+        });
+        var wheel = Obj("ValveWheel", new Vector3(5, 1.8f, 0));
+        var switch1 = Obj("Switch01", new Vector3(5, 1.8f, 0), "Switch");
+        Box(switch1, Vector3.one);
+        Add<ValveSwitch>(switch1, v => v.valve = wheel);
+
+        var chase = Obj("Chase01", new Vector3(0, 1, -20));
+        Box(chase, new Vector3(4, 4, 4), true);
+        var cubes = new GameObject[3];
+        for (int i = 0; i < cubes.Length; i++)
+        {
+            cubes[i] = Zone("ChaseCube" + i, new Vector3(0, 1, -24 - 4 * i), -1);
+            var ice = Obj("ChaseIce" + i, cubes[i].transform.position, parent: cubes[i]);
+            Add<MeshRenderer>(ice);
+            cubes[i].GetComponent<HeatChange>().ice = new[] { ice };
+        }
+        Add<Chase>(chase, c => c.cubes = cubes);
+
+        var sequence = Obj("IceCubes", new Vector3(20, 1, -20));
+        Box(sequence, new Vector3(4, 4, 4), true);
+        var seqCubes = new GameObject[2];
+        for (int i = 0; i < seqCubes.Length; i++)
+        {
+            seqCubes[i] = Zone("SequenceCube" + i, new Vector3(20, 1, -24 - 4 * i), -1);
+            seqCubes[i].GetComponent<HeatChange>().ice = new[] { Icicle("SequenceIcicle" + i, seqCubes[i].transform.position + Vector3.up * 3) };
+        }
+        var dust = Obj("Dust", new Vector3(20, 3, -20));
+        Add<ParticleEmitter>(dust);
+        Add<IceCubeSequence>(sequence, q => { q.cubes = seqCubes; q.dust = new[] { dust }; q.delay = 0.5f; });
+
+        var stab = Trigger("StabTrigger", new Vector3(-20, 1, -20), "Untagged");
+        var stabIcicle = Icicle("StabIcicle", new Vector3(-20, 4, -22));
+        Add<IcicleStabControl>(stab, c => { c.seconds = 1; c.stabObjects = new[] { stabIcicle }; });
+        var spikes = Trigger("SpikeTrap", new Vector3(-20, 1, -30), "Untagged");
+        var spike = Icicle("Spike", new Vector3(-20, -1, -30));
+        Add<SpikesOnEnter>(spikes, t => t.spikes = new[] { spike });
+
+        var pulsing = Obj("PulsingWater", new Vector3(-20, 2, 20));
+        var sources = Obj("Sources", pulsing.transform.position, parent: pulsing);
+        Emitter("PulseSource1", pulsing.transform.position, sources);
+        Emitter("PulseSource2", pulsing.transform.position, sources);
+        Add<Event_WaterPulsing>(pulsing, w =>
+        {
+            w.coldAreas = new[] { Zone("PulseCold", new Vector3(-20, 1, 18), -1) };
+            w.runAtMaximumCounter = 60; w.delayFlowing = 30; w.counterOffset = 0;
+        });
+
+        var player = Rig("Level2A");
+        var falling = new[] { Obj("CatwalkPart1", new Vector3(0, 8, 10)), Obj("CatwalkPart2", new Vector3(2, 8, 10)) };
+        var emitter = Obj("CatwalkSound", new Vector3(0, 8, 10));
+        Audio(emitter, "CatwalkCreak", 1);
+        Add<Level2Triggers>(player, t =>
+        {
+            t.fallingObjs = falling; t.soundEmitter = emitter; t.camera = Camera.main.gameObject;
+            t.nextSound = Clip("CatwalkSnap"); t.finalSound = Clip("CatwalkCrash");
+        });
+        Add<Level2Alert>(player);
+        foreach (var name in new[] { "CatwalkFall", "lookBackTrigger", "EndShake", "Level 3" })
+            Trigger(name, new Vector3(40, 1, 0));
         PlayerPlace(player);
     }
 

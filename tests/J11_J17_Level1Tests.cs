@@ -137,8 +137,8 @@ public class J11_J17_Level1Tests
         Play.Frames(45);
         Assert.Contains(Play.Drawn("blackLayer"), d => d.alpha > 0.85f && d.owner == "LevelOneTriggers");
         Play.Frames(7);
-        Assert.Equal(42, PlayerPrefs.GetFloat("HeatLevel"), 1);
         Assert.Equal("Level2A", Engine.LoadedLevel);
+        Assert.Equal(42, Play.Player.GetComponent<HeatManagement>().heatLevel, 1); // the heat carried over
     }
 
     [Fact]

@@ -7,13 +7,16 @@ using UnityEngine;
 /// <summary>Drives the example's scenes for a test: a fresh prefs file, the scene loaded, frames run.</summary>
 public static class Play
 {
-    public static readonly object Lock = new object();
+    /// <summary>Set by a test whose job logs a script exception as Unity would.</summary>
+    public static bool AllowFaults;
 
     public static void Start(string scene, Action<string> prefs = null)
     {
         PlayerPrefs.UseFile(Path.Combine(Path.GetTempPath(), $"test-{Guid.NewGuid():N}.prefs"));
         prefs?.Invoke(scene);
         Time.timeScale = 1;
+        AllowFaults = false;
+        Engine.Log.Clear();
         Scenes.Register();
         Engine.Load(scene);
     }
@@ -27,7 +30,13 @@ public static class Play
         return Player;
     }
 
-    public static void Frames(int n) { for (int i = 0; i < n; i++) Engine.Step(); }
+    /// <summary>Runs frames; a script exception (logged, as Unity does) fails the test.</summary>
+    public static void Frames(int n)
+    {
+        for (int i = 0; i < n; i++) Engine.Step();
+        var fault = Engine.Log.FirstOrDefault(l => l.Contains("Exception:"));
+        if (fault != null && !AllowFaults) throw new Xunit.Sdk.XunitException(fault);
+    }
     public static void Press(string key, int frames = 1) { Input.Hold(key, frames); Frames(frames); }
     public static GameObject Find(string name) => GameObject.Find(name);
     public static GameObject Player => GameObject.FindGameObjectWithTag("Player");

@@ -147,9 +147,8 @@ public class Level2Triggers : MonoBehaviour {
 			// speed rises each call, so the turn accelerates the longer it runs.
 			var angle = Mathf.MoveTowardsAngle(transform.eulerAngles.y, 90, speed*3*Time.deltaTime);
 			transform.eulerAngles = new Vector3(0, angle, 0);
-			// The exact quaternion y value of a 90-degree yaw ends the turn; it must be hit
-			// exactly.
-			if(transform.rotation.y== 0.7071069f) {
+			// The quaternion y value of a 90-degree yaw ends the turn, within float rounding.
+			if(Mathf.Abs(transform.rotation.y - 0.7071069f) < 0.00001f) {
 				lbState = 2;
 			}
 		}

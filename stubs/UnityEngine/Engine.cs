@@ -127,9 +127,13 @@ namespace UnityEngine
             if (m == null) return;
             object r;
             try { r = m.Invoke(mb, args); }
-            catch (TargetInvocationException e) { throw e.InnerException; }
+            catch (TargetInvocationException e) { Fault(e.InnerException, mb, name); return; }
             if (r is IEnumerator e2) StartCoroutine(mb, e2);
         }
+
+        /// <summary>As in Unity, an exception in a script is logged and the frame goes on.</summary>
+        static void Fault(Exception e, MonoBehaviour mb, string method) =>
+            Debug.Log($"{e.GetType().Name}: {e.Message} ({mb.GetType().Name}.{method})");
 
         /// <summary>Sends a message to every script on the object, as Unity's messages do.</summary>
         public static void Send(GameObject go, string name, params object[] args)
@@ -180,7 +184,11 @@ namespace UnityEngine
             while (co.stack.Count > 0)
             {
                 var e = co.stack.Peek();
-                if (!e.MoveNext()) { co.stack.Pop(); continue; }
+                try
+                {
+                    if (!e.MoveNext()) { co.stack.Pop(); continue; }
+                }
+                catch (Exception x) { Fault(x, co.owner, e.GetType().Name); break; }
                 switch (e.Current)
                 {
                     case WaitForSeconds w: co.waitUntil = Time.time + w.seconds; return;
