@@ -16,9 +16,12 @@ public static class Scenes
         Engine.Scenes["newTitleNew"] = Title;
         Engine.Scenes["Level1Real"] = Level1;
         Engine.Scenes["Level2A"] = Level2;
-        Engine.Scenes["Level3Real"] = () => Rig("Level3Real");
-        Engine.Scenes["Level4RealNoSeriouslyThisOneIsIt"] = () => Rig("Level4RealNoSeriouslyThisOneIsIt");
-        Engine.Scenes["Level 5"] = () => Rig("Level 5");
+        Engine.Scenes["Level3Real"] = Level3;
+        Engine.Scenes["Level4RealNoSeriouslyThisOneIsIt"] = Level4;
+        Engine.Scenes["Level 5"] = Level5;
+        // The project's script execution order: the water-rise script sets up its scene before
+        // the level manager replays a checkpoint onto it.
+        Engine.ExecutionOrder[typeof(Level3Triggers)] = -100;
     }
 
     // ---- helpers ----
@@ -366,6 +369,105 @@ public static class Scenes
         Add<Level2Alert>(player);
         foreach (var name in new[] { "CatwalkFall", "lookBackTrigger", "EndShake", "Level 3" })
             Trigger(name, new Vector3(40, 1, 0));
+        PlayerPlace(player);
+    }
+
+    static void Level3()
+    {
+        var controller = Obj("GameController", Vector3.zero, "GameController");
+        Add<Level3Manager>(controller);
+        var source = Emitter("Level3Source", new Vector3(30, 3, 34));
+        var valve = Obj("WaterValve", new Vector3(5, 1.8f, 0), "Switch");
+        Box(valve, Vector3.one);
+        Audio(valve, "ValveTurn", 2);
+        Add<Event_WaterControl>(valve, w => { w.waterSources = new[] { source }; w.coldAreas = new[] { Zone("Level3Cold", new Vector3(30, 1, 26), -2.5f) }; });
+
+        var chase = Obj("Chase01", new Vector3(0, 1, -20));
+        Box(chase, new Vector3(4, 4, 4), true);
+        for (int i = 0; i < 2; i++)
+        {
+            var cube = Zone("Level3Cube" + i, new Vector3(0, 1, -24 - 4 * i), -1);
+            cube.transform.parent = chase.transform;
+            for (int j = 0; j < 2; j++)
+            {
+                var icicle = Obj($"RisingIcicle{i}{j}", cube.transform.position + new Vector3(j, 0, 0), parent: cube);
+                Audio(icicle, "IcicleCrack");
+                Add<IcicleStabV2>(icicle);
+            }
+        }
+        Add<Level3Chase>(chase, c => { c.delay = 1; c.seconds = 1; });
+        Add<ParticleEmitter>(Obj("Level3Dust", new Vector3(0, 3, -22), "Dust"));
+        for (int i = 0; i < 2; i++)
+        {
+            var icicle = Obj("TaggedIcicle" + i, new Vector3(-20 - i, 1, -20), "Icicle");
+            Audio(icicle, "IcicleCrack");
+            Add<IcicleStabV2>(icicle);
+        }
+        Add<IcicleControlV2>(Trigger("IcicleTrap", new Vector3(-20, 1, -10), "Untagged"), c => c.delay = 1);
+        Add<HeatManagement>(Trigger("Teleport", new Vector3(-40, 1, 0), "Untagged")).gameObject.AddComponent<Teleport>();
+        Add<HeatManagement>(Trigger("Teleportto4", new Vector3(-40, 1, 5), "Untagged")).gameObject.AddComponent<Teleportto4>();
+        Add<HeatManagement>(Trigger("Teleportto5", new Vector3(-40, 1, 10), "Untagged")).gameObject.AddComponent<Teleportto5>();
+
+        var player = Rig("Level3Real");
+        GameObject Fountain(string name) { var g = Obj(name, new Vector3(100, 2, -90)); Add<ParticleEmitter>(g); return g; }
+        Add<ParticleSystem>(Obj("Level3Snow", new Vector3(100, 10, -80)));
+        var music = Obj("WaterMusic", Vector3.zero);
+        var water = Obj("Level3Water", new Vector3(100, -40, -90));
+        Add<Level3Triggers>(player, t =>
+        {
+            t.water = water; t.fountain1 = Fountain("Fountain1"); t.fountain2 = Fountain("Fountain2"); t.fountain3 = Fountain("Fountain3");
+            t.fountain4 = Fountain("Fountain4"); t.fountain5 = Fountain("Fountain5"); t.waterfall1 = Fountain("Waterfall1");
+            t.waterMusic = Audio(music, "WaterMusic", 30);
+        });
+        Add<Level3Alert>(player);
+        Trigger("WaterRiseTrigger", new Vector3(40, 1, 0));
+        Trigger("Level 4", new Vector3(40, 1, 5));
+        PlayerPlace(player);
+    }
+
+    static void Level4()
+    {
+        var controller = Obj("GameController", Vector3.zero, "GameController");
+        var water = Obj("Level4Water", new Vector3(0, -20, 0));
+        var valves = new GameObject[3];
+        for (int i = 0; i < 3; i++)
+        {
+            valves[i] = Obj("Valve" + (i + 1), new Vector3(i == 1 ? -5 : 5, 1.8f, i == 2 ? -5 : 0));
+            Box(valves[i], Vector3.one);
+            Audio(valves[i], "ValveTurn", 1);
+            Add<ValveTurner>(valves[i], v => v.levelManager = controller);
+        }
+        Add<WaterLevel>(controller, w => { w.water = water; w.valve1 = valves[0]; w.valve2 = valves[1]; w.valve3 = valves[2]; });
+        for (int i = 0; i < 2; i++)
+            Add<DebrisBob>(Obj("Debris" + i, new Vector3(10 + i, -40, 10)), d => { d.water = water; d.manager = controller; });
+
+        var player = Rig("Level4RealNoSeriouslyThisOneIsIt");
+        controller.GetComponent<WaterLevel>().player = player;
+        foreach (var d in GameObject.FindGameObjectsWithTag("Untagged").Where(g => g.name.StartsWith("Debris"))) d.GetComponent<DebrisBob>().player = player;
+        var cam2 = Obj("CutsceneCamera", new Vector3(60, 10, 40), "MainCamera");
+        Add<Camera>(cam2, c => c.enabled = false);
+        Audio(cam2, "CutsceneDrone", 3);
+        var target = Obj("CutsceneTarget", new Vector3(60, -10, 0));
+        Add<CutsceneCamera>(cam2, c => { c.lookat = target.transform; c.player = player; });
+        var hall = Obj("Hall", new Vector3(0, 0, 50));
+        Add<EndOfLevelCutscene>(player, e =>
+        {
+            e.hall = hall; e.levelManager = controller; e.cam1 = Camera.main; e.cam2 = cam2.GetComponent<Camera>();
+            e.lighter = GameObject.FindGameObjectWithTag("Lighter");
+        });
+        Add<Level4Alert>(player);
+        Trigger("EndShakeTrigger", new Vector3(40, 1, 0), "Untagged");
+        Trigger("Level 5", new Vector3(40, 1, 5));
+        PlayerPlace(player);
+    }
+
+    static void Level5()
+    {
+        var controller = Obj("GameController", Vector3.zero, "GameController");
+        Add<CreditsScreen>(controller);
+        var player = Rig("Level 5");
+        Add<WhiteFadeTrigger>(Trigger("WhiteFade", new Vector3(0, 1, 20), "Untagged"));
+        Add<FinalScreen>(Obj("FinalScreen", Vector3.zero));
         PlayerPlace(player);
     }
 

@@ -93,8 +93,9 @@ public class Level3Triggers : MonoBehaviour {
 			gameObject.GetComponent<CharacterMotor>().canControl = true;
 		}
 
-		// The cutscene is driven by one coroutine start per frame once the rise trigger has fired.
-		if (check == false && doOnce) {
+		// The cutscene is driven by one coroutine start per frame once the rise trigger has fired;
+		// with check set (a checkpoint restore) it skips the camera moves.
+		if (doOnce) {
 			StartCoroutine(WaterScene());
 		}
 
@@ -221,8 +222,8 @@ public class Level3Triggers : MonoBehaviour {
 					transform.position = gameObject.transform.position + new Vector3(0.05f,0,0);
 				}
 			}
-			// Exact quaternion y of the target yaw; check skips the wait.
-			if (transform.rotation.y == 0.6755903f || check == true) {
+			// Quaternion y of the target yaw, within float rounding; check skips the wait.
+			if (Mathf.Abs(transform.rotation.y - 0.6755903f) < 0.00001f || check == true) {
 				chaseState = 2;
 			}
 		}

@@ -26,6 +26,9 @@ public class ValveTurner : MonoBehaviour
 	
 	public bool usedOnce;
 	
+	// Set once the valve's turn has finished; checkpoint saves and restores it.
+	public bool onOff;
+	
 	/// <summary>
 	/// A turn lasts until the counter falls from 120 to 80, so 40 frames at one degree each.
 	/// </summary>
@@ -89,6 +92,7 @@ public class ValveTurner : MonoBehaviour
 								// one 13-unit water drop.
 								audio.Stop ();
 								isValveRotating = false;
+								onOff = true;
 								((dynamic)levelManager.GetComponent ("WaterLevel")).lower = true;
 				}
 			}

@@ -202,9 +202,13 @@ namespace UnityEngine
 
         static bool Alive(MonoBehaviour mb) => !mb.destroyed && !mb.go.destroyed && mb.go.activeInHierarchy;
 
+        /// <summary>Unity's Script Execution Order: scripts with a lower number run first (default 0).</summary>
+        public static readonly Dictionary<Type, int> ExecutionOrder = new Dictionary<Type, int>();
+
         static IEnumerable<MonoBehaviour> Scripts() =>
             objects.Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>())
-                .Where(mb => !mb.destroyed && mb.enabled).ToList();
+                .Where(mb => !mb.destroyed && mb.enabled)
+                .OrderBy(mb => ExecutionOrder.TryGetValue(mb.GetType(), out var n) ? n : 0).ToList();
 
         /// <summary>One frame: Start, FixedUpdate, Update, coroutines and invokes, OnGUI, then destroys and loads.</summary>
         public static void Step()
