@@ -265,6 +265,60 @@ public static class Scenes
             e.audioSource = electricity; e.coldArea = fireCold;
         });
         PlayerPlace(player);
+        Effects();
+    }
+
+    static IceRipple Ripple(string name, Vector3 at, int group, GameObject[] prefabs)
+    {
+        var g = Obj(name, at);
+        Box(g, new Vector3(4, 3, 1));
+        Audio(g, "IceCrackle", 1);
+        return Add<IceRipple>(g, r => { r.prefab = prefabs[0]; r.prefab1 = prefabs[1]; r.divisions = 4; r.numberOfPrefabsPerFormation = 3; r.groupNumber = group; });
+    }
+
+    /// <summary>Ice ripples and ambient effects, placed in level 1.</summary>
+    static void Effects()
+    {
+        var ice = new GameObject[2];
+        for (int i = 0; i < 2; i++)
+        {
+            ice[i] = Engine.Prefab("Icicle" + i);
+            ice[i].transform.localScale = Vector3.one * 0.8f;
+            Add<ParticleSystem>(ice[i], p => p.playOnAwake = false);
+            Add<ScalingIce>(ice[i]);
+        }
+        var onEntry = Trigger("RippleTrigger", new Vector3(-30, 1, -30), "Untagged");
+        Add<Event_IceRipple>(onEntry, e => e.spawningAreas = new[] { Ripple("RippleA", new Vector3(-30, 1, -34), 0, ice) });
+        var sequence = Trigger("RippleSequence", new Vector3(-40, 1, -30), "Untagged");
+        Audio(sequence, "IceRumble", 1);
+        Add<Event_IceRippleSequntial>(sequence, e =>
+        {
+            e.frameWaitNumber = 10;
+            e.spawningAreas = new[] { Ripple("RippleB", new Vector3(-40, 1, -34), 0, ice), Ripple("RippleC", new Vector3(-40, 1, -38), 1, ice) };
+        });
+        var checkpoint = GameObject.Find("Checkpoint");
+        Audio(checkpoint, "IceRumble", 1);
+        Add<Event_IceRippleOnCheckpoint>(checkpoint, e => e.spawningAreas = new[] { Ripple("RippleD", new Vector3(10, 1, 10), 0, ice) });
+        Add<Event_IceRippleValveActivated>(GameObject.Find("WaterValve"), e => e.spawningAreas = new[] { Ripple("RippleE", new Vector3(10, 1, -10), 0, ice) });
+
+        Add<Fire>(Add<Light>(Obj("Campfire", new Vector3(-10, 1, -40))).gameObject, f => { f.maxIntensity = 4; f.maxRange = 10; f.startRange = 5; });
+        Add<FlickeringLight>(Add<Light>(Obj("FlickerLamp", new Vector3(-12, 3, -40))).gameObject, f => { f.startRange = 3; f.maxRange = 5; f.maxIntensity = 1; });
+        var glow = Obj("GlowLamp", new Vector3(-14, 3, -40));
+        Add<Light>(glow);
+        Add<MeshRenderer>(glow).materials = new[] { new Material(), new Material() };
+        Add<glowFlicker>(glow);
+        Add<MeshRenderer>(Obj("WaterfallSheet", new Vector3(-16, 3, -40)));
+        Add<UVScroller>(GameObject.Find("WaterfallSheet"));
+        Add<MeshRenderer>(Obj("IcyWall", new Vector3(-18, 3, -40)));
+        Add<Icyness>(GameObject.Find("IcyWall"));
+        var creepy = Obj("CreepyNoise", new Vector3(-20, 3, -40));
+        Add<AudioSource>(creepy, a => a.playOnAwake = false);
+        Add<AmbientCreepyNoise>(creepy, c => { c.noises = new[] { Clip("Whisper", 2), Clip("Scrape", 2) }; c.delay = 3; });
+        Add<InteractiveWater>(Trigger("Puddle", new Vector3(-22, 0, -40), "Untagged"));
+        var sparkle = Obj("Sparkle", new Vector3(-24, 1, -40));
+        Obj("SparkleEmber", sparkle.transform.position, parent: sparkle);
+        Add<TimedObjectDestructor>(sparkle, t => { t.timeOut = 2; t.detachChildren = true; });
+        Add<PrototypeEnd>(Trigger("PrototypeEnd", new Vector3(-26, 1, -40), "Untagged"));
     }
 
     /// <summary>An object with an icicle's stab (IcicleStab) and its crack sound.</summary>
