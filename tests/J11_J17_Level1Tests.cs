@@ -132,13 +132,7 @@ public class J11_J17_Level1Tests
         Play.Frames(2);
         Assert.Contains("Speaker: SpeakerVoice", Engine.Sounds);
         Assert.Contains("Music: oneA (one shot)", Engine.Sounds);
-        p.GetComponent<HeatManagement>().heatLevel = 42;
-        Engine.Enter(p, Play.Find("LevelTwo"));
-        Play.Frames(45);
-        Assert.Contains(Play.Drawn("blackLayer"), d => d.alpha > 0.85f && d.owner == "LevelOneTriggers");
-        Play.Frames(7);
-        Assert.Equal("Level2A", Engine.LoadedLevel);
-        Assert.Equal(42, Play.Player.GetComponent<HeatManagement>().heatLevel, 1); // the heat carried over
+        Play.ExitsTo("LevelTwo", "Level2A", 42);
     }
 
     [Fact]

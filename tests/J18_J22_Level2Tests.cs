@@ -90,12 +90,7 @@ public class J18_J22_Level2Tests
         Play.Press("h");
         Play.Frames(30);
         Assert.Contains(Play.Drawn("blackLayer"), d => d.rect.y == 0 && d.rect.height == 135);
-        p.GetComponent<HeatManagement>().heatLevel = 30;
-        Engine.Enter(p, Play.Find("Level 3"));
-        Play.Frames(52);
-        Assert.Equal("Level3Real", Engine.LoadedLevel);
-        Play.Frames(1);
-        Assert.Equal(30, Play.Player.GetComponent<HeatManagement>().heatLevel, 1);
+        Play.ExitsTo("Level 3", "Level3Real", 30);
     }
 
     [Fact]

@@ -87,12 +87,7 @@ public class J23_J26_Level3Tests
         Assert.False(p.GetComponent<CharacterMotor>().canControl);
         Play.Press("c");
         Assert.True(p.GetComponent<CharacterMotor>().canControl);
-        p.GetComponent<HeatManagement>().heatLevel = 33;
-        Engine.Enter(p, Play.Find("Level 4"));
-        Play.Frames(60);
-        Assert.Equal("Level4RealNoSeriouslyThisOneIsIt", Engine.LoadedLevel);
-        Play.Frames(1);
-        Assert.Equal(33, Play.Player.GetComponent<HeatManagement>().heatLevel, 1);
+        Play.ExitsTo("Level 4", "Level4RealNoSeriouslyThisOneIsIt", 33);
     }
 
     [Fact]

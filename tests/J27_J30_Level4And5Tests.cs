@@ -111,12 +111,7 @@ public class J27_J30_Level4And5Tests
         Engine.Enter(p, Play.Find("EndShakeTrigger"));
         Play.Frames(31);
         Assert.Equal(0.02f, hall.localRotation.x, 2);
-        p.GetComponent<HeatManagement>().heatLevel = 50;
-        Engine.Enter(p, Play.Find("Level 5"));
-        Play.Frames(52);
-        Assert.Equal("Level 5", Engine.LoadedLevel);
-        Play.Frames(1);
-        Assert.Equal(50, Play.Player.GetComponent<HeatManagement>().heatLevel, 1);
+        Play.ExitsTo("Level 5", "Level 5", 50);
     }
 
     [Fact]

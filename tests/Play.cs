@@ -38,6 +38,17 @@ public static class Play
         if (fault != null && !AllowFaults) throw new Xunit.Sdk.XunitException(fault);
     }
     public static void Press(string key, int frames = 1) { Input.Hold(key, frames); Frames(frames); }
+    /// <summary>Reaches a level's end trigger with the given heat: the next level loads and keeps that heat.</summary>
+    public static void ExitsTo(string trigger, string level, float heat, int frames = 52)
+    {
+        Player.GetComponent<HeatManagement>().heatLevel = heat;
+        Engine.Enter(Player, Find(trigger));
+        Frames(frames);
+        Xunit.Assert.Equal(level, Engine.LoadedLevel);
+        Frames(1);
+        Xunit.Assert.Equal(heat, Player.GetComponent<HeatManagement>().heatLevel, 1);
+    }
+
     public static GameObject Find(string name) => GameObject.Find(name);
     public static GameObject Player => GameObject.FindGameObjectWithTag("Player");
     public static T Get<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
