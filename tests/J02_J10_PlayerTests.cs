@@ -283,6 +283,7 @@ public class J02_J10_PlayerTests
         Play.Level1();
         Play.Press("f2");
         Assert.Equal("Level2A", Engine.LoadedLevel);
+        Assert.DoesNotContain(Engine.Log, l => l.Contains("couldn't be loaded")); // LevelJump's F2 too
     }
 
     [Fact]
