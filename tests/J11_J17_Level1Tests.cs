@@ -97,7 +97,7 @@ public class J11_J17_Level1Tests
         Play.Press("e");
         Play.Frames(200);
         Assert.True(Play.Find("DoorTwo").transform.rotation.y <= 0);
-        Assert.InRange(Quaternion.Angle(lever.rotation, Quaternion.identity), 0, 1);
+        Assert.InRange(Mathf.DeltaAngle(0, lever.eulerAngles.x), -1, 1);
         Play.Look("Switch02");
         Play.Press("e");
         Play.Frames(100);

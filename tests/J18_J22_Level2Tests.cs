@@ -60,7 +60,7 @@ public class J18_J22_Level2Tests
         Assert.True(Play.Get<ParticleEmitter>("Fountain0").emit);
         Assert.Equal(-5, Play.Get<HeatChange>("WallCold1").change);
         Play.Frames(80);
-        Assert.InRange(Quaternion.Angle(wheel.rotation, Quaternion.identity), 0, 1);
+        Assert.InRange(Mathf.DeltaAngle(0, wheel.eulerAngles.x), -1, 1);
     }
 
     [Fact]

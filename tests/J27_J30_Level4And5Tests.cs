@@ -61,7 +61,7 @@ public class J27_J30_Level4And5Tests
         Play.Frames(20);
         Assert.False(p.GetComponent<CharacterMotor>().canControl);
         Play.Frames(20);
-        Assert.InRange(Quaternion.Angle(valve.rotation, Quaternion.identity), 39, 41);
+        Assert.InRange(Mathf.DeltaAngle(0, valve.eulerAngles.y), -41, -39);
         Assert.True(Play.Get<ValveTurner>("Valve1").onOff);
         Play.Frames(100);
         Assert.InRange(WaterY, -33 + 0.1f, -20 - 0.1f);
@@ -70,7 +70,7 @@ public class J27_J30_Level4And5Tests
         Assert.InRange(Play.Find("Debris0").transform.position.y, debris - 13.6f, debris - 12.4f); // 13 down, give or take its bob
         Turn("Valve1");
         Play.Frames(60);
-        Assert.InRange(Quaternion.Angle(valve.rotation, Quaternion.identity), 39, 41);
+        Assert.InRange(Mathf.DeltaAngle(0, valve.eulerAngles.y), -41, -39);
         Assert.Empty(Play.Drawn("waterTexture"));
         p.transform.position = new Vector3(0, -40, 0);
         Play.Frames(1);

@@ -378,8 +378,6 @@ namespace UnityEngine
         public static int GetInt(string key, int d = 0) => values.TryGetValue(key, out var v) && v is int i ? i : d;
         public static float GetFloat(string key, float d = 0) => values.TryGetValue(key, out var v) && v is float f ? f : d;
         public static string GetString(string key, string d = "") => values.TryGetValue(key, out var v) && v is string s ? s : d;
-        public static bool HasKey(string key) => values.ContainsKey(key);
-        public static void DeleteAll() { values.Clear(); Save(); }
         public static IEnumerable<KeyValuePair<string, object>> All => values;
     }
 

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: the immediate-mode GUI, recorded rather than drawn. A button is
 // pressed when the host's click this frame falls inside its rect after the GUI matrix and groups.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -46,16 +47,14 @@ namespace UnityEngine
             var o = groups.Count > 0 ? groups.Peek() : new Vector2(0, 0);
             Vector3 a = matrix.MultiplyPoint(new Vector3(r.x + o.x, r.y + o.y, 0));
             Vector3 b = matrix.MultiplyPoint(new Vector3(r.x + o.x + r.width, r.y + o.y + r.height, 0));
-            return new Rect(Mathf.Min(a.x, b.x), Mathf.Min(a.y, b.y), Mathf.Abs(b.x - a.x), Mathf.Abs(b.y - a.y));
+            return new Rect(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Abs(b.x - a.x), Math.Abs(b.y - a.y));
         }
 
         static void Record(string kind, string what, Rect r) =>
             Engine.gui.Add(new GuiDraw { kind = kind, what = what, rect = ToScreen(r), alpha = color.a, depth = depth, owner = owner });
 
         public static void DrawTexture(Rect r, Texture t) => Record("texture", t?.name ?? "null", r);
-        public static void Label(Rect r, string text) => Record("label", text, r);
         public static void Label(Rect r, Texture t) => Record("label", t?.name ?? "null", r);
-        public static void Label(Rect r, string text, GUIStyle s) => Label(r, text);
         public static void Box(Rect r, string text) => Record("box", text, r);
         public static void Box(Rect r, Texture t) => Record("box", t?.name ?? "null", r);
 

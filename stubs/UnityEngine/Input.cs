@@ -83,11 +83,8 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) => held.Contains(Name(key));
         public static bool GetKeyDown(string key) => down.Contains(Norm(key));
         public static bool GetKeyDown(KeyCode key) => down.Contains(Name(key));
-        public static bool GetKeyUp(KeyCode key) => false;
-        public static bool GetMouseButton(int b) => held.Contains("mouse " + b);
         public static bool GetMouseButtonDown(int b) => down.Contains("mouse " + b);
         public static bool GetButton(string name) => name == "Jump" ? GetKey("space") : GetKey(name);
-        public static bool GetButtonDown(string name) => name == "Jump" ? GetKeyDown("space") : GetKeyDown(name);
 
         /// <summary>A host-held axis, else Unity's default keys: a/d for Horizontal, s/w for Vertical.</summary>
         public static float GetAxis(string name)

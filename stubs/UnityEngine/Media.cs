@@ -26,8 +26,8 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1, pitch = 1;
-        public bool loop, playOnAwake = true, mute;
+        public float volume = 1;
+        public bool loop, playOnAwake = true;
         bool playing;
         float started;
 
@@ -48,26 +48,22 @@ namespace UnityEngine
         internal override void OnEnabledChanged() { if (!enabled) Stop(); else if (playOnAwake) Play(); }
     }
 
-    public enum LightType { Spot, Directional, Point }
-
     public class Light : Behaviour
     {
         public float intensity = 1, range = 10;
         public Color color = Color.white;
-        public LightType type = LightType.Point;
     }
 
     public class ParticleEmitter : Component
     {
         public bool enabled = true, emit = true;
         public float minEmission = 50, maxEmission = 50;
-        public void ClearParticles() { }
     }
 
     public class ParticleSystem : Component
     {
         public bool enableEmission = true, playOnAwake = true, loop = true;
-        public float startDelay, emissionRate = 10;
+        public float startDelay;
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
@@ -87,7 +83,7 @@ namespace UnityEngine
     public class AnimationState
     {
         public string name;
-        public float length, time, speed = 1, weight;
+        public float length, time, speed = 1;
         public bool enabled;
         public WrapMode wrapMode;
         public float normalizedTime { get => length > 0 ? time / length : 0; set => time = value * length; }
@@ -151,7 +147,6 @@ namespace UnityEngine
     public class Shader : Object
     {
         public bool isSupported => true;
-        public static Shader Find(string name) => new Shader { name = name };
     }
 
     public class Material : Object
@@ -161,14 +156,12 @@ namespace UnityEngine
         public Material() { }
         public Material(Material m) { name = m.name; shader = m.shader; foreach (var kv in m.props) props[kv.Key] = kv.Value; }
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
-        public Vector2 mainTextureOffset { get => GetTextureOffset("_MainTex"); set => SetTextureOffset("_MainTex", value); }
         public void SetFloat(string n, float v) => props[n] = v;
         public float GetFloat(string n) => props.TryGetValue(n, out var v) && v is float f ? f : 0;
         public void SetColor(string n, Color c) => props[n] = c;
         public Color GetColor(string n) => props.TryGetValue(n, out var v) && v is Color c ? c : Color.white;
         public void SetTextureOffset(string n, Vector2 o) => props[n + "_ST"] = o;
         public Vector2 GetTextureOffset(string n) => props.TryGetValue(n + "_ST", out var v) && v is Vector2 o ? o : default;
-        public bool HasProperty(string n) => props.ContainsKey(n);
     }
 
     /// <summary>A renderer covers a unit cube around its object, scaled by the transform.</summary>
@@ -177,7 +170,6 @@ namespace UnityEngine
         public bool enabled = true;
         public Material[] materials = { new Material() };
         public Material material { get => materials[0]; set => materials[0] = value; }
-        public Material sharedMaterial { get => materials[0]; set => materials[0] = value; }
         public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
         internal override void CopyFrom(Component original) =>
             materials = ((Renderer)original).materials.Select(m => new Material(m)).ToArray();

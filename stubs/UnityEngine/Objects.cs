@@ -35,8 +35,6 @@ namespace UnityEngine
             if (o is null || o.destroyed) return;
             Engine.destroyQueue.Add((o, Time.time + t));
         }
-        public static void DestroyImmediate(Object o) => Engine.DestroyNow(o);
-        public static void DontDestroyOnLoad(Object o) { }
 
         public static Object Instantiate(Object original) => Instantiate(original, default, default, false);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
@@ -76,7 +74,6 @@ namespace UnityEngine
         public bool active { get => activeSelf_; set => SetActive(value); }
         public bool activeInHierarchy => activeSelf_ && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
         public void SetActive(bool value) => activeSelf_ = value;
-        public bool CompareTag(string t) => tag == t;
 
         public Component AddComponent(Type type)
         {
@@ -104,15 +101,12 @@ namespace UnityEngine
             return null;
         }
         public T GetComponentInChildren<T>() where T : Component => (T)GetComponentInChildren(typeof(T));
-        public Component[] GetComponentsInChildren(Type type) =>
-            GetComponents(type).Concat(transform.children.SelectMany(t => t.gameObject.GetComponentsInChildren(type))).ToArray();
 
         public void SendMessage(string method, object value = null, SendMessageOptions o = SendMessageOptions.RequireReceiver) =>
             Engine.Send(this, method, value == null ? new object[0] : new[] { value });
 
         public static GameObject Find(string name) => Engine.Live().FirstOrDefault(g => g.name == name);
         public static GameObject FindGameObjectWithTag(string tag) => Engine.Live().FirstOrDefault(g => g.tag == tag);
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
         public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.Live().Where(g => g.tag == tag).ToArray();
 
         public AudioSource audio => GetComponent<AudioSource>();
@@ -144,7 +138,6 @@ namespace UnityEngine
         public Component[] GetComponents(Type type) => go.GetComponents(type);
         public Component GetComponentInChildren(Type type) => go.GetComponentInChildren(type);
         public T GetComponentInChildren<T>() where T : Component => go.GetComponentInChildren<T>();
-        public Component[] GetComponentsInChildren(Type type) => go.GetComponentsInChildren(type);
         public void SendMessage(string method, object value = null, SendMessageOptions o = SendMessageOptions.RequireReceiver) =>
             go.SendMessage(method, value, o);
 
@@ -168,13 +161,11 @@ namespace UnityEngine
             set { if (enabled_ != value) { enabled_ = value; OnEnabledChanged(); } }
         }
         internal virtual void OnEnabledChanged() { }
-        public bool isActiveAndEnabled => enabled && go.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
     {
         internal bool started;
-        public bool useGUILayout = true;
 
         public static void print(object message) => Debug.Log(message);
 
@@ -182,7 +173,6 @@ namespace UnityEngine
         public Coroutine StartCoroutine_Auto(IEnumerator routine) => StartCoroutine(routine);
         public Coroutine StartCoroutine(string methodName) =>
             StartCoroutine((IEnumerator)Engine.Method(GetType(), methodName, 0).Invoke(this, null));
-        public void StopAllCoroutines() => Engine.coroutines.RemoveAll(c => c.owner == this);
         public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Time.time + time));
     }
 
@@ -208,12 +198,10 @@ namespace UnityEngine
                 position = p; rotation = r;
             }
         }
-        public Transform root => parent_ is null ? this : parent_.root;
         public int childCount => children.Count;
         public int GetChildCount() => children.Count;
         public Transform GetChild(int i) => children[i];
         public void DetachChildren() { foreach (var c in children.ToList()) c.parent = null; }
-        public Transform Find(string n) => children.FirstOrDefault(c => c.name == n);
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         public Vector3 position
@@ -244,8 +232,6 @@ namespace UnityEngine
             var v = Quaternion.Inverse(localRotation_) * (inParent - localPosition);
             return new Vector3(v.x / localScale.x, v.y / localScale.y, v.z / localScale.z);
         }
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
         public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
         {
@@ -253,11 +239,6 @@ namespace UnityEngine
             else rotation = Quaternion.Euler(eulers) * rotation;
         }
         public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) => Rotate(new Vector3(x, y, z), relativeTo);
-        public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
-        {
-            if (relativeTo == Space.Self) localRotation = localRotation_ * Quaternion.AngleAxis(angle, axis);
-            else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-        }
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
         {
             var q = Quaternion.AngleAxis(angle, axis);
@@ -266,7 +247,6 @@ namespace UnityEngine
         }
         public void Translate(Vector3 v, Space relativeTo = Space.Self) =>
             position += relativeTo == Space.Self ? rotation * v : v;
-        public void Translate(float x, float y, float z, Space relativeTo = Space.Self) => Translate(new Vector3(x, y, z), relativeTo);
         public void LookAt(Vector3 target) => rotation = Quaternion.LookRotation(target - position, Vector3.up);
         public void LookAt(Transform target) => LookAt(target.position);
     }
@@ -280,7 +260,5 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Engine.log.Add(message?.ToString() ?? "Null");
-        public static void LogWarning(object message) => Log(message);
-        public static void LogError(object message) => Log(message);
     }
 }

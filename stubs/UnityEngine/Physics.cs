@@ -42,20 +42,6 @@ namespace UnityEngine
         internal override Bounds LocalBox => new Bounds(center, size);
     }
 
-    public class SphereCollider : Collider
-    {
-        public Vector3 center;
-        public float radius = 0.5f;
-        internal override Bounds LocalBox => new Bounds(center, Vector3.one * radius * 2);
-    }
-
-    public class CapsuleCollider : Collider
-    {
-        public Vector3 center;
-        public float radius = 0.5f, height = 2;
-        internal override Bounds LocalBox => new Bounds(center, new Vector3(radius * 2, height, radius * 2));
-    }
-
     public class MeshCollider : Collider { }
 
     public class CharacterController : Collider
@@ -68,8 +54,8 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public float mass = 1, drag, angularDrag = 0.05f;
-        public Vector3 velocity, angularVelocity, centerOfMass;
+        public float mass = 1, drag;
+        public Vector3 velocity, centerOfMass;
         public bool isKinematic, useGravity = true, freezeRotation;
         public CollisionDetectionMode collisionDetectionMode;
         public RigidbodyInterpolation interpolation;
@@ -85,7 +71,6 @@ namespace UnityEngine
         }
         public void Sleep() { sleeping = true; velocity = Vector3.zero; }
         public void WakeUp() => sleeping = false;
-        public bool IsSleeping() => sleeping;
 
         internal void Integrate(float dt)
         {
@@ -113,7 +98,6 @@ namespace UnityEngine
         public GameObject gameObject => collider.gameObject;
         public Transform transform => collider.transform;
         public Rigidbody rigidbody => collider.attachedRigidbody;
-        public Vector3 relativeVelocity { get; internal set; }
         public Collision(Collider c) { collider = c; }
     }
 
@@ -127,7 +111,6 @@ namespace UnityEngine
         public Vector3 point { get; internal set; }
         public Vector3 normal { get; internal set; }
         public Vector3 moveDirection { get; internal set; }
-        public float moveLength { get; internal set; }
         public ControllerColliderHit(CharacterController controller, Collider collider, Vector3 moveDirection)
         {
             this.controller = controller; this.collider = collider; this.moveDirection = moveDirection;
@@ -175,7 +158,7 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000, depth;
+        public float fieldOfView = 60, nearClipPlane = 0.3f, depth;
         public DepthTextureMode depthTextureMode;
 
         public static Camera main => allCameras.FirstOrDefault(c => c.tag == "MainCamera");

@@ -132,7 +132,6 @@ namespace UnityScript.Lang
     public class Array : ArrayList
     {
         public int length => Count;
-        public void Push(object o) => Add(o);
     }
 
     public static class UnityRuntimeServices
