@@ -17,9 +17,8 @@ namespace UnityEngine
     public class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal IEnumerator routine;
         internal float waitUntil;
-        internal Coroutine waitFor;
         internal bool done;
     }
 
@@ -42,9 +41,9 @@ namespace UnityEngine
         internal static readonly List<(MonoBehaviour mb, string method, float time)> invokes = new List<(MonoBehaviour, string, float)>();
         internal static readonly List<string> log = new List<string>();
         internal static readonly List<string> sounds = new List<string>();
-        static readonly List<(Component c, bool awake)> pendingAwake = new List<(Component, bool)>();
+        static readonly List<Component> pendingAwake = new List<Component>();
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
-        static int building;
+        static bool building;
         internal static string pendingLoad;
 
         /// <summary>Scene builders by scene name; the host registers them.</summary>
@@ -72,22 +71,14 @@ namespace UnityEngine
             objects.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); contacts.Clear();
             LoadedLevel = name;
             QuitRequested = false;
-            Build(build);
-            return true;
-        }
-
-        /// <summary>Runs a builder with Awake held back until its objects and fields are all set.</summary>
-        public static void Build(Action build)
-        {
-            building++;
+            // Awake is held back until the builder has set every object and field, as a scene load does.
+            building = true;
             try { build(); }
-            finally { building--; }
-            if (building == 0)
-            {
-                var awake = pendingAwake.ToList();
-                pendingAwake.Clear();
-                foreach (var (c, _) in awake) Awaken(c);
-            }
+            finally { building = false; }
+            var awake = pendingAwake.ToList();
+            pendingAwake.Clear();
+            foreach (var c in awake) Awaken(c);
+            return true;
         }
 
         /// <summary>A prefab: an object kept out of the scene that Instantiate clones.</summary>
@@ -101,7 +92,7 @@ namespace UnityEngine
         internal static void Awaken(Component c)
         {
             if (c.go.prefab) return;
-            if (building > 0) { pendingAwake.Add((c, true)); return; }
+            if (building) { pendingAwake.Add(c); return; }
             c.OnAwake();
             if (c is MonoBehaviour mb) Call(mb, "Awake");
         }
@@ -172,8 +163,7 @@ namespace UnityEngine
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            var co = new Coroutine { owner = owner };
-            co.stack.Push(routine);
+            var co = new Coroutine { owner = owner, routine = routine };
             Advance(co);
             if (!co.done) coroutines.Add(co);
             return co;
@@ -181,22 +171,15 @@ namespace UnityEngine
 
         static void Advance(Coroutine co)
         {
-            while (co.stack.Count > 0)
+            try
             {
-                var e = co.stack.Peek();
-                try
+                if (co.routine.MoveNext())
                 {
-                    if (!e.MoveNext()) { co.stack.Pop(); continue; }
-                }
-                catch (Exception x) { Fault(x, co.owner, e.GetType().Name); break; }
-                switch (e.Current)
-                {
-                    case WaitForSeconds w: co.waitUntil = Time.time + w.seconds; return;
-                    case Coroutine c: co.waitFor = c; return;
-                    case IEnumerator nested: co.stack.Push(nested); continue;
-                    default: return;
+                    if (co.routine.Current is WaitForSeconds w) co.waitUntil = Time.time + w.seconds;
+                    return;
                 }
             }
+            catch (Exception x) { Fault(x, co.owner, co.routine.GetType().Name); }
             co.done = true;
         }
 
@@ -234,9 +217,7 @@ namespace UnityEngine
             foreach (var co in coroutines.ToList())
             {
                 if (!Alive(co.owner)) { co.done = true; continue; }
-                if (co.waitFor != null && !co.waitFor.done) continue;
                 if (Time.time < co.waitUntil) continue;
-                co.waitFor = null;
                 Advance(co);
             }
             coroutines.RemoveAll(c => c.done);
