@@ -9,7 +9,6 @@ using UnityEngine;
 /// </summary>
 public static class Scenes
 {
-    public static readonly string[] Levels = { "Level1Real", "Level2A", "Level3Real", "Level4RealNoSeriouslyThisOneIsIt", "Level 5" };
 
     public static void Register()
     {
@@ -76,7 +75,9 @@ public static class Scenes
         var d = target.transform.position - cam.position;
         var player = GameObject.FindGameObjectWithTag("Player").transform;
         player.rotation = Quaternion.Euler(0, (float)Math.Atan2(d.x, d.z) * Mathf.Rad2Deg, 0);
-        cam.localRotation = Quaternion.Euler(-(float)Math.Atan2(d.y, Math.Sqrt(d.x * d.x + d.z * d.z)) * Mathf.Rad2Deg, 0, 0);
+        var look = cam.GetComponent<MouseLook>();
+        look.pitch = -(float)Math.Atan2(d.y, Math.Sqrt(d.x * d.x + d.z * d.z)) * Mathf.Rad2Deg;
+        cam.localRotation = Quaternion.Euler(look.pitch, 0, 0);
     }
 
     // ---- title ----
@@ -95,7 +96,7 @@ public static class Scenes
 
     /// <summary>The GameController with checkpoint, the player with its scripts, the main camera,
     /// the second camera and the lighter. Returns the player.</summary>
-    public static GameObject Rig(string level)
+    public static GameObject Rig()
     {
         var controller = GameObject.FindGameObjectWithTag("GameController") ?? Obj("GameController", Vector3.zero, "GameController");
         Add<checkpoint>(controller);
@@ -210,7 +211,7 @@ public static class Scenes
         Add<SwitchController>(switch1, c => c.valve = lever);
         Box(Obj("Switch02", new Vector3(-5, 1.8f, -5), "Switch"), Vector3.one);
 
-        var player = Rig("Level1Real");
+        var player = Rig();
         Add<openCamera>(player);
         GameObject Lamp(string name, Vector3 at) { var g = Obj(name, at); Add<Light>(g); return g; }
         var falling = new[] { Obj("CeilingPiece1", new Vector3(48, 6, -122)), Obj("CeilingPiece2", new Vector3(48, 6, -124)) };
@@ -411,7 +412,7 @@ public static class Scenes
             w.runAtMaximumCounter = 60; w.delayFlowing = 30; w.counterOffset = 0;
         });
 
-        var player = Rig("Level2A");
+        var player = Rig();
         var falling = new[] { Obj("CatwalkPart1", new Vector3(0, 8, 10)), Obj("CatwalkPart2", new Vector3(2, 8, 10)) };
         var emitter = Obj("CatwalkSound", new Vector3(0, 8, 10));
         Audio(emitter, "CatwalkCreak", 1);
@@ -462,7 +463,7 @@ public static class Scenes
         Add<HeatManagement>(Trigger("Teleportto4", new Vector3(-40, 1, 5), "Untagged")).gameObject.AddComponent<Teleportto4>();
         Add<HeatManagement>(Trigger("Teleportto5", new Vector3(-40, 1, 10), "Untagged")).gameObject.AddComponent<Teleportto5>();
 
-        var player = Rig("Level3Real");
+        var player = Rig();
         GameObject Fountain(string name) { var g = Obj(name, new Vector3(100, 2, -90)); Add<ParticleEmitter>(g); return g; }
         Add<ParticleSystem>(Obj("Level3Snow", new Vector3(100, 10, -80)));
         var music = Obj("WaterMusic", Vector3.zero);
@@ -495,7 +496,7 @@ public static class Scenes
         for (int i = 0; i < 2; i++)
             Add<DebrisBob>(Obj("Debris" + i, new Vector3(10 + i, -40, 10)), d => { d.water = water; d.manager = controller; });
 
-        var player = Rig("Level4RealNoSeriouslyThisOneIsIt");
+        var player = Rig();
         controller.GetComponent<WaterLevel>().player = player;
         foreach (var d in GameObject.FindGameObjectsWithTag("Untagged").Where(g => g.name.StartsWith("Debris"))) d.GetComponent<DebrisBob>().player = player;
         var cam2 = Obj("CutsceneCamera", new Vector3(60, 10, 40), "MainCamera");
@@ -519,9 +520,8 @@ public static class Scenes
     {
         var controller = Obj("GameController", Vector3.zero, "GameController");
         Add<CreditsScreen>(controller);
-        var player = Rig("Level 5");
+        var player = Rig();
         Add<WhiteFadeTrigger>(Trigger("WhiteFade", new Vector3(0, 1, 20), "Untagged"));
-        Add<FinalScreen>(Obj("FinalScreen", Vector3.zero));
         PlayerPlace(player);
     }
 

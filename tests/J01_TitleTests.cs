@@ -15,14 +15,14 @@ public class J01_TitleTests
         Play.Frames(60);
         var menu = Play.Get<HeatManagement_Menu>("Title");
         Assert.True(menu.heatLevel < 65 && menu.heatLevel > 0);
-        Assert.Contains(Engine.LastGui, d => d.what == "whiteWall" || d.what.StartsWith("iceScreen"));
+        Assert.Contains(Engine.LastGui, d => d.what.StartsWith("iceScreen") && d.alpha > 0);
         Play.Frames(80);
         Assert.Equal("Level1Real", Engine.LoadedLevel);
         Assert.Equal(0, PlayerPrefs.GetInt("Died"));
     }
 
     [Fact]
-    public void Continue_loads_the_stored_level_from_its_checkpoint_or_level_one()
+    public void Continue_loads_the_stored_level_from_its_checkpoint_or_starts_a_new_game()
     {
         Play.Start("newTitleNew", _ => PlayerPrefs.SetString("Level", "Level2A"));
         Play.Frames(1);
@@ -35,7 +35,7 @@ public class J01_TitleTests
         Input.Click(900, 890);
         Play.Frames(140);
         Assert.Equal("Level1Real", Engine.LoadedLevel);
-        Assert.True(Play.Player.GetComponent<openCamera>().count >= 1349); // the checkpoint branch skips the intro
+        Assert.Equal(1, PlayerPrefs.GetInt("Fuel")); // nothing saved: a new game
     }
 
     [Fact]

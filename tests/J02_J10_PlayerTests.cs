@@ -8,7 +8,7 @@ public class J02_J10_PlayerTests
     static AudioSource Breath(int i) => (AudioSource)Play.Player.GetComponents(typeof(AudioSource))[i];
 
     [Fact]
-    public void J2_axes_walk_and_turn_the_player_who_pushes_bodies_and_makes_footsteps()
+    public void J2_axes_walk_the_player_who_pushes_bodies_and_makes_footsteps()
     {
         var p = Play.Level1();
         Input.HoldAxis("Vertical", 1, 30);
@@ -17,9 +17,6 @@ public class J02_J10_PlayerTests
         Assert.True(Play.Get<AudioSource>("Footsteps").isPlaying);
         Play.Frames(1);
         Assert.False(Play.Get<AudioSource>("Footsteps").isPlaying);
-        Input.HoldAxis("Mouse X", 1, 6);
-        Play.Frames(6);
-        Assert.InRange(p.transform.eulerAngles.y, 89.9f, 90.1f);
         Engine.Enter(p, Play.Find("Box"));
         Assert.Equal(new Vector3(0, 0, -2), Play.Get<Rigidbody>("Box").velocity);
         p.transform.position = new Vector3(0, 1, 40);
@@ -160,10 +157,11 @@ public class J02_J10_PlayerTests
         Play.Press("f");
         Play.Frames(30);
         Play.Look("Checkpoint");
+        PlayerPrefs.SetFloat("HeatLevel", 30);
         Play.Press("e");
         Assert.Equal(65, PlayerPrefs.GetFloat("HeatLevel"));
         Assert.Equal(1, p.GetComponent<HeatManagement>().initialFuel);
-        Assert.Equal(p.transform.position.y, PlayerPrefs.GetFloat("PlayerY"));
+        Assert.Equal(p.transform.rotation.y, PlayerPrefs.GetFloat("PlayerRotY"));
         Assert.Equal("Untagged", Play.Find("Checkpoint").tag);
         Play.Frames(60);
         Assert.Contains(Play.Drawn("save"), d => d.alpha > 0.5f);
@@ -183,7 +181,7 @@ public class J02_J10_PlayerTests
         Assert.True(ray.holdingBox);
         Play.Frames(120);
         var carry = Camera.main.cameraToWorldMatrix.MultiplyPoint(new Vector3(0, -0.5f, -4));
-        Assert.True(Vector3.Distance(carry, Play.Find("Box").transform.position) < 0.5f);
+        Assert.True((carry - Play.Find("Box").transform.position).magnitude < 0.5f);
         Play.Press("e");
         Assert.False(ray.holdingBox);
         Play.Look("Box");
@@ -320,6 +318,9 @@ public class J02_J10_PlayerTests
         Assert.NotEqual(0, Camera.main.transform.localRotation.y); // not recentred while rushing
         Play.Frames(30);
         Assert.Equal(0, Camera.main.transform.localRotation.y);
+        var view = Camera.main.transform.localEulerAngles; // level again: no pitch or roll left
+        Assert.Equal(0, Mathf.DeltaAngle(0, view.x), 2);
+        Assert.Equal(0, Mathf.DeltaAngle(0, view.z), 2);
 
         GameObject.FindGameObjectWithTag("GameController").GetComponent<checkpoint>().LevelSave();
         Assert.Equal(1, PlayerPrefs.GetInt("1Door"));

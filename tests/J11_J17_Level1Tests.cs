@@ -118,7 +118,7 @@ public class J11_J17_Level1Tests
         Assert.Equal(0.5f, Play.Get<Light>("RedLight").intensity);
         Assert.Equal(Color.green.g, Play.Get<Light>("SpeakerLight").color.g);
         Play.Frames(190);
-        Assert.Equal(Color.red.r, Play.Get<Light>("SpeakerLight").color.r);
+        Assert.Equal(1, Play.Get<Light>("SpeakerLight").color.r); // red
         Engine.Enter(p, Play.Find("CeilingFall"));
         Assert.NotNull(Play.Get<Rigidbody>("CeilingPiece1"));
         Play.Frames(150);
@@ -173,7 +173,7 @@ public class J11_J17_Level1Tests
         Assert.False(Play.Get<Light>("FireLight").enabled);
         Play.Frames(120);
         Assert.True(Play.Get<Light>("FireLight").enabled);
-        Assert.True(Play.Find("FireParticles").activeSelf);
+        Assert.NotNull(Play.Find("FireParticles")); // active again
         Assert.True(Play.Get<AudioSource>("Electricity").loop);
         Assert.True(Play.Get<AudioSource>("Electricity").isPlaying);
     }

@@ -113,7 +113,7 @@ public class J18_J22_Level2Tests
     public void J21_ice_cubes_icicles_stab_control_and_spikes()
     {
         var p = Level2();
-        Play.AllowFaults = true; // extra nextCube coroutines run past the last cube, as the comment says
+        Play.AllowedFault = "IndexOutOfRangeException: Index was outside the bounds of the array. (IceCubeSequence."; // extra nextCube coroutines run past the last cube, as the comment says
         Engine.Enter(p, Play.Find("IceCubes"));
         Play.Frames(31);
         Assert.Equal(1, Play.Get<IceCubeSequence>("IceCubes").state);

@@ -42,12 +42,13 @@ public class J23_J26_Level3Tests
         Assert.True(Play.Get<ParticleEmitter>("Fountain3").emit);
         Assert.Equal(1, Play.Get<Level3Chase>("Chase01").state);
         Assert.Equal(1, Play.Get<Event_WaterControl>("WaterValve").isFlowing ? 0 : 1);
-        Play.Frames(95); // check set: the cutscene runs through without its moves and puts the player back
-        Assert.False(t.check);
-        Assert.Equal(3, Play.Player.transform.position.x, 3);
-        Play.Frames(300);
+        var facing = Play.Player.transform.eulerAngles.y;
+        var water = Play.Find("Level3Water").transform.position.y;
+        Play.Frames(200); // the restored pose stays the player's: no cutscene replays
+        Assert.Equal(facing, Play.Player.transform.eulerAngles.y, 1);
         Assert.True(Play.Player.GetComponent<CharacterMotor>().canControl);
         Assert.Equal(3, Play.Player.transform.position.x, 3);
+        Assert.True(Play.Find("Level3Water").transform.position.y > water);
     }
 
     [Fact]
@@ -118,11 +119,13 @@ public class J23_J26_Level3Tests
         {
             var p = Level3();
             PlayerPrefs.SetInt("Died", 1);
+            Play.Get<HeatManagement>(name).heatLevel = 30;
             Engine.Enter(p, Play.Find(name));
             Assert.Equal(0, PlayerPrefs.GetInt("Died"));
-            Assert.Equal(65, PlayerPrefs.GetFloat("HeatLevel"));
             Play.Frames(1);
             Assert.Equal(level, Engine.LoadedLevel);
+            Play.Frames(1);
+            Assert.Equal(30, Play.Player.GetComponent<HeatManagement>().heatLevel, 1);
         }
     }
 }

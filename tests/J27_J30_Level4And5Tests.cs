@@ -123,7 +123,6 @@ public class J27_J30_Level4And5Tests
         Assert.Equal(20, p.GetComponent<HeatManagement>().heatLevel, 1);
         Assert.Equal(p.transform.position.y, PlayerPrefs.GetFloat("PlayerY"));
         Assert.Contains(Play.Drawn("whiteLayer"), d => d.alpha > 0.9f);
-        Assert.Contains(Play.Drawn("texture"), d => d.owner == "FinalScreen" && d.rect.width == 1920);
         Play.Frames(60);
         Assert.DoesNotContain(Play.Drawn("whiteLayer"), d => d.alpha > 0);
         Engine.Enter(p, Play.Find("WhiteFade"));

@@ -64,7 +64,7 @@ public class J31_J32_EffectsTests
             if (i > 60) Assert.Equal(glow.enabled ? 1 : 0.5f, c.r);
         }
         Assert.True(glowSeen && glowOff);
-        Assert.Equal(Time.time * 0.1f, Play.Get<Renderer>("WaterfallSheet").material.GetTextureOffset("_MainTex").y, 4);
+        Assert.Equal(Time.time * 0.1f, ((Vector2)((System.Collections.Generic.Dictionary<string, object>)RuntimeServices.GetProperty(Play.Get<Renderer>("WaterfallSheet").material, "props"))["_MainTex_ST"]).y, 4);
         Assert.Equal(DepthTextureMode.Depth, Camera.main.depthTextureMode);
     }
 

@@ -61,7 +61,7 @@ public class DebrisBob : MonoBehaviour
         {
             lower = true;
         }
-        // manager must carry a "Level Four Manager" component, since it is read every frame.
+        // manager must carry a "WaterLevel" component, since it is read every frame.
         if (Boo.Lang.Runtime.RuntimeServices.ToBool(UnityScript.Lang.UnityRuntimeServices.GetProperty((object)manager.GetComponent((string)"WaterLevel"), (string)"lower")))
         {
             lower = true;

@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// The title screen's heat. Once mainmenu sets transition, the screen freezes over (IceScreen_Menu
 /// draws it) for about two seconds, then the chosen option runs: 1 a new game, 2 continue from the
-/// saved level, 4 quit.
+/// saved level (a new game when none is saved), 4 quit.
 /// </summary>
 [Serializable]
 public class HeatManagement_Menu : MonoBehaviour
@@ -30,8 +30,8 @@ public class HeatManagement_Menu : MonoBehaviour
 		}
 		else if (option == 2)
 		{
-			PlayerPrefs.SetInt("Died", 1);
 			string level = PlayerPrefs.GetString("Level");
+			PlayerPrefs.SetInt("Died", level == "" ? 0 : 1);
 			Application.LoadLevel(level == "" ? "Level1Real" : level);
 		}
 		else if (option == 4)

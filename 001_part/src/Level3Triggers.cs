@@ -93,9 +93,8 @@ public class Level3Triggers : MonoBehaviour {
 			gameObject.GetComponent<CharacterMotor>().canControl = true;
 		}
 
-		// The cutscene is driven by one coroutine start per frame once the rise trigger has fired;
-		// with check set (a checkpoint restore) it skips the camera moves.
-		if (doOnce) {
+		// The cutscene is driven by one coroutine start per frame once the rise trigger has fired.
+		if (check == false && doOnce) {
 			StartCoroutine(WaterScene());
 		}
 

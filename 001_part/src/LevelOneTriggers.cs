@@ -113,7 +113,7 @@ public class LevelOneTriggers : MonoBehaviour
 				closed = true;
 				
 				// Tells the door script to slam door one. It relies on the GameController's
-				// component being named "Level One Manager".
+				// component being named "LevelOneDoors".
 				RuntimeServices.SetProperty(GameObject.FindGameObjectWithTag("GameController").GetComponent("LevelOneDoors"), "opening",1);			
 			}
 			

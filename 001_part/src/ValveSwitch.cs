@@ -39,7 +39,7 @@ public class ValveSwitch : MonoBehaviour
 					{
 						RuntimeServices.SetProperty(GameObject.FindGameObjectWithTag("WaterLevel").GetComponent("IcicleStab"), "state",1);
 											
-						// A Level Two Manager state of 0 means the water is running, so the turn
+						// A LevelTwoWater state of 0 means the water is running, so the turn
 						// shuts it off. Any other value turns it back on.
 						if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(GameObject.FindGameObjectWithTag("GameController").GetComponent("LevelTwoWater"), "state"), 0)) 
 						{

@@ -309,13 +309,11 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; } = 1f / 60;
         public static float fixedDeltaTime { get; set; } = 1f / 60;
         public static float timeScale { get; set; } = 1;
-        public static int frameCount => Engine.FrameCount;
     }
 
     public static class Application
     {
         public static int targetFrameRate { get; set; } = -1;
-        public static string loadedLevelName => Engine.LoadedLevel;
         public static void LoadLevel(string name)
         {
             if (Engine.Scenes.ContainsKey(name)) Engine.pendingLoad = name;

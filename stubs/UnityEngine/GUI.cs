@@ -16,9 +16,7 @@ namespace UnityEngine
     public class GUIContent
     {
         public string text;
-        public Texture image;
         public GUIContent(string text) { this.text = text; }
-        public GUIContent(Texture image) { this.image = image; }
     }
 
     public class GUISkin : Object

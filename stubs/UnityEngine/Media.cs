@@ -62,7 +62,7 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool enableEmission = true, playOnAwake = true, loop = true;
+        public bool enableEmission = true, playOnAwake = true;
         public float startDelay;
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = true;
@@ -83,7 +83,7 @@ namespace UnityEngine
     public class AnimationState
     {
         public string name;
-        public float length, time, speed = 1;
+        public float length, time;
         public bool enabled;
         public WrapMode wrapMode;
         public float normalizedTime { get => length > 0 ? time / length : 0; set => time = value * length; }
@@ -94,7 +94,6 @@ namespace UnityEngine
     {
         Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
         readonly List<string> queue = new List<string>();
-        public WrapMode wrapMode;
 
         public void AddClip(AnimationClip clip, string name) =>
             states[name] = new AnimationState { name = name, length = clip.length, wrapMode = clip.wrapMode };
@@ -117,18 +116,16 @@ namespace UnityEngine
         {
             if (mode == QueueMode.PlayNow || !isPlaying) Play(name); else queue.Add(name);
         }
-        public void Stop() { foreach (var s in states.Values) { s.enabled = false; s.time = 0; } queue.Clear(); }
 
         internal void Advance(float dt)
         {
             if (!enabled) return;
             foreach (var s in states.Values.Where(s => s.enabled).ToList())
             {
-                s.time += dt * s.speed;
-                var wrap = s.wrapMode == WrapMode.Default ? wrapMode : s.wrapMode;
+                s.time += dt;
                 if (s.time < s.length) continue;
-                if (wrap == WrapMode.Loop) s.time %= s.length;
-                else if (wrap == WrapMode.ClampForever) s.time = s.length;
+                if (s.wrapMode == WrapMode.Loop) s.time %= s.length;
+                else if (s.wrapMode == WrapMode.ClampForever) s.time = s.length;
                 else
                 {
                     s.enabled = false; s.time = 0;
@@ -161,7 +158,6 @@ namespace UnityEngine
         public void SetColor(string n, Color c) => props[n] = c;
         public Color GetColor(string n) => props.TryGetValue(n, out var v) && v is Color c ? c : Color.white;
         public void SetTextureOffset(string n, Vector2 o) => props[n + "_ST"] = o;
-        public Vector2 GetTextureOffset(string n) => props.TryGetValue(n + "_ST", out var v) && v is Vector2 o ? o : default;
     }
 
     /// <summary>A renderer covers a unit cube around its object, scaled by the transform.</summary>

@@ -10,7 +10,6 @@ using System.Reflection;
 namespace UnityEngine
 {
     public enum Space { World, Self }
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
     public class Object
     {
@@ -70,8 +69,6 @@ namespace UnityEngine
 
         public GameObject gameObject => this;
         public Transform transform => (Transform)components[0];
-        public bool activeSelf => activeSelf_;
-        public bool active { get => activeSelf_; set => SetActive(value); }
         public bool activeInHierarchy => activeSelf_ && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
         public void SetActive(bool value) => activeSelf_ = value;
 
@@ -101,9 +98,6 @@ namespace UnityEngine
             return null;
         }
         public T GetComponentInChildren<T>() where T : Component => (T)GetComponentInChildren(typeof(T));
-
-        public void SendMessage(string method, object value = null, SendMessageOptions o = SendMessageOptions.RequireReceiver) =>
-            Engine.Send(this, method, value == null ? new object[0] : new[] { value });
 
         public static GameObject Find(string name) => Engine.Live().FirstOrDefault(g => g.name == name);
         public static GameObject FindGameObjectWithTag(string tag) => Engine.Live().FirstOrDefault(g => g.tag == tag);
@@ -138,8 +132,6 @@ namespace UnityEngine
         public Component[] GetComponents(Type type) => go.GetComponents(type);
         public Component GetComponentInChildren(Type type) => go.GetComponentInChildren(type);
         public T GetComponentInChildren<T>() where T : Component => go.GetComponentInChildren<T>();
-        public void SendMessage(string method, object value = null, SendMessageOptions o = SendMessageOptions.RequireReceiver) =>
-            go.SendMessage(method, value, o);
 
         public AudioSource audio => go.audio;
         public Collider collider => go.collider;
@@ -176,7 +168,7 @@ namespace UnityEngine
         public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Time.time + time));
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parent_;
         internal readonly List<Transform> children = new List<Transform>();
@@ -202,7 +194,6 @@ namespace UnityEngine
         public int GetChildCount() => children.Count;
         public Transform GetChild(int i) => children[i];
         public void DetachChildren() { foreach (var c in children.ToList()) c.parent = null; }
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         public Vector3 position
         {

@@ -8,7 +8,6 @@ namespace UnityEngine
 {
     public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic }
     public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
     [Flags] public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2 }
 
     public class Collider : Component
@@ -48,13 +47,12 @@ namespace UnityEngine
     {
         public Vector3 center;
         public float radius = 0.5f, height = 2;
-        public bool isGrounded = true;
         internal override Bounds LocalBox => new Bounds(center, new Vector3(radius * 2, height, radius * 2));
     }
 
     public class Rigidbody : Component
     {
-        public float mass = 1, drag;
+        public float mass = 1;
         public Vector3 velocity, centerOfMass;
         public bool isKinematic, useGravity = true, freezeRotation;
         public CollisionDetectionMode collisionDetectionMode;
@@ -62,13 +60,7 @@ namespace UnityEngine
         bool sleeping;
         Vector3 force;
 
-        public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force)
-        {
-            sleeping = false;
-            if (mode == ForceMode.Impulse) velocity += f / mass;
-            else if (mode == ForceMode.VelocityChange) velocity += f;
-            else force += mode == ForceMode.Acceleration ? f * mass : f;
-        }
+        public void AddForce(Vector3 f) { sleeping = false; force += f; }
         public void Sleep() { sleeping = true; velocity = Vector3.zero; }
         public void WakeUp() => sleeping = false;
 
@@ -76,7 +68,6 @@ namespace UnityEngine
         {
             if (isKinematic || sleeping) { force = Vector3.zero; return; }
             velocity += (force / mass + (useGravity ? Physics.gravity : Vector3.zero)) * dt;
-            velocity *= Math.Max(0, 1 - drag * dt);
             force = Vector3.zero;
             transform.position += velocity * dt;
         }
@@ -86,10 +77,7 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public Vector3 point { get; internal set; }
-        public Vector3 normal { get; internal set; }
-        public float distance { get; internal set; }
         public Transform transform => collider ? collider.transform : null;
-        public Rigidbody rigidbody => collider ? collider.attachedRigidbody : null;
     }
 
     public class Collision
@@ -108,13 +96,10 @@ namespace UnityEngine
         public GameObject gameObject => collider.gameObject;
         public Transform transform => collider.transform;
         public Rigidbody rigidbody => collider.attachedRigidbody;
-        public Vector3 point { get; internal set; }
-        public Vector3 normal { get; internal set; }
         public Vector3 moveDirection { get; internal set; }
         public ControllerColliderHit(CharacterController controller, Collider collider, Vector3 moveDirection)
         {
             this.controller = controller; this.collider = collider; this.moveDirection = moveDirection;
-            point = collider.bounds.center; normal = -moveDirection;
         }
     }
 
@@ -144,16 +129,13 @@ namespace UnityEngine
                     if (d >= 0 && d <= best)
                     {
                         best = d;
-                        hit = new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d), normal = -ray.direction };
+                        hit = new RaycastHit { collider = c, point = ray.GetPoint(d) };
                     }
                 }
             return hit.collider != null;
         }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance = float.PositiveInfinity) =>
             Raycast(new Ray(origin, direction), out hit, distance);
-        public static bool Raycast(Vector3 origin, Vector3 direction, float distance = float.PositiveInfinity) =>
-            Raycast(new Ray(origin, direction), out _, distance);
-        public static bool Raycast(Ray ray, float distance = float.PositiveInfinity) => Raycast(ray, out _, distance);
     }
 
     public class Camera : Behaviour

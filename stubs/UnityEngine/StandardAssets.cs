@@ -23,10 +23,12 @@ public class CharacterMotor : MonoBehaviour
     }
 }
 
-/// <summary>Turns its object by the "Mouse X" / "Mouse Y" axes: yaw on an object without a Camera, pitch on a camera.</summary>
+/// <summary>Turns its object by the "Mouse X" / "Mouse Y" axes: yaw on an object without a Camera;
+/// on a camera, its own pitch, written each frame with roll 0.</summary>
 public class MouseLook : MonoBehaviour
 {
     public float sensitivityX = 15, sensitivityY = 15;
+    public float pitch;
 
     void Update()
     {
@@ -34,9 +36,8 @@ public class MouseLook : MonoBehaviour
             transform.Rotate(0, Input.GetAxis("Mouse X") * sensitivityX, 0);
         else
         {
-            var e = transform.localEulerAngles;
-            float pitch = Mathf.Clamp(Mathf.DeltaAngle(0, e.x) - Input.GetAxis("Mouse Y") * sensitivityY, -60, 60);
-            transform.localEulerAngles = new Vector3(pitch, e.y, e.z);
+            pitch = Mathf.Clamp(pitch - Input.GetAxis("Mouse Y") * sensitivityY, -60, 60);
+            transform.localEulerAngles = new Vector3(pitch, transform.localEulerAngles.y, 0);
         }
     }
 }
