@@ -86,7 +86,8 @@ public static class Program
         if (player != null)
         {
             var heat = player.GetComponent<HeatManagement>();
-            Console.WriteLine($"player: heat {heat.heatLevel:F1} (rate {heat.tempState:F2}), fuel {PlayerPrefs.GetInt("Fuel")}, position {player.transform.position}, facing {player.transform.eulerAngles.y:F0}°, looking at {player.GetComponent<RayCaster>().hit.collider?.name ?? "nothing"}");
+            var view = Camera.main.transform.localEulerAngles;
+            Console.WriteLine($"player: heat {heat.heatLevel:F1} (rate {heat.tempState:F2}), fuel {PlayerPrefs.GetInt("Fuel")}, position {player.transform.position}, facing {player.transform.eulerAngles.y:F0}°, view pitch {Mathf.DeltaAngle(0, view.x):F0}° roll {Mathf.DeltaAngle(0, view.z):F0}°, looking at {player.GetComponent<RayCaster>().hit.collider?.name ?? "nothing"}");
         }
         Console.WriteLine("drawn last frame:");
         foreach (var d in Engine.LastGui.Where(d => d.alpha > 0.001f)) Console.WriteLine("  " + d);
