@@ -175,6 +175,11 @@ public static class Scenes
         var waterCold = Obj("WaterCold", waterLevel.transform.position, parent: waterLevel);
         Box(waterCold, new Vector3(6, 2, 6), true);
         Add<HeatChange>(waterCold, h => h.change = -0.15f);
+        var pool = Obj("WaterLevel1b", new Vector3(40, 0, 30));
+        Add<MeshRenderer>(pool).material.SetFloat("_Opacity", 0.18f);
+        Audio(pool, "IcicleCrack");
+        Add<IcicleStab>(pool, i => i.endPos = new Vector3(40, -2, 30));
+        Add<HeatChange>(Obj("WaterCold1b", pool.transform.position, parent: pool), h => h.change = -0.15f);
         var source = Obj("WaterSource", new Vector3(30, 3, 34));
         Add<ParticleEmitter>(source);
         Audio(source, "WaterRunning", 3, true).loop = true;
@@ -188,7 +193,7 @@ public static class Scenes
         Add<Event_WaterControl>(valve, w =>
         {
             w.waterSources = new[] { source }; w.coldAreas = new[] { coldArea }; w.waterSprays = new[] { spray };
-            w.waterLevels = new[] { waterLevel }; w.controlsWaterLevel = true;
+            w.waterLevels = new[] { waterLevel, pool }; w.controlsWaterLevel = true;
         });
 
         var hinge = Obj("DoorHinge", new Vector3(-10, 1, 20));
@@ -246,6 +251,7 @@ public static class Scenes
         var music = Obj("Music", Vector3.zero);
         Audio(music, "Music");
         Add<MusicManager>(music);
+        Trigger("musicTrigger", new Vector3(0, 1, -30), "Untagged");
 
         var sparkRoot = Obj("Sparks", new Vector3(60, 2, 0));
         Add<ParticleSystem>(sparkRoot);
@@ -295,12 +301,12 @@ public static class Scenes
         Add<Event_IceRippleSequntial>(sequence, e =>
         {
             e.frameWaitNumber = 10;
-            e.spawningAreas = new[] { Ripple("RippleB", new Vector3(-40, 1, -34), 0, ice), Ripple("RippleC", new Vector3(-40, 1, -38), 1, ice) };
+            e.spawningAreas = new[] { Ripple("RippleB", new Vector3(-40, 1, -34), 1, ice), Ripple("RippleC", new Vector3(-40, 1, -38), 2, ice) };
         });
         var checkpoint = GameObject.Find("Checkpoint");
         Audio(checkpoint, "IceRumble", 1);
-        Add<Event_IceRippleOnCheckpoint>(checkpoint, e => e.spawningAreas = new[] { Ripple("RippleD", new Vector3(10, 1, 10), 0, ice) });
-        Add<Event_IceRippleValveActivated>(GameObject.Find("WaterValve"), e => e.spawningAreas = new[] { Ripple("RippleE", new Vector3(10, 1, -10), 0, ice) });
+        Add<Event_IceRippleOnCheckpoint>(checkpoint, e => { e.frameWaitNumber = 10; e.spawningAreas = new[] { Ripple("RippleD", new Vector3(10, 1, 10), 1, ice) }; });
+        Add<Event_IceRippleValveActivated>(GameObject.Find("WaterValve"), e => e.spawningAreas = new[] { Ripple("RippleE", new Vector3(10, 1, -10), 1, ice) });
 
         Add<Fire>(Add<Light>(Obj("Campfire", new Vector3(-10, 1, -40))).gameObject, f => { f.maxIntensity = 4; f.maxRange = 10; f.startRange = 5; });
         Add<FlickeringLight>(Add<Light>(Obj("FlickerLamp", new Vector3(-12, 3, -40))).gameObject, f => { f.startRange = 3; f.maxRange = 5; f.maxIntensity = 1; });

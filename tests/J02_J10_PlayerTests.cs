@@ -161,7 +161,8 @@ public class J02_J10_PlayerTests
         Play.Press("e");
         Assert.Equal(65, PlayerPrefs.GetFloat("HeatLevel"));
         Assert.Equal(1, p.GetComponent<HeatManagement>().initialFuel);
-        Assert.Equal(p.transform.rotation.y, PlayerPrefs.GetFloat("PlayerRotY"));
+        Assert.Equal(p.transform.eulerAngles.y, PlayerPrefs.GetFloat("PlayerRotY"));
+        Assert.Equal(Camera.main.transform.eulerAngles.x, PlayerPrefs.GetFloat("PlayerRotX"));
         Assert.Equal("Untagged", Play.Find("Checkpoint").tag);
         Play.Frames(60);
         Assert.Contains(Play.Drawn("save"), d => d.alpha > 0.5f);
@@ -174,28 +175,39 @@ public class J02_J10_PlayerTests
     {
         var p = Play.Level1();
         var ray = p.GetComponent<RayCaster>();
+        Engine.Send(Play.Find("Box"), "OnTriggerEnter", p.collider); // walked through its trigger without taking it
+        Engine.Send(Play.Find("Box"), "OnTriggerExit", p.collider);
         Play.Look("Box");
         Play.Frames(1);
         Assert.Equal("Box", ray.hit.collider.name);
         Play.Press("e");
+        Play.Frames(1); // the next physics step takes the press
         Assert.True(ray.holdingBox);
         Play.Frames(120);
         var carry = Camera.main.cameraToWorldMatrix.MultiplyPoint(new Vector3(0, -0.5f, -4));
         Assert.True((carry - Play.Find("Box").transform.position).magnitude < 0.5f);
         Play.Press("e");
+        Play.Frames(1);
         Assert.False(ray.holdingBox);
         Play.Look("Box");
         Play.Frames(1);
         Play.Press("e");
+        Play.Frames(1);
         Assert.True(ray.holdingBox);
         p.transform.position += new Vector3(0, 0, 20);
         Play.Frames(1);
         Assert.False(ray.holdingBox);
 
+        Play.Find("Pipe").transform.rotation = Quaternion.Euler(0, 180, 0);
+        Camera.main.transform.localRotation = Quaternion.Euler(0, 30, 0); // a view not yet recentred
         Engine.Enter(p, Play.Find("Pipe"));
         Play.Press("mouse0");
         Play.Frames(1);
         Assert.Same(Camera.main.transform, Play.Find("Pipe").transform.parent);
+        var held = Play.Find("Pipe").transform.localEulerAngles; // upright, turned as the view
+        Assert.Equal(0, Mathf.DeltaAngle(0, held.x), 2);
+        Assert.Equal(30, held.y, 2);
+        Assert.Equal(0, Mathf.DeltaAngle(0, held.z), 2);
         Assert.Null(Play.Get<Rigidbody>("PipeBody"));
         Play.Press("mouse1");
         Assert.Null(Play.Find("Pipe").transform.parent);

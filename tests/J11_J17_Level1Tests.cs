@@ -30,6 +30,7 @@ public class J11_J17_Level1Tests
         p = Play.Player;
         Assert.Equal(2, p.transform.position.x);
         Assert.Equal(2, p.transform.position.z);
+        Assert.Equal(45, p.transform.eulerAngles.y, 2); // facing the checkpoint, as when it was lit (openCamera's intro end turns it to 0 next frame)
         Assert.Equal(1350, p.GetComponent<openCamera>().count); // 1349, then this frame's step
         Play.Frames(70);
         Assert.Equal(0, Play.Get<Light>("RoomLight1").intensity);
@@ -105,12 +106,22 @@ public class J11_J17_Level1Tests
         Play.Press("e");
         Play.Frames(100);
         Assert.True(Play.Find("DoorThree").transform.rotation.y <= 0);
+        Input.HoldAxis("3rd", -1, 10); // the pad trigger held: one press
+        Play.Frames(100);
+        Assert.InRange(Play.Find("DoorThree").transform.rotation.y, 0.69f, 0.71f);
     }
 
     [Fact]
     public void J15_lights_out_ceiling_fall_pipe_speakers_music_and_the_level_end()
     {
+        Engine.Sounds.Clear();
         var p = Play.Level1();
+        Play.Frames(60);
+        Assert.Single(Engine.Sounds, "Music: oneA (one shot)");
+        Engine.Enter(Play.Find("Music"), Play.Find("musicTrigger"));
+        Play.Frames(60);
+        Assert.Null(Play.Find("musicTrigger"));
+        Assert.Single(Engine.Sounds, "Music: oneB (one shot)");
         Engine.Enter(p, Play.Find("LightOff"));
         Play.Frames(61);
         Assert.Equal(0, Play.Get<Light>("RoomLight1").intensity);
@@ -131,7 +142,6 @@ public class J11_J17_Level1Tests
         Assert.DoesNotContain("Speaker: SpeakerVoice", Engine.Sounds);
         Play.Frames(2);
         Assert.Contains("Speaker: SpeakerVoice", Engine.Sounds);
-        Assert.Contains("Music: oneA (one shot)", Engine.Sounds);
         Play.ExitsTo("LevelTwo", "Level2A", 42);
     }
 
@@ -140,6 +150,7 @@ public class J11_J17_Level1Tests
     {
         Play.Level1();
         var level = Play.Get<Renderer>("WaterLevel1").material;
+        var pool = Play.Get<Renderer>("WaterLevel1b").material;
         Play.Look("WaterValve");
         Play.Press("e");
         Assert.False(Play.Get<ParticleEmitter>("WaterSource").emit);
@@ -154,9 +165,24 @@ public class J11_J17_Level1Tests
         Assert.True(Play.Get<ParticleEmitter>("WaterSource").emit);
         Assert.Equal(-2.5f, Play.Get<HeatChange>("ColdArea").change);
         Assert.Equal(2, Play.Get<IcicleStab>("WaterLevel1").state);
-        Play.Frames(600);
+        Play.Frames(620);
         Assert.True(level.GetFloat("_Opacity") >= 0.18f);
+        Assert.True(pool.GetFloat("_Opacity") >= 0.18f); // the second pool fills from its own level
         Assert.Equal(-0.15f, Play.Get<HeatChange>("WaterCold").change);
+
+        Play.Press("e");
+        Play.Frames(100);
+        Play.Press("e"); // turned back on while the first pool drains
+        Play.Frames(100);
+        Assert.True(pool.GetFloat("_Opacity") >= 0.18f); // the stopped drain never reaches the second
+        var twin = Scenes.Obj("WaterValve", new Vector3(50, 1.8f, 50)); // another valve of the same name
+        Scenes.Box(twin, Vector3.one);
+        Scenes.Audio(twin, "ValveTurn");
+        var other = Scenes.Add<Event_WaterControl>(twin);
+        Play.Look("WaterValve");
+        Play.Press("e");
+        Assert.True(other.isFlowing);
+        Assert.False(Play.Get<Event_WaterControl>("WaterValve").isFlowing);
     }
 
     [Fact]

@@ -58,6 +58,7 @@ public class J18_J22_Level2Tests
         Play.Frames(1);
         Assert.Equal(0, water.state);
         Assert.True(Play.Get<ParticleEmitter>("Fountain0").emit);
+        Assert.True(Play.Get<ParticleEmitter>("WaterWall1").emit);
         Assert.Equal(-5, Play.Get<HeatChange>("WallCold1").change);
         Play.Frames(80);
         Assert.InRange(Mathf.DeltaAngle(0, wheel.eulerAngles.x), -1, 1);
@@ -86,6 +87,9 @@ public class J18_J22_Level2Tests
         Play.Frames(400);
         Assert.InRange(p.transform.eulerAngles.y, 179.9f, 180.1f);
         Assert.True(p.GetComponent<CharacterMotor>().canControl);
+        Play.Press("escape"); // the finished look-back leaves the pause menu's lock alone
+        Assert.False(p.GetComponent<MouseLook>().enabled);
+        Play.Press("escape");
 
         Play.Press("h");
         Play.Frames(30);
@@ -113,7 +117,6 @@ public class J18_J22_Level2Tests
     public void J21_ice_cubes_icicles_stab_control_and_spikes()
     {
         var p = Level2();
-        Play.AllowedFault = "IndexOutOfRangeException: Index was outside the bounds of the array. (IceCubeSequence."; // extra nextCube coroutines run past the last cube, as the comment says
         Engine.Enter(p, Play.Find("IceCubes"));
         Play.Frames(31);
         Assert.Equal(1, Play.Get<IceCubeSequence>("IceCubes").state);
@@ -135,6 +138,13 @@ public class J18_J22_Level2Tests
         Play.Press("p");
         Play.Frames(50);
         Assert.Equal(4, Play.Find("StabIcicle").transform.position.y, 3); // back up
+        Engine.Sounds.Clear();
+        Play.Press("q"); // stabs again from the top, with its sound
+        Play.Frames(1);
+        Assert.InRange(Play.Find("StabIcicle").transform.position.y, 3.9f, 4);
+        Play.Frames(100);
+        Assert.Equal(1, Play.Find("StabIcicle").transform.position.y, 3);
+        Assert.Contains("StabIcicle: IcicleCrack", Engine.Sounds);
 
         Engine.Enter(p, Play.Find("SpikeTrap"));
         Play.Frames(1);

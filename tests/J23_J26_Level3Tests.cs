@@ -110,6 +110,12 @@ public class J23_J26_Level3Tests
         Play.Frames(62);
         Assert.Equal(1, Play.Get<IcicleStabV2>("TaggedIcicle0").state);
         Assert.Null(Play.Find("IcicleTrap"));
+        Play.Press("p");
+        Play.Frames(50);
+        Assert.Equal(1 - 66, first.position.y, 3); // back down
+        Play.Press("q"); // rises again from the bottom
+        Play.Frames(1);
+        Assert.InRange(first.position.y, 1 - 66, 1 - 65);
     }
 
     [Fact]

@@ -40,6 +40,7 @@ public class J27_J30_Level4And5Tests
         Play.Press("down");
         Play.Press("return");
         Play.Frames(1);
+        Assert.Equal(45, Play.Player.transform.eulerAngles.y, 2); // facing the checkpoint, as when it was lit
         Assert.Equal(2, Play.Get<WaterLevel>("GameController").numValves);
         var debris = Play.Find("Debris0").transform.position.y;
         Play.Frames(210);
@@ -138,5 +139,9 @@ public class J27_J30_Level4And5Tests
         Assert.Contains(Play.Drawn("blackLayer"), d => d.alpha > 0.5f);
         Play.Frames(150);
         Assert.Equal("newTitleNew", Engine.LoadedLevel);
+
+        Play.Start("Level 5", _ => { PlayerPrefs.SetInt("Died", 1); PlayerPrefs.SetFloat("PlayerRotY", 250); });
+        Play.Frames(1);
+        Assert.Equal(250, Play.Player.transform.eulerAngles.y, 2); // a restart faces as saved
     }
 }

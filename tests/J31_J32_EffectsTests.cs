@@ -22,6 +22,7 @@ public class J31_J32_EffectsTests
         Assert.All(Ice("RippleA"), g => Assert.True(g.GetComponent<ParticleSystem>().isPlaying));
 
         Engine.Enter(p, Play.Find("RippleSequence"));
+        Engine.Enter(p, Play.Find("RippleSequence")); // again during the 10-frame wait: one wait still
         Play.Frames(9);
         Assert.False(Play.Get<IceRipple>("RippleB").started);
         Play.Frames(3);
@@ -34,9 +35,13 @@ public class J31_J32_EffectsTests
         Play.Frames(30);
         Play.Look("Checkpoint");
         Assert.False(Play.Get<IceRipple>("RippleD").started);
+        Engine.Sounds.Clear();
         Play.Press("e");
-        Play.Frames(2);
+        Play.Frames(8);
+        Assert.False(Play.Get<IceRipple>("RippleD").started);
+        Play.Frames(4);
         Assert.True(Play.Get<IceRipple>("RippleD").started);
+        Assert.Single(Engine.Sounds, "Checkpoint: IceRumble");
         Play.Look("WaterValve");
         Play.Press("e");
         Play.Frames(2);
@@ -50,20 +55,19 @@ public class J31_J32_EffectsTests
         var fire = Play.Get<Light>("Campfire");
         var lamp = Play.Get<Light>("FlickerLamp");
         var glow = Play.Get<Light>("GlowLamp");
-        bool glowSeen = false, glowOff = false;
-        for (int i = 0; i < 240; i++)
+        int toggles = 0;
+        for (int i = 0, on = 1; i < 240; i++)
         {
             Play.Frames(1);
             Assert.InRange(fire.intensity, 2, 4);
             Assert.InRange(fire.range, 5, 10);
             Assert.InRange(lamp.intensity, 0, 1);
             Assert.InRange(lamp.range, 0, 5);
-            glowSeen |= glow.enabled;
-            glowOff |= !glow.enabled;
+            if (glow.enabled != (on == 1)) { toggles++; on = 1 - on; }
             var c = Play.Get<Renderer>("GlowLamp").materials[1].color;
             if (i > 60) Assert.Equal(glow.enabled ? 1 : 0.5f, c.r);
         }
-        Assert.True(glowSeen && glowOff);
+        Assert.InRange(toggles, 4, 24); // on for 0 to 1 s, off for 0 to 0.2 s, not a flicker every frame
         Assert.Equal(Time.time * 0.1f, ((Vector2)((System.Collections.Generic.Dictionary<string, object>)RuntimeServices.GetProperty(Play.Get<Renderer>("WaterfallSheet").material, "props"))["_MainTex_ST"]).y, 4);
         Assert.Equal(DepthTextureMode.Depth, Camera.main.depthTextureMode);
     }
@@ -81,11 +85,14 @@ public class J31_J32_EffectsTests
         Assert.Equal(0.5f, icy.GetFloat("_icyness"), 3);
 
         Assert.NotNull(Play.Find("SparkleEmber").transform.parent);
+        bool Noise(string s) => s == "CreepyNoise: Whisper" || s == "CreepyNoise: Scrape";
         Engine.Sounds.Clear();
-        Play.Frames(600);
-        Assert.Contains(Engine.Sounds, s => s == "CreepyNoise: Whisper" || s == "CreepyNoise: Scrape");
+        Play.Frames(1200);
+        Assert.InRange(Engine.Sounds.Count(Noise), 0, 2); // a 2% check every 1 to 3 seconds
         Assert.Null(Play.Find("Sparkle"));
         Assert.Null(Play.Find("SparkleEmber").transform.parent);
+        for (int s = 0; s < 1800 && !Engine.Sounds.Any(Noise); s++) Play.Frames(60);
+        Assert.Contains(Engine.Sounds, Noise);
 
         var puddle = Play.Get<InteractiveWater>("Puddle");
         Engine.Enter(Play.Player, puddle.gameObject);

@@ -7,15 +7,11 @@ using UnityEngine;
 /// <summary>Drives the example's scenes for a test: a fresh prefs file, the scene loaded, frames run.</summary>
 public static class Play
 {
-    /// <summary>Set by a test whose job logs a script exception as Unity would: the one log text allowed.</summary>
-    public static string AllowedFault;
-
     public static void Start(string scene, Action<string> prefs = null)
     {
         PlayerPrefs.UseFile(Path.Combine(Path.GetTempPath(), $"test-{Guid.NewGuid():N}.prefs"));
         prefs?.Invoke(scene);
         Time.timeScale = 1;
-        AllowedFault = null;
         Engine.Log.Clear();
         Scenes.Register();
         Engine.Load(scene);
@@ -30,11 +26,11 @@ public static class Play
         return Player;
     }
 
-    /// <summary>Runs frames; a script exception (logged, as Unity does) other than the allowed one fails the test.</summary>
+    /// <summary>Runs frames; a script exception (logged, as Unity does) fails the test.</summary>
     public static void Frames(int n)
     {
         for (int i = 0; i < n; i++) Engine.Step();
-        var fault = Engine.Log.FirstOrDefault(l => l.Contains("Exception:") && (AllowedFault == null || !l.Contains(AllowedFault)));
+        var fault = Engine.Log.FirstOrDefault(l => l.Contains("Exception:"));
         if (fault != null) throw new Xunit.Sdk.XunitException(fault);
     }
     public static void Press(string key, int frames = 1) { Input.Hold(key, frames); Frames(frames); }

@@ -13,7 +13,7 @@ public class CreditsScreen : MonoBehaviour
 	private float alphaGame;
 	private float alphaProd;
 
-	private int state; 
+	public int state; 
 
 	public Texture2D artists;
 	public Texture2D audioCredits;
@@ -45,10 +45,10 @@ public class CreditsScreen : MonoBehaviour
 		    PlayerPrefs.SetFloat ("PlayerX", GameObject.FindGameObjectWithTag ("Player").transform.position.x);
 			PlayerPrefs.SetFloat ("PlayerY", GameObject.FindGameObjectWithTag ("Player").transform.position.y);
 		    PlayerPrefs.SetFloat ("PlayerZ", GameObject.FindGameObjectWithTag ("Player").transform.position.z);
-		    // Only one raw quaternion component is stored, not an angle; restoring it writes that
-		    // component back into the current rotation without renormalising.
-		    PlayerPrefs.SetFloat ("PlayerRotX", Camera.main.transform.rotation.x);
-		    PlayerPrefs.SetFloat ("PlayerRotY", GameObject.FindGameObjectWithTag ("Player").transform.rotation.y);
+		    // The view's pitch and the player's yaw are stored as Euler angles and turned back on a
+		    // restore.
+		    PlayerPrefs.SetFloat ("PlayerRotX", Camera.main.transform.eulerAngles.x);
+		    PlayerPrefs.SetFloat ("PlayerRotY", GameObject.FindGameObjectWithTag ("Player").transform.eulerAngles.y);
 		}
 	    else
 	    {
@@ -56,10 +56,10 @@ public class CreditsScreen : MonoBehaviour
 			GameObject.FindGameObjectWithTag ("Player").transform.position = new Vector3 (PlayerPrefs.GetFloat ("PlayerX"), PlayerPrefs.GetFloat ("PlayerY"), PlayerPrefs.GetFloat ("PlayerZ"));
 			Quaternion temp = GameObject.FindGameObjectWithTag ("Player").transform.rotation;
 			float tempff = PlayerPrefs.GetFloat ("PlayerRotY");
-			temp.y = tempff;
+			temp = Quaternion.Euler (temp.eulerAngles.x, tempff, temp.eulerAngles.z);
 			GameObject.FindGameObjectWithTag ("Player").transform.rotation = temp; 
 			Quaternion temp2 = Camera.main.transform.rotation; 
-			temp2.x = PlayerPrefs.GetFloat ("PlayerRotX");
+			temp2 = Quaternion.Euler (PlayerPrefs.GetFloat ("PlayerRotX"), temp2.eulerAngles.y, temp2.eulerAngles.z);
 			Camera.main.transform.rotation = temp2; 
 		}    
 		((dynamic)GameObject.FindGameObjectWithTag ("Player").GetComponent ("HeatManagement")).heatLevel = PlayerPrefs.GetFloat ("HeatLevel", 65);
@@ -69,7 +69,7 @@ public class CreditsScreen : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Nothing runs until state is 1, which this class never assigns itself.
+	/// Nothing runs until state is 1, which WhiteFadeTrigger sets by name.
 	/// </summary>
 	public virtual void Update ()
 	{

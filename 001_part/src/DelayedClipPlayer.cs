@@ -10,6 +10,7 @@ public class DelayedClipPlayer : MonoBehaviour {
 		// The clip plays once per object; startDelay is in whole seconds.
 		if (!played) {
 			yield return new WaitForSeconds(startDelay);
+			if (played) yield break; // an earlier entry's wait has played it
 			audio.clip = sound;
 			audio.Play();
 			played = true;

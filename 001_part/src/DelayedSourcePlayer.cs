@@ -10,6 +10,7 @@ public class DelayedSourcePlayer : MonoBehaviour {
 		// Plays another object's audio source once, after a delay in seconds.
 		if (!played) {
 			yield return new WaitForSeconds (delay);
+			if (played) yield break; // an earlier entry's wait has played it
 			Obj.audio.Play ();
 			played = true;
 		}

@@ -93,8 +93,8 @@ public class Event_DoorControl : MonoBehaviour
         // Opening accepts joystick button 2, E or a left click; closing accepts only E.
         if (((Input.GetKeyDown(KeyCode.JoystickButton2) || Input.GetKeyDown("e")) || Input.GetMouseButtonDown(0)))
         {
-            // The hit is matched by collider name, so any collider with the same name also counts.
-            if (((this.hit.collider != null && this.hit.collider.name == this.collider.name) && this.isFinished))
+            // Only this valve's own collider counts.
+            if (((this.hit.collider != null && this.hit.collider == this.collider) && this.isFinished))
             {
                 this.isValveRotating = true;
                 this.isFinished = false;
@@ -150,7 +150,7 @@ public class Event_DoorControl : MonoBehaviour
     public virtual void CloseDoorCheck()
     {
         this.hit = this.rayCaster.hit;
-        if ((((Input.GetKeyDown("e") && (this.hit.collider != null)) && this.hit.collider.name == this.collider.name) && this.isFinished))
+        if ((((Input.GetKeyDown("e") && (this.hit.collider != null)) && this.hit.collider == this.collider) && this.isFinished))
         {
             this.isFinished = false;
             this.isDoorClosing = true;
@@ -188,7 +188,7 @@ public class Event_DoorControl : MonoBehaviour
                 this.audio.Stop();
                 this.isFinished = true;
                 this.isClosed = true;
-                this.isDoorSoundPlaying = true;
+                this.isDoorSoundPlaying = false;
                 this.isValveRotating = false;
             }
         }

@@ -63,12 +63,13 @@ public class Event_ElectricalFire : MonoBehaviour{
 	}
 	
 	/// <summary>
-	/// Any collider can start this, with no tag check. The guard only holds once startSparking is
-	/// set, which happens after the startDelay wait.
+	/// Any collider can start this, with no tag check. Entries during the startDelay wait start
+	/// nothing more once the first has set startSparking.
 	/// </summary>
 	public IEnumerator OnTriggerEnter(Collider other) {
 		if(startSparking == false && audio.isPlaying == false) {
 		yield return new WaitForSeconds(startDelay);
+		if(startSparking == true) yield break; // an earlier entry's wait has started it
 		coldArea.SetActive(true);
 		startSparking = true;
 		state = 0;//start the sparking process

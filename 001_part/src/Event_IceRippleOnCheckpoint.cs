@@ -39,7 +39,7 @@ public class Event_IceRippleOnCheckpoint : MonoBehaviour{
 			} else {
 			key = spawningAreas[i].groupNumber;
 			
-			activationGroups.Add(rippleArray);
+			if(rippleArray.length != 0) activationGroups.Add(rippleArray);
 			
 			rippleArray = new Array();
 			rippleArray.Add(spawningAreas[i]);
@@ -70,9 +70,10 @@ public class Event_IceRippleOnCheckpoint : MonoBehaviour{
 	
 	public void Update() {
 		hit = rayCaster.hit;
-// The checkpoint counts as reached once this object has any child.
+// The checkpoint counts as reached once this object has any child. A wait already counting
+// (frameCounter past 0) is not started again.
 if (transform.GetChildCount() != 0 && 
-    started == false &&
+    started == false && frameCounter == 0 &&
 	complete == false )
 {
     StartCoroutine("WaitToStart");

@@ -33,7 +33,7 @@ public class Event_IceRippleSequntial : MonoBehaviour{
 			} else {
 			key = spawningAreas[i].groupNumber;
 			
-			activationGroups.Add(rippleArray);
+			if(rippleArray.length != 0) activationGroups.Add(rippleArray);
 			
 			rippleArray = new Array();
 			rippleArray.Add(spawningAreas[i]);
@@ -47,10 +47,11 @@ public class Event_IceRippleSequntial : MonoBehaviour{
 	}
 	
 /// <summary>
-/// Only the first Player entry starts it. After that, started blocks it.
+/// Only the first Player entry starts it. After that, the running wait (frameCounter past 0) and
+/// then started block it.
 /// </summary>
 public void OnTriggerEnter (Collider other) {
-		if(started == false && other.tag == "Player") {
+		if(started == false && frameCounter == 0 && other.tag == "Player") {
 	StartCoroutine("WaitToStart");
 		}
 	}

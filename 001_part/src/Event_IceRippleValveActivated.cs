@@ -34,7 +34,7 @@ public class Event_IceRippleValveActivated : MonoBehaviour{
 			} else {
 			key = spawningAreas[i].groupNumber;
 			
-			activationGroups.Add(rippleArray);
+			if(rippleArray.length != 0) activationGroups.Add(rippleArray);
 			
 			rippleArray = new Array();
 			rippleArray.Add(spawningAreas[i]);
@@ -63,7 +63,7 @@ public class Event_IceRippleValveActivated : MonoBehaviour{
 	// The valve fires on E or left click, but only while the player's ray is hitting this object's
 	// collider.
 	if(Input.GetKeyDown("e")||Input.GetMouseButtonDown(0)) {
-		if(started == false) {
+		if(started == false && frameCounter == 0) {
 		if(hit.collider == collider && hit.collider != null) {
 	StartCoroutine("WaitToStart");
 		}

@@ -54,9 +54,8 @@ public class Event_WaterControl : MonoBehaviour
 		}
 #endregion
 	
-		// Compares collider names rather than objects, so another collider with the same name also
-		// counts as this valve.
-		if(hit.collider != null && hit.collider.name == collider.name)
+		// Only this valve's own collider counts.
+		if(hit.collider != null && hit.collider == collider)
 		{
 			if(Input.GetKeyDown("e") || Input.GetMouseButtonDown(0) || Input.GetKeyDown(KeyCode.JoystickButton2))
 			{
@@ -129,10 +128,10 @@ public class Event_WaterControl : MonoBehaviour
 			bool killSwitch;
 			for(var y = 0; y < waterLevels.Length; y++)
 			{
-				((IcicleStab)waterLevels[y].GetComponent("IcicleStab")).state = 1;
+				((IcicleStab)waterLevels[y].GetComponent("IcicleStab")).StartStab();
 			
 				temp = waterLevels[y].renderer.material.GetFloat("_Opacity");
-				// Captures the valve state; a new press flips onOff and stops this fade partway.
+				// Captures the valve state; a new press flips onOff and ends this drain partway.
 				killSwitch = onOff;
 				// Lowers opacity by 0.0007 per step down to -0.18, so a full drain from 0.18 takes
 				// about 515 steps, at most one per frame.
@@ -142,7 +141,7 @@ public class Event_WaterControl : MonoBehaviour
 					waterLevels[y].renderer.material.SetFloat("_Opacity", temp);
 					yield return new WaitForSeconds(.0001f);
 					if(killSwitch != onOff)
-						break;
+						yield break;
 				}
 				((HeatChange)waterLevels[y].GetComponentInChildren(typeof(HeatChange))).change = -0.025f;
 			}
@@ -160,9 +159,7 @@ public class Event_WaterControl : MonoBehaviour
 				((IcicleStab)waterLevels[y].GetComponent("IcicleStab")).state = 0;
 				((IcicleStab)waterLevels[y].GetComponent("IcicleStab")).Reset();
 				
-				// The starting opacity is read from the first object tagged WaterLevel, not from
-				// waterLevels[y].
-				temp = GameObject.FindGameObjectWithTag("WaterLevel").renderer.material.GetFloat("_Opacity");
+				temp = waterLevels[y].renderer.material.GetFloat("_Opacity");
 				killSwitch = onOff;
 				// Raises opacity by 0.0007 per step up to 0.18, and each pool fills in turn.
 				while(temp < .18f)
@@ -171,7 +168,7 @@ public class Event_WaterControl : MonoBehaviour
 					waterLevels[y].renderer.material.SetFloat("_Opacity", temp);
 					yield return new WaitForSeconds(.0001f);
 					if(killSwitch != onOff)
-						break;
+						yield break;
 				}
 				((HeatChange)waterLevels[y].GetComponentInChildren(typeof(HeatChange))).change = -0.15f;
 			}

@@ -20,6 +20,8 @@ public class IceCubeSequence : MonoBehaviour
 	public float currIce;
 	public int currIceCube;
 	public float delay;
+	// Set while a nextCube coroutine waits, so only one runs at a time.
+	private bool waitingForCube;
 	
 	public IceCubeSequence ()
 	{
@@ -59,11 +61,11 @@ public class IceCubeSequence : MonoBehaviour
 				}
 				
 			}
-			// This fires every frame while currIce stays above 1, until nextCube resets it after
-			// the wait. Several coroutines can start in that time.
+			// Once currIce passes 1, one nextCube coroutine waits and then resets it.
 			if (!(currIce <= 1) && currIceCube < (((System.Array) (cubes)).Length - 1)) 
 			{
-				StartCoroutine(nextCube());
+				if (!waitingForCube)
+					StartCoroutine(nextCube());
 			} 
 			else 
 			{
@@ -80,7 +82,9 @@ public class IceCubeSequence : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator nextCube ()
 	{
+		waitingForCube = true;
 		yield return new WaitForSeconds(seconds);
+		waitingForCube = false;
 		currIce = 0;
 		currIceCube += 1;
 		object iceValue = UnityRuntimeServices.GetProperty(cubes[currIceCube].GetComponent("HeatChange"), "ice");

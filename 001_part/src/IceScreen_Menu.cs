@@ -273,7 +273,7 @@ public class IceScreen_Menu : MonoBehaviour
 			}
 			else if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", heatLevel, 30)))
 			{
-				if (!(iceFourAlpha > guiAlpha))
+				if (!(iceFourAlpha >= guiAlpha))
 				{
 					iceFourAlpha += 0.01f;
 				}

@@ -45,7 +45,7 @@ public class Level2Triggers : MonoBehaviour {
 			FadeToBlack();
 		}
 		// While lookBack stays 1, a new LookBack coroutine starts every frame; each one advances
-		// lbState by one step, so the sequence is driven per frame.
+		// lbState by one step, so the sequence is driven per frame. The end sets lookBack to 2.
 		if (lookBack==1) {
 			StartCoroutine(LookBack());
 		}
@@ -139,6 +139,8 @@ public class Level2Triggers : MonoBehaviour {
 			Camera.main.GetComponent<MouseLook>().enabled = false;
 			gameObject.GetComponent<CharacterMotor>().canControl = false;
 			yield return new WaitForSeconds(2f);
+			// The passes that started during the wait end here once the first has moved on.
+			if (lbState != 0) yield break;
 			lbState = 1;
 		}
 
@@ -155,6 +157,7 @@ public class Level2Triggers : MonoBehaviour {
 
 		if (lbState == 2) {
 			yield return new WaitForSeconds(2f);
+			if (lbState != 2) yield break;
 			lbState = 3;
 		}
 
@@ -174,6 +177,7 @@ public class Level2Triggers : MonoBehaviour {
 			GetComponent<MouseLook>().enabled = true;
 			Camera.main.GetComponent<MouseLook>().enabled = true;
 			gameObject.GetComponent<CharacterMotor>().canControl = true;
+			lookBack = 2;
 		}
 	}
 

@@ -14,8 +14,8 @@ public class Level3Manager : MonoBehaviour {
 			PlayerPrefs.SetFloat("PlayerX", GameObject.FindGameObjectWithTag("Player").transform.position.x);
 			PlayerPrefs.SetFloat("PlayerY", GameObject.FindGameObjectWithTag("Player").transform.position.y);
 			PlayerPrefs.SetFloat("PlayerZ", GameObject.FindGameObjectWithTag("Player").transform.position.z);
-			PlayerPrefs.SetFloat("PlayerRotX", Camera.main.transform.rotation.x);
-			PlayerPrefs.SetFloat("PlayerRotY", GameObject.FindGameObjectWithTag("Player").transform.rotation.y);
+			PlayerPrefs.SetFloat("PlayerRotX", Camera.main.transform.eulerAngles.x);
+			PlayerPrefs.SetFloat("PlayerRotY", GameObject.FindGameObjectWithTag("Player").transform.eulerAngles.y);
 			GameObject.FindGameObjectWithTag("GameController").GetComponent<checkpoint>().Reset();
 		}
 		else {
@@ -23,13 +23,12 @@ public class Level3Manager : MonoBehaviour {
 			GameObject.FindGameObjectWithTag("Player").transform.position = new Vector3(PlayerPrefs.GetFloat("PlayerX"),PlayerPrefs.GetFloat("PlayerY"),PlayerPrefs.GetFloat("PlayerZ"));
 			float temp3 = PlayerPrefs.GetFloat("PlayerRotY");
 			Quaternion tempV3 = GameObject.FindGameObjectWithTag("Player").transform.rotation;
-			// Only one quaternion component is overwritten, not an Euler angle, and the quaternion
-			// is not renormalised.
-			tempV3.y = temp3;
+			// Only the yaw is replaced; pitch and roll stay.
+			tempV3 = Quaternion.Euler(tempV3.eulerAngles.x, temp3, tempV3.eulerAngles.z);
 			GameObject.FindGameObjectWithTag("Player").transform.rotation = tempV3;
 			float temp4 = PlayerPrefs.GetFloat("PlayerRotX");
 			Quaternion camV3 = Camera.main.transform.rotation;
-			camV3.x = temp4;
+			camV3 = Quaternion.Euler(temp4, camV3.eulerAngles.y, camV3.eulerAngles.z);
 			Camera.main.transform.rotation = camV3;
 		}
 		// Uses the carried-over heat, or 65 when none was saved, then resets the stored value to

@@ -213,7 +213,8 @@ public class Level3Triggers : MonoBehaviour {
 		}
 		if (chaseState == 1) {
 			speed++;
-			waterMusic.Play();
+			if (!waterMusic.isPlaying)
+				waterMusic.Play();
 			if (check == false) {
 				var angle = Mathf.MoveTowardsAngle(transform.eulerAngles.y, 85, speed*3*Time.deltaTime);
 				transform.eulerAngles = new Vector3(0, angle, 0);
@@ -251,6 +252,8 @@ public class Level3Triggers : MonoBehaviour {
 			// that view.
 			if (transform.rotation.x >= 0.473f || check == true) {
 				yield return new WaitForSeconds(0.5f);
+				// The passes that started during the pause end here once the first has moved on.
+				if (chaseState != 3) yield break;
 				chaseState = 4;
 				speed = 0;
 			}
@@ -300,11 +303,11 @@ public class Level3Triggers : MonoBehaviour {
 				GameObject.FindGameObjectWithTag("Player").transform.position = new Vector3(PlayerPrefs.GetFloat("PlayerX"),PlayerPrefs.GetFloat("PlayerY"),PlayerPrefs.GetFloat("PlayerZ"));
 				float temp3 = PlayerPrefs.GetFloat("PlayerRotY");
 				Quaternion tempV3 = GameObject.FindGameObjectWithTag("Player").transform.rotation;
-				tempV3.y = temp3;
+				tempV3 = Quaternion.Euler(tempV3.eulerAngles.x, temp3, tempV3.eulerAngles.z);
 				GameObject.FindGameObjectWithTag("Player").transform.rotation = tempV3;
 				float temp4 = PlayerPrefs.GetFloat("PlayerRotX");
 				Quaternion camV3 = Camera.main.transform.rotation;
-				camV3.x = temp4;
+				camV3 = Quaternion.Euler(temp4, camV3.eulerAngles.y, camV3.eulerAngles.z);
 				Camera.main.transform.rotation = camV3;
 			}
 			check = false;

@@ -39,10 +39,10 @@ public class LevelOneDoors : MonoBehaviour
 			PlayerPrefs.SetFloat("PlayerX", GameObject.FindGameObjectWithTag("Player").transform.position.x);
 			PlayerPrefs.SetFloat("PlayerY", GameObject.FindGameObjectWithTag("Player").transform.position.y);
 			PlayerPrefs.SetFloat("PlayerZ", GameObject.FindGameObjectWithTag("Player").transform.position.z);
-			// Stores the raw quaternion x and y components, not Euler angles. The restore branch
-			// writes them back into the same components.
-			PlayerPrefs.SetFloat("PlayerRotX", Camera.main.transform.rotation.x);
-			PlayerPrefs.SetFloat("PlayerRotY", GameObject.FindGameObjectWithTag("Player").transform.rotation.y);
+			// Stores the camera's pitch and the player's yaw as Euler angles. The restore branch
+			// turns them back.
+			PlayerPrefs.SetFloat("PlayerRotX", Camera.main.transform.eulerAngles.x);
+			PlayerPrefs.SetFloat("PlayerRotY", GameObject.FindGameObjectWithTag("Player").transform.eulerAngles.y);
 		
 			UnityRuntimeServices.Invoke(GameObject.FindGameObjectWithTag("GameController").GetComponent("checkpoint"), "Reset", new Object[0], typeof(MonoBehaviour));
 		}
@@ -54,12 +54,12 @@ public class LevelOneDoors : MonoBehaviour
 			GameObject.FindGameObjectWithTag("Player").transform.position = new Vector3(PlayerPrefs.GetFloat("PlayerX"), PlayerPrefs.GetFloat("PlayerY"), PlayerPrefs.GetFloat("PlayerZ"));
 			float savedRotY = PlayerPrefs.GetFloat("PlayerRotY");
 			Quaternion playerRotation = GameObject.FindGameObjectWithTag("Player").transform.rotation;
-			playerRotation.y = savedRotY;
+			playerRotation = Quaternion.Euler(playerRotation.eulerAngles.x, savedRotY, playerRotation.eulerAngles.z);
 			GameObject.FindGameObjectWithTag("Player").transform.rotation = playerRotation;
 			
 			float savedRotX = PlayerPrefs.GetFloat("PlayerRotX");
 			Quaternion cameraRotation = Camera.main.transform.rotation;
-			cameraRotation.x = savedRotX;
+			cameraRotation = Quaternion.Euler(savedRotX, cameraRotation.eulerAngles.y, cameraRotation.eulerAngles.z);
 			Camera.main.transform.rotation = cameraRotation;
 			
 			// Only a respawn sets openCamera's count to 1349.

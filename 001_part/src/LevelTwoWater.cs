@@ -33,8 +33,8 @@ public class LevelTwoWater : MonoBehaviour
 			PlayerPrefs.SetFloat("PlayerX", GameObject.FindGameObjectWithTag("Player").transform.position.x);
 			PlayerPrefs.SetFloat("PlayerY", GameObject.FindGameObjectWithTag("Player").transform.position.y);
 			PlayerPrefs.SetFloat("PlayerZ", GameObject.FindGameObjectWithTag("Player").transform.position.z);
-			PlayerPrefs.SetFloat("PlayerRotX", Camera.main.transform.rotation.x);
-			PlayerPrefs.SetFloat("PlayerRotY", GameObject.FindGameObjectWithTag("Player").transform.rotation.y);
+			PlayerPrefs.SetFloat("PlayerRotX", Camera.main.transform.eulerAngles.x);
+			PlayerPrefs.SetFloat("PlayerRotY", GameObject.FindGameObjectWithTag("Player").transform.eulerAngles.y);
 		
 			UnityRuntimeServices.Invoke(GameObject.FindGameObjectWithTag("GameController").GetComponent("checkpoint"), "Reset", new Object[0], typeof(MonoBehaviour));
 		}
@@ -45,12 +45,12 @@ public class LevelTwoWater : MonoBehaviour
 			GameObject.FindGameObjectWithTag("Player").transform.position = new Vector3(PlayerPrefs.GetFloat("PlayerX"), PlayerPrefs.GetFloat("PlayerY"), PlayerPrefs.GetFloat("PlayerZ"));
 			float savedRotY = PlayerPrefs.GetFloat("PlayerRotY");
 			Quaternion playerRotation = GameObject.FindGameObjectWithTag("Player").transform.rotation;
-			playerRotation.y = savedRotY;
+			playerRotation = Quaternion.Euler(playerRotation.eulerAngles.x, savedRotY, playerRotation.eulerAngles.z);
 			GameObject.FindGameObjectWithTag("Player").transform.rotation = playerRotation;
 			
 			float savedRotX = PlayerPrefs.GetFloat("PlayerRotX");
 			Quaternion cameraRotation = Camera.main.transform.rotation;
-			cameraRotation.x = savedRotX;
+			cameraRotation = Quaternion.Euler(savedRotX, cameraRotation.eulerAngles.y, cameraRotation.eulerAngles.z);
 			Camera.main.transform.rotation = cameraRotation;
 			
 		}
@@ -94,7 +94,7 @@ public class LevelTwoWater : MonoBehaviour
 			state = 0;
 			
 			for (int x = 0; x < (((System.Array) (waterWalls)).Length); x++)
-				waterWalls[x].particleEmitter.emit = false;
+				waterWalls[x].particleEmitter.emit = true;
 			
 			for (int x = 0; x < (((System.Array) (coldAreas)).Length); x++)
 				RuntimeServices.SetProperty(coldAreas[x].GetComponent("HeatChange"), "change", -5);

@@ -169,13 +169,13 @@ public class Lighter : MonoBehaviour
                         raycastHit.collider.gameObject.tag = "Untagged";
                         PlayerPrefs.SetInt("Fuel", PlayerPrefs.GetInt("Fuel") - 1);
                         ((PlayerEvents) GameObject.FindGameObjectWithTag("Player").GetComponent("PlayerEvents")).visibleFuel = 50;
-                        // The save stores position, quaternion x components and a heat of 65, and
+                        // The save stores position, view pitch and yaw and a heat of 65, and
                         // resets initialFuel to the remaining fuel before LevelSave runs.
                         PlayerPrefs.SetFloat("PlayerX", GameObject.FindGameObjectWithTag("Player").transform.position.x);
                         PlayerPrefs.SetFloat("PlayerY", GameObject.FindGameObjectWithTag("Player").transform.position.y);
                         PlayerPrefs.SetFloat("PlayerZ", GameObject.FindGameObjectWithTag("Player").transform.position.z);
-                        PlayerPrefs.SetFloat("PlayerRotX", Camera.main.transform.rotation.x);
-                        PlayerPrefs.SetFloat("PlayerRotY", GameObject.FindGameObjectWithTag("Player").transform.rotation.y);
+                        PlayerPrefs.SetFloat("PlayerRotX", Camera.main.transform.eulerAngles.x);
+                        PlayerPrefs.SetFloat("PlayerRotY", GameObject.FindGameObjectWithTag("Player").transform.eulerAngles.y);
                         saved = true;
                         ((HeatManagement) GameObject.FindGameObjectWithTag("Player").GetComponent("HeatManagement")).initialFuel = PlayerPrefs.GetInt("Fuel");
                         PlayerPrefs.SetFloat("HeatLevel", 65);

@@ -30,6 +30,8 @@ public class MoveableObject : UnityEngine.MonoBehaviour
 	public  System.Boolean   isPickedUp                               =  false                                      ;                    
 	private  UnityEngine.GameObject   playerController                                                             ;    
 	public  UnityEngine.GameObject   lighter                                                                       ;    
+	// A use press seen in Update, kept for the next physics step.
+	private  System.Boolean   usePressed                                                                           ;                    
 	public   virtual   void   Start ()    
 	{
 		// Both flags start false, so the first press on a box always takes the pick-up branch and
@@ -52,7 +54,9 @@ public class MoveableObject : UnityEngine.MonoBehaviour
 		rigidbody.centerOfMass                                        =  new UnityEngine.Vector3(0,-(2),0)          ;    
 		// The trigger child is built at the box's pose and sized by the box's local scale.
 		// OnTriggerEnter and OnTriggerExit use it to tell whether the player overlaps the box.
-		UnityEngine.GameObject   triggerBox                           =  UnityEngine.Object.Instantiate ( new UnityEngine.GameObject ( gameObject.name + "PlayerTrigger" ),this.transform.position,UnityEngine.Quaternion.Euler(this.transform.eulerAngles) ) as UnityEngine.GameObject ;    
+		UnityEngine.GameObject   triggerBox                           =  new UnityEngine.GameObject ( gameObject.name + "PlayerTrigger" ) ;    
+		triggerBox.transform.position                                 =  this.transform.position ;                    
+		triggerBox.transform.rotation                                 =  UnityEngine.Quaternion.Euler(this.transform.eulerAngles) ;                    
 		triggerBox.transform.parent                                   =  this.transform ;                    
 		triggerBox.AddComponent ( typeof(UnityEngine.BoxCollider) ) ;    
 		triggerBox.collider.isTrigger                                 =  true                                       ;                    
@@ -76,9 +80,9 @@ public class MoveableObject : UnityEngine.MonoBehaviour
 	}
 	public   virtual   void   FixedUpdate ()    
 	{
-		// Input is polled in FixedUpdate, where GetKeyDown can be missed or read twice when the
-		// physics rate differs from the frame rate.
-		if ( UnityEngine.Input.GetKeyDown ( UnityEngine.KeyCode.JoystickButton2 ) || UnityEngine.Input.GetKeyDown ( "e" ) || UnityEngine.Input.GetMouseButtonDown ( 0 ) )    
+		// Update records the press, so each one is handled by exactly one physics step whatever
+		// the frame rate.
+		if ( usePressed )    
 		{
 			// A box is picked up only if the ray hits this collider, the player holds nothing
 			// else, and this box is not already held. The shared holdingBox flag keeps the player
@@ -101,7 +105,7 @@ public class MoveableObject : UnityEngine.MonoBehaviour
 			{
 				// This repeats the outer input test, so it is always true here. The drop needs all
 				// three held flags set.
-				if ( UnityEngine.Input.GetKeyDown ( UnityEngine.KeyCode.JoystickButton2 ) || UnityEngine.Input.GetKeyDown ( "e" ) || UnityEngine.Input.GetMouseButtonDown ( 0 ) )    
+				if ( usePressed )    
 				{
 					if ( Boo.Lang.Runtime.RuntimeServices.ToBool ( UnityScript.Lang.UnityRuntimeServices.GetProperty ( rayCaster, "holdingBox" ) ) && canBeSetDown && isPickedUp )    
 					{
@@ -119,6 +123,7 @@ public class MoveableObject : UnityEngine.MonoBehaviour
 				}
 			}
 		}
+		usePressed                                                        =  false                                      ;                    
 		// Carry point: 4 units in front of the camera and 0.5 below its centre.
 		// cameraToWorldMatrix looks down -z, which is why z is -4.
 		if ( isPickedUp )    
@@ -179,10 +184,12 @@ public class MoveableObject : UnityEngine.MonoBehaviour
 	public   virtual   IEnumerator   OnTriggerExit ( UnityEngine.Collider other )    
 	{
 		yield return new UnityEngine.WaitForFixedUpdate (  ) ;        
-		if ( other.tag  ==  "Player" )    
+		if ( other.tag  ==  "Player" && isPickedUp )    
 			canBeSetDown                                              =  true                                       ;                    
 	}
 	public   virtual   void   Update ()    
 	{
+		if ( UnityEngine.Input.GetKeyDown ( UnityEngine.KeyCode.JoystickButton2 ) || UnityEngine.Input.GetKeyDown ( "e" ) || UnityEngine.Input.GetMouseButtonDown ( 0 ) )    
+			usePressed                                                    =  true                                       ;                    
 	}
 }

@@ -9,13 +9,14 @@ public class MusicManager : UnityEngine.MonoBehaviour
 	public  UnityEngine.AudioClip   oneC                                                                           ;    
 	public  UnityEngine.AudioClip   twoA                                                                           ;    
 	private  System.Int32   state                                                                                  ;                    
+	// The state whose clip has been started, so each clip plays once.
+	private  System.Int32   playedState                                      =  -1                                         ;                    
 	public   virtual   void   Start ()    
 	{
 	}
 	public   virtual   void   Update ()    
 	{
-		// This runs every frame, so LevelOne starts a new one-shot of oneA on every frame the
-		// level is "Level1Real".
+		// This runs every frame; LevelOne starts each state's clip once.
 		if ( UnityEngine.PlayerPrefs.GetString ( "Level" )  ==  "Level1Real" )    
 			LevelOne () ;        
 		if ( UnityEngine.PlayerPrefs.GetString ( "Level" )  ==  "Level2Real" )    
@@ -23,15 +24,17 @@ public class MusicManager : UnityEngine.MonoBehaviour
 		}
 	}
 	/// <summary>
-	/// state is never assigned in this class, so it stays 0 and oneB and oneC do not play from
-	/// here.
+	/// Each music trigger moves state on: oneA, then oneB, then oneC, each played once.
 	/// </summary>
 	public   virtual   void   LevelOne ()    
 	{
+		if ( playedState  ==  state )    
+			return ;        
+		playedState                                                   =  state                                      ;                    
 		this.audio.volume                                             =  0.1f                                       ;                    
-		this.audio.PlayOneShot ( oneA ) ;        
 		if ( state  ==  0 )    
 		{
+			this.audio.PlayOneShot ( oneA ) ;        
 		}
 		if ( state  ==  1 )    
 			this.audio.PlayOneShot ( oneB ) ;        
@@ -46,6 +49,9 @@ public class MusicManager : UnityEngine.MonoBehaviour
 	public   virtual   void   OnTriggerEnter ( UnityEngine.Collider collision )    
 	{
 		if ( collision.gameObject.name  ==  "musicTrigger" )    
+		{
 			UnityEngine.Object.Destroy ( collision.gameObject ) ;        
+			state++                                                                                                     ;                    
+		}
 	}
 }

@@ -95,11 +95,11 @@ public class Narrative_Event : UnityEngine.MonoBehaviour
 				pause                                                 =  false                                      ;                    
 				isDisplayed                                           =  false                                      ;                    
 				UnityEngine.Time.timeScale                            =  1                                          ;                    
-				// The back button re-enables MouseLook on this object and on cam, not on the
-				// player and the cameras that Update disabled. cam is never assigned in this
-				// class.
-				GetComponent<MouseLook>().enabled                     =  true                                       ;                    
-				cam.GetComponent<MouseLook>().enabled                 =  true                                       ;                    
+				// The back button re-enables MouseLook on the player and the cameras that Update
+				// disabled.
+				playerController.GetComponent<MouseLook>().enabled    =  true                                       ;                    
+				UnityEngine.Camera.mainCamera.GetComponent<MouseLook>().enabled  =  true                            ;                    
+				UnityEngine.Camera.allCameras[1].GetComponent<MouseLook>().enabled  =  true                         ;                    
 				UnityEngine.Screen.showCursor                         =  false                                      ;                    
 			}
 		}

@@ -33,15 +33,15 @@ public class PlayerEvents : MonoBehaviour {
 				// Parenting to the camera makes the object follow the view; the rotation and
 				// position set below are then relative to the camera.
 				hit.transform.parent = Camera.main.transform;
-				Quaternion rotation = hit.transform.localRotation;
+				Vector3 rotation = hit.transform.localEulerAngles;
 				rotation.x = 0;
-				hit.transform.localRotation = rotation;
-				rotation = hit.transform.localRotation;
-				rotation.y = Camera.main.transform.localRotation.y;
-				hit.transform.localRotation = rotation;
-				rotation = hit.transform.localRotation;
+				hit.transform.localEulerAngles = rotation;
+				rotation = hit.transform.localEulerAngles;
+				rotation.y = Camera.main.transform.localEulerAngles.y;
+				hit.transform.localEulerAngles = rotation;
+				rotation = hit.transform.localEulerAngles;
 				rotation.z = 0;
-				hit.transform.localRotation = rotation;
+				hit.transform.localEulerAngles = rotation;
 				Vector3 position = hit.transform.localPosition;
 				position.x = Camera.main.transform.localPosition.x + 0.8f;
 				hit.transform.localPosition = position;

@@ -11,6 +11,7 @@ public class SpeakerAudio : MonoBehaviour {
 	{
 		if (!played) { // Once played, it won't play again
 			yield return new WaitForSeconds (startDelay);
+			if (played) yield break; // left, or already played by another entry, during the delay
 			// The light turns green when playback starts.
 			speakerLight.light.color = Color.green;
 			audio.clip = sound;

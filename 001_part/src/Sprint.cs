@@ -49,15 +49,16 @@ public class Sprint : MonoBehaviour {
 			else
 			{
 				// An empty bar locks sprint until stamina recovers to recoverLevel, at 0.1 per
-				// frame: 100 frames from 0 to 10.
+				// frame: 100 frames from 0 to 10. The view narrows back to 60 whether or not the
+				// bar is full.
 				if(stamina <= 0)
 				canSprint = false;
 				else if(stamina < maxStamina)
 				{
 					stamina += 0.2f;
-					if(fov > 60)
-					fov -= 1;
 				}
+				if(fov > 60)
+				fov -= 1;
 			}
 		}
 		else if(!canSprint && stamina < recoverLevel)

@@ -13,6 +13,9 @@ public class SwitchController : MonoBehaviour
 	
 	public GameObject valve;
 	
+	// Set while the "3rd" axis is pressed, so holding it counts as one press.
+	private bool axisHeld;
+	
 	public SwitchController ()
 	{
 		leverOneOn = true;
@@ -28,7 +31,7 @@ public class SwitchController : MonoBehaviour
 	/// </summary>
 	public virtual void Update ()
 	{
-	    if (Input.GetKeyDown ("e") || Input.GetMouseButtonDown (0)  || Input.GetKeyDown (KeyCode.JoystickButton2) || Input.GetAxis ("3rd") < 0)
+	    if (Input.GetKeyDown ("e") || Input.GetMouseButtonDown (0)  || Input.GetKeyDown (KeyCode.JoystickButton2) || Input.GetAxis ("3rd") < 0 && !axisHeld)
 	    {
 			Ray ray = Camera.main.ScreenPointToRay (new Vector3 (Screen.width/2, Screen.height/2, 0));
 			RaycastHit hit = new RaycastHit ();
@@ -63,6 +66,7 @@ public class SwitchController : MonoBehaviour
 			    }
 		    }
 	    }
+	    axisHeld = Input.GetAxis ("3rd") < 0;
 	    // State 1 rotates the lever 1 degree per frame for 80 frames; state 4 undoes the same 80
 	    // degrees.
 	    if (frames > 0)

@@ -35,7 +35,8 @@ public class ValveSwitch : MonoBehaviour
 				
 					MonoBehaviour.print(raycastHit.collider.gameObject.name);
 				
-					if (raycastHit.collider.gameObject.name == "Switch01") 
+					// A press while the valve still turns is ignored, as SwitchController does.
+					if (raycastHit.collider.gameObject.name == "Switch01" && frames == 0) 
 					{
 						RuntimeServices.SetProperty(GameObject.FindGameObjectWithTag("WaterLevel").GetComponent("IcicleStab"), "state",1);
 											

@@ -33,8 +33,8 @@ public class WaterLevel : MonoBehaviour
 		    PlayerPrefs.SetFloat ("PlayerX", GameObject.FindGameObjectWithTag ("Player").transform.position.x);
 			PlayerPrefs.SetFloat ("PlayerY", GameObject.FindGameObjectWithTag ("Player").transform.position.y);
 		    PlayerPrefs.SetFloat ("PlayerZ", GameObject.FindGameObjectWithTag ("Player").transform.position.z);
-		    PlayerPrefs.SetFloat ("PlayerRotX", Camera.main.transform.rotation.x);
-		    PlayerPrefs.SetFloat ("PlayerRotY", GameObject.FindGameObjectWithTag ("Player").transform.rotation.y);
+		    PlayerPrefs.SetFloat ("PlayerRotX", Camera.main.transform.eulerAngles.x);
+		    PlayerPrefs.SetFloat ("PlayerRotY", GameObject.FindGameObjectWithTag ("Player").transform.eulerAngles.y);
 			((dynamic)GameObject.FindGameObjectWithTag ("GameController").GetComponent ("checkpoint")).Reset ();
 		}
 	    else
@@ -43,10 +43,10 @@ public class WaterLevel : MonoBehaviour
 			GameObject.FindGameObjectWithTag ("Player").transform.position = new Vector3 (PlayerPrefs.GetFloat ("PlayerX"), PlayerPrefs.GetFloat ("PlayerY"), PlayerPrefs.GetFloat ("PlayerZ"));
 			Quaternion temp = GameObject.FindGameObjectWithTag ("Player").transform.rotation;
 			float tempff = PlayerPrefs.GetFloat ("PlayerRotY");
-			temp.y = tempff;
+			temp = Quaternion.Euler (temp.eulerAngles.x, tempff, temp.eulerAngles.z);
 			GameObject.FindGameObjectWithTag ("Player").transform.rotation = temp;
 			Quaternion temp2 = Camera.main.transform.rotation; 
-			temp2.x = PlayerPrefs.GetFloat ("PlayerRotX");
+			temp2 = Quaternion.Euler (PlayerPrefs.GetFloat ("PlayerRotX"), temp2.eulerAngles.y, temp2.eulerAngles.z);
 			Camera.main.transform.rotation = temp2;
 		}
 		((dynamic)GameObject.FindGameObjectWithTag ("Player").GetComponent ("HeatManagement")).heatLevel = PlayerPrefs.GetFloat ("HeatLevel", 65);

@@ -6,7 +6,7 @@ public class glowFlicker : MonoBehaviour
 {
 	public float timeOn;
 	public float timeOff;
-	private int changeTime;
+	private float changeTime;
 	
 	public glowFlicker ()
 	{
@@ -17,9 +17,9 @@ public class glowFlicker : MonoBehaviour
 	public virtual void Start()
 	{
 		((Light)this.GetComponent(typeof(Light))).enabled = true;
-		// The next toggle time is truncated to whole seconds by the int cast. With timeOn 0.5 and
-		// Time.time 3.2, the sum is 3.2 + 0.5 + r with r in [-0.5, 0.5], which lands on 3 or 4.
-		changeTime = (int)((Time.time + timeOn) + UnityEngine.Random.Range(-1 * timeOn, timeOn));
+		// The next toggle comes timeOn seconds later, give or take up to timeOn: with timeOn 0.5 and
+		// Time.time 3.2 it lands between 3.2 and 4.2.
+		changeTime = (Time.time + timeOn) + UnityEngine.Random.Range(-1 * timeOn, timeOn);
 	}
 	
 	public virtual void Update()
@@ -32,14 +32,13 @@ public class glowFlicker : MonoBehaviour
 				// Materials[1] is the glow material, so the renderer needs at least two materials.
 				// Its color follows the light: white when on, gray when off.
 				this.gameObject.renderer.materials[1].color = Color.white;
-				changeTime = (int)((Time.time + timeOn) + UnityEngine.Random.Range(-1 * timeOn, timeOn));
+				changeTime = (Time.time + timeOn) + UnityEngine.Random.Range(-1 * timeOn, timeOn);
 			}
 			else
 			{
 				this.gameObject.renderer.materials[1].color = Color.gray;
-				// timeOff 0.1 plus a jitter of at most 0.1 is lost to the int cast, so off periods
-				// usually end on the next frame after the whole second passes.
-				changeTime = (int)((Time.time + timeOff) + UnityEngine.Random.Range(-1 * timeOff, timeOff));
+				// Off periods last timeOff, give or take up to timeOff: 0 to 0.2 s by default.
+				changeTime = (Time.time + timeOff) + UnityEngine.Random.Range(-1 * timeOff, timeOff);
 			}
 		}
 	}

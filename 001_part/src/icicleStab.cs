@@ -48,7 +48,7 @@ public class IcicleStab : MonoBehaviour
 		}
 		
 		if (Input.GetKeyDown (KeyCode.I))
-			state = 1;
+			StartStab ();
 		
 		if (Input.GetKeyDown ("p"))
 			Reset ();
@@ -60,6 +60,9 @@ public class IcicleStab : MonoBehaviour
 	{
 	    startTime = Time.time;
 		state = 1;
+		// A new stab starts from the top, with its sound, after a Reset has brought it back.
+		percent = 0;
+		played = false;
 	}
 	
 	public virtual void Reset ()

@@ -49,7 +49,7 @@ public class IcicleStabV2 : MonoBehaviour
 		}
 		
 		if (Input.GetKeyDown (KeyCode.I))
-			state = 1;
+			StartStab ();
 		
 		if (Input.GetKeyDown ("p"))
 			Reset ();
@@ -61,6 +61,9 @@ public class IcicleStabV2 : MonoBehaviour
 	{
 	    startTime = Time.time;
 		state = 1;
+		// A new stab starts from the top, with its sound, after a Reset has brought it back.
+		percent = 0;
+		played = false;
 	}
 	
 	public virtual void Reset ()

@@ -72,6 +72,7 @@ public class optionsmenu : MonoBehaviour
         oldResolution.width = Screen.width;
         oldResolution.height = Screen.height;
         oldAniostropicFilterSetting = (object) QualitySettings.anisotropicFiltering;
+        oldQualitySettings = (object) QualitySettings.GetQualityLevel();
     }
 
     public virtual void OnGUI()

@@ -380,6 +380,7 @@ namespace UnityEngine
         public static AnisotropicFiltering anisotropicFiltering { get; set; }
         static int level;
         public static void SetQualityLevel(int index) => level = index;
+        public static int GetQualityLevel() => level;
     }
 
     public static class RenderSettings
