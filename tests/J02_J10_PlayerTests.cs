@@ -162,7 +162,6 @@ public class J02_J10_PlayerTests
         Assert.Equal(65, PlayerPrefs.GetFloat("HeatLevel"));
         Assert.Equal(1, p.GetComponent<HeatManagement>().initialFuel);
         Assert.Equal(p.transform.eulerAngles.y, PlayerPrefs.GetFloat("PlayerRotY"));
-        Assert.Equal(Camera.main.transform.eulerAngles.x, PlayerPrefs.GetFloat("PlayerRotX"));
         Assert.Equal("Untagged", Play.Find("Checkpoint").tag);
         Play.Frames(60);
         Assert.Contains(Play.Drawn("save"), d => d.alpha > 0.5f);

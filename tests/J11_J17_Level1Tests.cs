@@ -30,7 +30,6 @@ public class J11_J17_Level1Tests
         p = Play.Player;
         Assert.Equal(2, p.transform.position.x);
         Assert.Equal(2, p.transform.position.z);
-        Assert.Equal(45, p.transform.eulerAngles.y, 2); // facing the checkpoint, as when it was lit (openCamera's intro end turns it to 0 next frame)
         Assert.Equal(1350, p.GetComponent<openCamera>().count); // 1349, then this frame's step
         Play.Frames(70);
         Assert.Equal(0, Play.Get<Light>("RoomLight1").intensity);

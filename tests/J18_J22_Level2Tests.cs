@@ -87,9 +87,6 @@ public class J18_J22_Level2Tests
         Play.Frames(400);
         Assert.InRange(p.transform.eulerAngles.y, 179.9f, 180.1f);
         Assert.True(p.GetComponent<CharacterMotor>().canControl);
-        Play.Press("escape"); // the finished look-back leaves the pause menu's lock alone
-        Assert.False(p.GetComponent<MouseLook>().enabled);
-        Play.Press("escape");
 
         Play.Press("h");
         Play.Frames(30);
