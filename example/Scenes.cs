@@ -175,10 +175,8 @@ public static class Scenes
         var waterCold = Obj("WaterCold", waterLevel.transform.position, parent: waterLevel);
         Box(waterCold, new Vector3(6, 2, 6), true);
         Add<HeatChange>(waterCold, h => h.change = -0.15f);
-        var pool = Obj("WaterLevel1b", new Vector3(40, 0, 30));
-        Add<MeshRenderer>(pool).material.SetFloat("_Opacity", 0.18f);
-        Audio(pool, "IcicleCrack");
-        Add<IcicleStab>(pool, i => i.endPos = new Vector3(40, -2, 30));
+        var pool = Icicle("WaterLevel1b", new Vector3(40, 0, 30));
+        pool.renderer.material.SetFloat("_Opacity", 0.18f);
         Add<HeatChange>(Obj("WaterCold1b", pool.transform.position, parent: pool), h => h.change = -0.15f);
         var source = Obj("WaterSource", new Vector3(30, 3, 34));
         Add<ParticleEmitter>(source);
