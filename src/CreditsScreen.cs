@@ -54,13 +54,13 @@ public class CreditsScreen : MonoBehaviour
 	    {
 	        PlayerPrefs.SetInt ("Died", 0);
 			GameObject.FindGameObjectWithTag ("Player").transform.position = new Vector3 (PlayerPrefs.GetFloat ("PlayerX"), PlayerPrefs.GetFloat ("PlayerY"), PlayerPrefs.GetFloat ("PlayerZ"));
-			Quaternion temp = GameObject.FindGameObjectWithTag ("Player").transform.rotation;
-			float tempff = PlayerPrefs.GetFloat ("PlayerRotY");
-			temp = Quaternion.Euler (temp.eulerAngles.x, tempff, temp.eulerAngles.z);
-			GameObject.FindGameObjectWithTag ("Player").transform.rotation = temp; 
-			Quaternion temp2 = Camera.main.transform.rotation; 
-			temp2 = Quaternion.Euler (PlayerPrefs.GetFloat ("PlayerRotX"), temp2.eulerAngles.y, temp2.eulerAngles.z);
-			Camera.main.transform.rotation = temp2; 
+			Quaternion playerRotation = GameObject.FindGameObjectWithTag ("Player").transform.rotation;
+			float savedRotY = PlayerPrefs.GetFloat ("PlayerRotY");
+			playerRotation = Quaternion.Euler (playerRotation.eulerAngles.x, savedRotY, playerRotation.eulerAngles.z);
+			GameObject.FindGameObjectWithTag ("Player").transform.rotation = playerRotation; 
+			Quaternion cameraRotation = Camera.main.transform.rotation; 
+			cameraRotation = Quaternion.Euler (PlayerPrefs.GetFloat ("PlayerRotX"), cameraRotation.eulerAngles.y, cameraRotation.eulerAngles.z);
+			Camera.main.transform.rotation = cameraRotation; 
 		}    
 		((dynamic)GameObject.FindGameObjectWithTag ("Player").GetComponent ("HeatManagement")).heatLevel = PlayerPrefs.GetFloat ("HeatLevel", 65);
 		PlayerPrefs.SetFloat ("HeatLevel", 65);

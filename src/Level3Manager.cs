@@ -21,15 +21,15 @@ public class Level3Manager : MonoBehaviour {
 		else {
 			PlayerPrefs.SetInt("Died", 0);
 			GameObject.FindGameObjectWithTag("Player").transform.position = new Vector3(PlayerPrefs.GetFloat("PlayerX"),PlayerPrefs.GetFloat("PlayerY"),PlayerPrefs.GetFloat("PlayerZ"));
-			float temp3 = PlayerPrefs.GetFloat("PlayerRotY");
-			Quaternion tempV3 = GameObject.FindGameObjectWithTag("Player").transform.rotation;
+			float savedRotY = PlayerPrefs.GetFloat("PlayerRotY");
+			Quaternion playerRotation = GameObject.FindGameObjectWithTag("Player").transform.rotation;
 			// Only the yaw is replaced; pitch and roll stay.
-			tempV3 = Quaternion.Euler(tempV3.eulerAngles.x, temp3, tempV3.eulerAngles.z);
-			GameObject.FindGameObjectWithTag("Player").transform.rotation = tempV3;
-			float temp4 = PlayerPrefs.GetFloat("PlayerRotX");
-			Quaternion camV3 = Camera.main.transform.rotation;
-			camV3 = Quaternion.Euler(temp4, camV3.eulerAngles.y, camV3.eulerAngles.z);
-			Camera.main.transform.rotation = camV3;
+			playerRotation = Quaternion.Euler(playerRotation.eulerAngles.x, savedRotY, playerRotation.eulerAngles.z);
+			GameObject.FindGameObjectWithTag("Player").transform.rotation = playerRotation;
+			float savedRotX = PlayerPrefs.GetFloat("PlayerRotX");
+			Quaternion cameraRotation = Camera.main.transform.rotation;
+			cameraRotation = Quaternion.Euler(savedRotX, cameraRotation.eulerAngles.y, cameraRotation.eulerAngles.z);
+			Camera.main.transform.rotation = cameraRotation;
 		}
 		// Uses the carried-over heat, or 65 when none was saved, then resets the stored value to
 		// 65 for later loads.

@@ -281,13 +281,13 @@ public class Level3Triggers : MonoBehaviour {
 		}
 		if (chaseState == 5) {
 			speed ++;
-			var angle2 = Mathf.MoveTowardsAngle(transform.eulerAngles.y, 0, speed*8*Time.deltaTime);
-			var angle3 = Mathf.MoveTowardsAngle(transform.eulerAngles.x, 0, speed*8*Time.deltaTime);
+			var yaw = Mathf.MoveTowardsAngle(transform.eulerAngles.y, 0, speed*8*Time.deltaTime);
+			var pitch = Mathf.MoveTowardsAngle(transform.eulerAngles.x, 0, speed*8*Time.deltaTime);
 			// Ends when yaw drops below 1 degree; the bars start closing on every pass here.
 			if (transform.eulerAngles.y < 1 || check == true) {
 				chaseState = 6;
 			} else {
-				transform.eulerAngles = new Vector3(angle3, angle2, 0);
+				transform.eulerAngles = new Vector3(pitch, yaw, 0);
 			}
 			barsUp = false;
 		}
@@ -301,14 +301,14 @@ public class Level3Triggers : MonoBehaviour {
 			// is given back.
 			if (check == true) {
 				GameObject.FindGameObjectWithTag("Player").transform.position = new Vector3(PlayerPrefs.GetFloat("PlayerX"),PlayerPrefs.GetFloat("PlayerY"),PlayerPrefs.GetFloat("PlayerZ"));
-				float temp3 = PlayerPrefs.GetFloat("PlayerRotY");
-				Quaternion tempV3 = GameObject.FindGameObjectWithTag("Player").transform.rotation;
-				tempV3 = Quaternion.Euler(tempV3.eulerAngles.x, temp3, tempV3.eulerAngles.z);
-				GameObject.FindGameObjectWithTag("Player").transform.rotation = tempV3;
-				float temp4 = PlayerPrefs.GetFloat("PlayerRotX");
-				Quaternion camV3 = Camera.main.transform.rotation;
-				camV3 = Quaternion.Euler(temp4, camV3.eulerAngles.y, camV3.eulerAngles.z);
-				Camera.main.transform.rotation = camV3;
+				float savedRotY = PlayerPrefs.GetFloat("PlayerRotY");
+				Quaternion playerRotation = GameObject.FindGameObjectWithTag("Player").transform.rotation;
+				playerRotation = Quaternion.Euler(playerRotation.eulerAngles.x, savedRotY, playerRotation.eulerAngles.z);
+				GameObject.FindGameObjectWithTag("Player").transform.rotation = playerRotation;
+				float savedRotX = PlayerPrefs.GetFloat("PlayerRotX");
+				Quaternion cameraRotation = Camera.main.transform.rotation;
+				cameraRotation = Quaternion.Euler(savedRotX, cameraRotation.eulerAngles.y, cameraRotation.eulerAngles.z);
+				Camera.main.transform.rotation = cameraRotation;
 			}
 			check = false;
 		}
