@@ -50,7 +50,6 @@ public class Level1Alerts : MonoBehaviour
 	public void Update ()
 	{
 		// Compared with the Lighter's saved flag below.
-		bool kk = true;
 		// Maps alertIndex to its hint texture; an index of 10 or more keeps the last texture.
 		if(alertIndex == 0)
 		{
@@ -119,7 +118,7 @@ public class Level1Alerts : MonoBehaviour
 		
 		// The saved notice uses its own fade and clears the Lighter's saved flag when it has faded
 		// out.
-		if(((Lighter)GameObject.FindGameObjectWithTag("Lighter").GetComponent(typeof(Lighter))).saved == kk)
+		if(((Lighter)GameObject.FindGameObjectWithTag("Lighter").GetComponent(typeof(Lighter))).saved)
 		{
 				if(!(alphaLighter > 1))
 				{
@@ -214,7 +213,6 @@ public class Level1Alerts : MonoBehaviour
 	
 	public void OnGUI()
 	{ 
-		bool kk = true;
 		GUI.matrix = stateManager.ResolutionTransformMatrix;
 		GUI.depth = 0;
 		// The index only advances here, after a fade-out ends, and showing is reset so the next
@@ -247,13 +245,12 @@ public class Level1Alerts : MonoBehaviour
 		{
 			GUI.DrawTexture(new Rect(520, 820, activeTexture.width , activeTexture.height), activeTexture);
 		}
-		if(((Lighter)GameObject.FindGameObjectWithTag("Lighter").GetComponent(typeof(Lighter))).saved == kk)
+		if(((Lighter)GameObject.FindGameObjectWithTag("Lighter").GetComponent(typeof(Lighter))).saved)
 		{
 			// Sets its own alpha over the hint's alpha for the notice.
-			double e = alphaLighter;
-			Color f = GUI.color;
-			f.a = (float)e; 
-			GUI.color = f; 
+			Color lighterColor = GUI.color;
+			lighterColor.a = (float)alphaLighter; 
+			GUI.color = lighterColor; 
 			// The y offset of -780 shows only the bottom 300 pixels of the 1080-high texture.
 			GUI.DrawTexture(new Rect(0, -780, 1920, 1080), save);
 		}

@@ -33,7 +33,6 @@ public class Level2Alert : MonoBehaviour
 	// Update is called once per frame
 	public void Update ()
 	{
-		bool kk = true;
 		// Index 0 is the fuel interface, 1 is jump, and 2 and 3 both use the pickup texture.
 		if(alertIndex == 1)
 		{
@@ -76,7 +75,7 @@ public class Level2Alert : MonoBehaviour
 		
 		// The saved notice fades in and out once, then clears the Lighter's saved flag so it does
 		// not show again.
-		if(((Lighter)GameObject.FindGameObjectWithTag("Lighter").GetComponent(typeof(Lighter))).saved == kk)
+		if(((Lighter)GameObject.FindGameObjectWithTag("Lighter").GetComponent(typeof(Lighter))).saved)
 		{
 				if(!(alphaLighter > 1))
 				{
@@ -134,7 +133,6 @@ public class Level2Alert : MonoBehaviour
 		
 	public void OnGUI() 
 	{
-		bool kk = true;
 		GUI.matrix = stateManager.ResolutionTransformMatrix;
 		GUI.depth = 0;
 		// Moves to the next hint only after the current one has fully faded out.
@@ -151,12 +149,11 @@ public class Level2Alert : MonoBehaviour
 		// Always drawn full-screen with the current alpha; before any unlock, alpha stays at its
 		// tiny start value.
 		GUI.DrawTexture(new Rect(0, 0, 1920, 1080 ), activeTexture);
-		if(((Lighter)GameObject.FindGameObjectWithTag("Lighter").GetComponent(typeof(Lighter))).saved == kk)
+		if(((Lighter)GameObject.FindGameObjectWithTag("Lighter").GetComponent(typeof(Lighter))).saved)
 		{
-			double e = alphaLighter;
-			Color f = GUI.color;
-			f.a = (float)e; 
-			GUI.color = f; 
+			Color lighterColor = GUI.color;
+			lighterColor.a = (float)alphaLighter; 
+			GUI.color = lighterColor; 
 			GUI.DrawTexture(new Rect(0, -780, 1920, 1080), save);
 		}
 	}

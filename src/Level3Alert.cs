@@ -29,7 +29,6 @@ public class Level3Alert : MonoBehaviour
 	// Update is called once per frame
 	public void Update ()
 	{
-		bool kk = true;
 		// The only hint is index 0; once it is done, alertIndex becomes 1 and the bull texture
 		// stays active at near-zero alpha.
 		if(alertIndex == 0)
@@ -60,7 +59,7 @@ public class Level3Alert : MonoBehaviour
 		}
 		
 		// Fades the saved notice in and out, then resets the Lighter's saved flag.
-		if(((Lighter)GameObject.FindGameObjectWithTag("Lighter").GetComponent(typeof(Lighter))).saved == kk)
+		if(((Lighter)GameObject.FindGameObjectWithTag("Lighter").GetComponent(typeof(Lighter))).saved)
 		{
 				if(!(alphaLighter > 1))
 				{
@@ -101,7 +100,6 @@ public class Level3Alert : MonoBehaviour
 		
 	public void OnGUI() 
 	{
-		bool kk = true;
 		GUI.matrix = stateManager.ResolutionTransformMatrix;
 		GUI.depth = 0;
 		if(complete && alertIndex < unlockedAlerts)
@@ -116,12 +114,11 @@ public class Level3Alert : MonoBehaviour
 		GUI.color = c; 
 		// Drawn at the texture's native size at a fixed offset, in 1920x1080 GUI space.
 		GUI.DrawTexture(new Rect(520, 820, activeTexture.width , activeTexture.height), activeTexture);
-		if(((Lighter)GameObject.FindGameObjectWithTag("Lighter").GetComponent(typeof(Lighter))).saved == kk)
+		if(((Lighter)GameObject.FindGameObjectWithTag("Lighter").GetComponent(typeof(Lighter))).saved)
 		{
-			double e = alphaLighter;
-			Color f = GUI.color;
-			f.a = (float)e; 
-			GUI.color = f; 
+			Color lighterColor = GUI.color;
+			lighterColor.a = (float)alphaLighter; 
+			GUI.color = lighterColor; 
 			GUI.DrawTexture(new Rect(0, -780, 1920, 1080), save);
 		}
 	}

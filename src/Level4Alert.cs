@@ -18,11 +18,10 @@ public class Level4Alert : MonoBehaviour
 	
 	public void Update ()
 	{
-		bool kk = true;
 		
 		// Only the saved notice lives here: it fades in to 1 and out to 0 at alphaincLighter per
 		// frame, then clears the Lighter's saved flag.
-		if(((Lighter)GameObject.FindGameObjectWithTag("Lighter").GetComponent(typeof(Lighter))).saved == kk)
+		if(((Lighter)GameObject.FindGameObjectWithTag("Lighter").GetComponent(typeof(Lighter))).saved)
 		{
 				if(!(alphaLighter > 1))
 				{
@@ -48,15 +47,13 @@ public class Level4Alert : MonoBehaviour
 			
 	public void OnGUI() 
 	{
-		bool kk = true;
 		GUI.matrix = stateManager.ResolutionTransformMatrix;
 		GUI.depth = 0;
-		if(((Lighter)GameObject.FindGameObjectWithTag("Lighter").GetComponent(typeof(Lighter))).saved == kk)
+		if(((Lighter)GameObject.FindGameObjectWithTag("Lighter").GetComponent(typeof(Lighter))).saved)
 		{
-			double e = alphaLighter;
-			Color f = GUI.color;
-			f.a = (float)e; 
-			GUI.color = f; 
+			Color lighterColor = GUI.color;
+			lighterColor.a = (float)alphaLighter; 
+			GUI.color = lighterColor; 
 			// The -780 offset leaves only the bottom 300 pixels of the texture on screen.
 			GUI.DrawTexture(new Rect(0, -780, 1920, 1080), save);
 		}

@@ -24,7 +24,6 @@ public class Narrative_Event : UnityEngine.MonoBehaviour
 	}
 	public   virtual   void   Update ()    
 	{
-		bool   isTrue                                                 =  true                                       ;                    
 		hit                                                           =  rayCaster.hit                              ;                    
 		if ( UnityEngine.Input.GetKeyDown ( UnityEngine.KeyCode.JoystickButton2 ) || UnityEngine.Input.GetKeyDown ( "e" ) || UnityEngine.Input.GetMouseButtonDown ( 0 ) )    
 		{
@@ -46,7 +45,7 @@ public class Narrative_Event : UnityEngine.MonoBehaviour
 			{
 				// The same click that opened the note cannot close it, because the first branch
 				// already ran. Closing takes a later press while pause is set.
-				if ( ( UnityEngine.Input.GetKeyDown ( UnityEngine.KeyCode.JoystickButton2 ) || UnityEngine.Input.GetKeyDown ( "e" ) || UnityEngine.Input.GetMouseButtonDown ( 0 ) ) && pause == isTrue && !playerController.GetComponent<Pause>().pause )    
+				if ( ( UnityEngine.Input.GetKeyDown ( UnityEngine.KeyCode.JoystickButton2 ) || UnityEngine.Input.GetKeyDown ( "e" ) || UnityEngine.Input.GetMouseButtonDown ( 0 ) ) && pause && !playerController.GetComponent<Pause>().pause )    
 				{
 					UnityEngine.Time.timeScale                        =  1                                          ;                    
 					pause                                             =  false                                      ;                    
@@ -60,7 +59,7 @@ public class Narrative_Event : UnityEngine.MonoBehaviour
 		}
 		// While the pause menu's help screen is up, this re-asserts the frozen time and look every
 		// frame, whether or not a note is open.
-		if ( playerController.GetComponent<Pause>().help  ==  isTrue )    
+		if ( playerController.GetComponent<Pause>().help )    
 		{
 			UnityEngine.Time.timeScale                                =  0                                          ;                    
 			playerController.GetComponent<MouseLook>().enabled        =  false                                      ;                     
@@ -79,13 +78,12 @@ public class Narrative_Event : UnityEngine.MonoBehaviour
 	}
 	public   virtual   void   OnGUI ()    
 	{
-		bool   isTrue                                                 =  true                                       ;                    
 		UnityEngine.GUI.depth                                         =  0                                          ;                    
 		// GUI is drawn in a fixed 1920x1080 space and scaled to the real screen by the state
 		// manager's matrix.
 		UnityEngine.GUI.matrix                                        =  stateManager.ResolutionTransformMatrix     ;    
 		UnityEngine.GUI.BeginGroup ( new UnityEngine.Rect(0,0,1920,1080) ) ;        
-		if ( pause == isTrue && isDisplayed == isTrue )    
+		if ( pause && isDisplayed )    
 		{
 			UnityEngine.GUI.Box ( new UnityEngine.Rect(0,0,1920,1080),"" ) ;                
 			UnityEngine.GUI.DrawTexture ( new UnityEngine.Rect(0,0,1920,1080),texture ) ;                

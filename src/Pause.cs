@@ -24,7 +24,6 @@ public class Pause : UnityEngine.MonoBehaviour
 	}
 	public   virtual   void   Update ()    
 	{
-		bool   isTrue                                                 =  true                                       ;                    
 		// The menu opens only when no menu is already open and the player is not dead.
 		if ( UnityEngine.Input.GetKeyDown ( "escape" ) && !pause && !options && !help && !UnityEngine.GameObject.FindGameObjectWithTag ( "Player" ).GetComponent<HeatManagement>().death || UnityEngine.Input.GetKeyDown ( UnityEngine.KeyCode.JoystickButton7 ) && !pause && !options && !help && !UnityEngine.GameObject.FindGameObjectWithTag ( "Player" ).GetComponent<HeatManagement>().death )    
 		{
@@ -41,7 +40,7 @@ public class Pause : UnityEngine.MonoBehaviour
 		}
 		else    
 		{
-			if ( ( UnityEngine.Input.GetKeyDown ( "escape" ) && pause == isTrue && !options && !help ) || ( UnityEngine.Input.GetKeyDown ( UnityEngine.KeyCode.JoystickButton7 ) && pause == isTrue && !options && !help ) )    
+			if ( ( UnityEngine.Input.GetKeyDown ( "escape" ) && pause && !options && !help ) || ( UnityEngine.Input.GetKeyDown ( UnityEngine.KeyCode.JoystickButton7 ) && pause && !options && !help ) )    
 			{
 				pause                                                 =  false                                      ;                    
 				if ( UnityEngine.PlayerPrefs.GetString ( "Level" )  !=  "Level 5" )    
@@ -113,13 +112,12 @@ public class Pause : UnityEngine.MonoBehaviour
 	}
 	public   virtual   void   OnGUI ()    
 	{
-		bool   isTrue                                                 =  true                                       ;                    
 		bool[]   buttonSelect                                         =  new bool[4]                                ;                    
 		UnityEngine.GUI.matrix                                        =  stateManager.ResolutionTransformMatrix     ;    
 		UnityEngine.GUI.depth                                         =  0                                          ;                    
 		UnityEngine.GUI.BeginGroup ( new UnityEngine.Rect(0,0,1920,1080) ) ;        
 		UnityEngine.GUI.skin                                          =  skin                                       ;                    
-		if ( pause == isTrue && !options && !help )    
+		if ( pause && !options && !help )    
 		{
 			// This sets a string property on the optionsmenu component by name. A missing
 			// component or property fails only at runtime.
@@ -168,7 +166,7 @@ public class Pause : UnityEngine.MonoBehaviour
 		UnityEngine.GUI.depth                                         =  0                                          ;                    
 		UnityEngine.GUI.BeginGroup ( new UnityEngine.Rect(0,0,1920,1080) ) ;        
 		UnityEngine.GUI.skin                                          =  skin                                       ;                    
-		if ( help == isTrue )    
+		if ( help )    
 		{
 			UnityEngine.GUI.Label ( new UnityEngine.Rect(0,50,1920,1080),helpText ) ;                
 			if ( UnityEngine.GUI.Button ( new UnityEngine.Rect(70,930,160,60),"" ,UnityEngine.GUI.skin.GetStyle ( "back" )) )    
