@@ -35,7 +35,7 @@ public class CameraShake : MonoBehaviour {
 		}
 		// Recentering waits until shaking is over and the player's BullRush reports bullRush
 		// false; player is read every frame here.
-		if ((shake_intensity <= 0 && (!Boo.Lang.Runtime.RuntimeServices.ToBool (UnityScript.Lang.UnityRuntimeServices.GetProperty ((object)player.GetComponent ("BullRush"), "bullRush"))))) {
+		if ((shake_intensity <= 0 && (!Boo.Lang.Runtime.RuntimeServices.ToBool (UnityScript.Lang.UnityRuntimeServices.GetProperty (player.GetComponent ("BullRush"), "bullRush"))))) {
 			if (transform.localRotation.y > 0.001f) {
 				
 				// Factor 1/100 × 30 = 0.3, so each frame removes 30% of the remaining y tilt until

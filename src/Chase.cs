@@ -20,16 +20,16 @@ public class Chase : MonoBehaviour
         {
             // While state is 1, the ice array is fetched from the current cube's HeatChange every
             // frame.
-            var iceArr = (GameObject[])Boo.Lang.Runtime.RuntimeServices.Coerce(UnityScript.Lang.UnityRuntimeServices.GetProperty((object)this.cubes[this.currentCube].GetComponent((string)"HeatChange"), (string)"ice"), typeof(GameObject[]));
+            var iceArr = (GameObject[])Boo.Lang.Runtime.RuntimeServices.Coerce(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.cubes[this.currentCube].GetComponent("HeatChange"), "ice"), typeof(GameObject[]));
             // At 0.005 per frame a cube's ice needs about 200 frames for alpha to pass 1.
             currAlpha += 0.005f;
             for (int i = 0; i < iceArr.Length; i += 1)
             {
-                iceArr[i].renderer.material.SetFloat((string)"_MainAlpha", (float)this.currAlpha);
+                iceArr[i].renderer.material.SetFloat("_MainAlpha", this.currAlpha);
             }
-            Boo.Lang.Runtime.RuntimeServices.SetProperty((object)this.cubes[this.currentCube].GetComponent((string)"HeatChange"), (string)"ice", (object)iceArr);
+            Boo.Lang.Runtime.RuntimeServices.SetProperty(this.cubes[this.currentCube].GetComponent("HeatChange"), "ice", iceArr);
             // Each frame also lowers the current cube's change by 0.001, about 0.2 over one cube.
-            Boo.Lang.Runtime.RuntimeServices.SetProperty((object)this.cubes[this.currentCube].GetComponent((string)"HeatChange"), (string)"change", (object)Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", (object)UnityScript.Lang.UnityRuntimeServices.GetProperty((object)this.cubes[this.currentCube].GetComponent((string)"HeatChange"), (string)"change"), (object)0.001f));
+            Boo.Lang.Runtime.RuntimeServices.SetProperty(this.cubes[this.currentCube].GetComponent("HeatChange"), "change", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnityScript.Lang.UnityRuntimeServices.GetProperty(this.cubes[this.currentCube].GetComponent("HeatChange"), "change"), 0.001f));
             if (this.currAlpha > 1)
             {
                 if (this.currentCube == this.cubes.Length - 1)
@@ -41,7 +41,7 @@ public class Chase : MonoBehaviour
                 {
                     // A finished cube is set to change -100 before the next cube starts from alpha
                     // 0.
-                    Boo.Lang.Runtime.RuntimeServices.SetProperty((object)this.cubes[this.currentCube].GetComponent((string)"HeatChange"), (string)"change", (object)-100);
+                    Boo.Lang.Runtime.RuntimeServices.SetProperty(this.cubes[this.currentCube].GetComponent("HeatChange"), "change", -100);
                     this.currentCube = this.currentCube + 1;
                     this.currAlpha = 0;
                 }

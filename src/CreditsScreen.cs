@@ -62,7 +62,7 @@ public class CreditsScreen : MonoBehaviour
 			cameraRotation = Quaternion.Euler (PlayerPrefs.GetFloat ("PlayerRotX"), cameraRotation.eulerAngles.y, cameraRotation.eulerAngles.z);
 			Camera.main.transform.rotation = cameraRotation; 
 		}    
-		((dynamic)GameObject.FindGameObjectWithTag ("Player").GetComponent ("HeatManagement")).heatLevel = PlayerPrefs.GetFloat ("HeatLevel", 65);
+		((HeatManagement)GameObject.FindGameObjectWithTag ("Player").GetComponent ("HeatManagement")).heatLevel = PlayerPrefs.GetFloat ("HeatLevel", 65);
 		PlayerPrefs.SetFloat ("HeatLevel", 65);
 		
 		stateManager = (menustatemanager)GameObject.FindGameObjectWithTag ("Player").GetComponent(typeof(menustatemanager));

@@ -31,7 +31,7 @@ public class CutsceneCamera : MonoBehaviour
 	public virtual void Update ()
 	{
 	    transform.LookAt (lookat);
-	    if (((dynamic)player.GetComponent ("EndOfLevelCutscene")).camPos == 2)
+	    if (((EndOfLevelCutscene)player.GetComponent ("EndOfLevelCutscene")).camPos == 2)
 	    {
 	    	// Interpolation uses half of percent, so reaching endPos needs 200 frames; afterwards
 	    	// Lerp clamps.

@@ -22,7 +22,7 @@ public class DebrisBob : MonoBehaviour
         lower = false;
         // The Rigidbody is added here with continuous dynamic detection, so fast drops are checked
         // against colliders between frames.
-        this.gameObject.AddComponent((string)"Rigidbody");
+        this.gameObject.AddComponent("Rigidbody");
         this.gameObject.rigidbody.collisionDetectionMode = CollisionDetectionMode.ContinuousDynamic;
         this.floatup = RandomBoolean();
         this.start = this.transform.position;
@@ -51,7 +51,7 @@ public class DebrisBob : MonoBehaviour
         {
             if (this.gameObject.collider == null)
             {
-                this.gameObject.AddComponent((string)"BoxCollider");
+                this.gameObject.AddComponent("BoxCollider");
             }
             this.rigidbody.WakeUp();
             this.noBob = true;
@@ -62,13 +62,13 @@ public class DebrisBob : MonoBehaviour
             lower = true;
         }
         // manager must carry a "WaterLevel" component, since it is read every frame.
-        if (Boo.Lang.Runtime.RuntimeServices.ToBool(UnityScript.Lang.UnityRuntimeServices.GetProperty((object)manager.GetComponent((string)"WaterLevel"), (string)"lower")))
+        if (Boo.Lang.Runtime.RuntimeServices.ToBool(UnityScript.Lang.UnityRuntimeServices.GetProperty(manager.GetComponent("WaterLevel"), "lower")))
         {
             lower = true;
         }
         // Reload runs every frame until End clears the manager's reload flag 0.5 s later, and each
         // of those frames starts another End.
-        if (Boo.Lang.Runtime.RuntimeServices.ToBool(UnityScript.Lang.UnityRuntimeServices.GetProperty((object)manager.GetComponent((string)"WaterLevel"), (string)"reload")))
+        if (Boo.Lang.Runtime.RuntimeServices.ToBool(UnityScript.Lang.UnityRuntimeServices.GetProperty(manager.GetComponent("WaterLevel"), "reload")))
         {
             Reload();
             StartCoroutine(End());
@@ -127,13 +127,13 @@ public class DebrisBob : MonoBehaviour
     {
         this.start = this.transform.position;
         // The drop is 12.5 units per valve; with numValves 2, end is 25 units below.
-        this.end = new Vector3(this.transform.position.x, Boo.Lang.Runtime.RuntimeServices.UnboxSingle((object)Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", (object)this.transform.position.y, (object)Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Multiply", (object)12.5f, (object)UnityScript.Lang.UnityRuntimeServices.GetProperty((object)manager.GetComponent((string)"WaterLevel"), (string)"numValves")))), this.transform.position.z);
+        this.end = new Vector3(this.transform.position.x, Boo.Lang.Runtime.RuntimeServices.UnboxSingle(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", this.transform.position.y, Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Multiply", 12.5f, UnityScript.Lang.UnityRuntimeServices.GetProperty(manager.GetComponent("WaterLevel"), "numValves")))), this.transform.position.z);
         this.percent = 0;
     }
     public virtual IEnumerator End()
     {
         yield return new WaitForSeconds(0.5f);
-        Boo.Lang.Runtime.RuntimeServices.SetProperty((object)manager.GetComponent((string)"WaterLevel"), (string)"reload", (object)false);
+        Boo.Lang.Runtime.RuntimeServices.SetProperty(manager.GetComponent("WaterLevel"), "reload", false);
     }
     /// <summary>
     /// Any collision switches to physics, the same as reaching y -32.
@@ -142,7 +142,7 @@ public class DebrisBob : MonoBehaviour
     {
         if (this.gameObject.collider == null)
         {
-            this.gameObject.AddComponent((string)"BoxCollider");
+            this.gameObject.AddComponent("BoxCollider");
         }
         this.rigidbody.WakeUp();
         this.noBob = true;

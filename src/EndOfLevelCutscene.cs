@@ -48,7 +48,7 @@ public partial class EndOfLevelCutscene : MonoBehaviour
 		
 		// camPos becomes 1 only on the first frame lower is seen as true, so the cutscene starts
 		// once per lowering.
-		if (((dynamic)levelManager.GetComponent ("WaterLevel")).lower)
+		if (((WaterLevel)levelManager.GetComponent ("WaterLevel")).lower)
 		{
 			if (camDone == 0)
 				camPos = 1;
@@ -78,7 +78,7 @@ public partial class EndOfLevelCutscene : MonoBehaviour
 		// doOnce makes the shake and the 0.02 hall tilt happen only on the first entry.
 		if (collision.gameObject.name == "EndShakeTrigger" && !doOnce)
 		{
-			((dynamic)Camera.main.GetComponent ("CameraShake")).Shake (0.25f, 0.002f);
+			((CameraShake)Camera.main.GetComponent ("CameraShake")).Shake (0.25f, 0.002f);
 			doOnce = true;
 			yield return new WaitForSeconds (0.5f);
 			Quaternion hallRot = hall.transform.localRotation;
@@ -91,7 +91,7 @@ public partial class EndOfLevelCutscene : MonoBehaviour
 		    {
 				PlayerPrefs.SetInt ("Died", 0);
 				// Heat is saved before the fade so the next level's Start can restore it.
-				PlayerPrefs.SetFloat ("HeatLevel", (float)((dynamic)this.gameObject.GetComponent ("HeatManagement")).heatLevel);
+				PlayerPrefs.SetFloat ("HeatLevel", ((HeatManagement)this.gameObject.GetComponent ("HeatManagement")).heatLevel);
 				endOfLevel = true;
 			}
 		}

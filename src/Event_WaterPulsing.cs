@@ -73,7 +73,7 @@ public class Event_WaterPulsing : MonoBehaviour
             for (int i = 0; i < coldAreas.Length; i += 1)
             {
                 // Restarting the flow puts every cold area's change back to -1.
-                Boo.Lang.Runtime.RuntimeServices.SetProperty((object)coldAreas[i].GetComponent((string)"HeatChange"), (string)"change", (object)-1);
+                Boo.Lang.Runtime.RuntimeServices.SetProperty(coldAreas[i].GetComponent("HeatChange"), "change", -1);
             }
             this.isFlowing = true;
             controlInt = 0;
@@ -87,7 +87,7 @@ public class Event_WaterPulsing : MonoBehaviour
             }
             for (int i = 0; i < coldAreas.Length; i += 1)
             {
-                Boo.Lang.Runtime.RuntimeServices.SetProperty((object)coldAreas[i].GetComponent((string)"HeatChange"), (string)"change", (object)0);
+                Boo.Lang.Runtime.RuntimeServices.SetProperty(coldAreas[i].GetComponent("HeatChange"), "change", 0);
             }
             this.isFlowing = false;
             this.isShaking = false;
@@ -121,7 +121,7 @@ public class Event_WaterPulsing : MonoBehaviour
                     for (int i = 0; i < this.coldAreas.Length; i += 1)
                     {
                         // Cold areas' change is scaled by the same factor every frame.
-                        Boo.Lang.Runtime.RuntimeServices.SetProperty((object)this.coldAreas[i].GetComponent((string)"HeatChange"), (string)"change", (object)Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Multiply", (object)UnityScript.Lang.UnityRuntimeServices.GetProperty((object)this.coldAreas[i].GetComponent((string)"HeatChange"), (string)"change"), (object)this.percentToMax));
+                        Boo.Lang.Runtime.RuntimeServices.SetProperty(this.coldAreas[i].GetComponent("HeatChange"), "change", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Multiply", UnityScript.Lang.UnityRuntimeServices.GetProperty(this.coldAreas[i].GetComponent("HeatChange"), "change"), this.percentToMax));
                     }
                 }
                 else

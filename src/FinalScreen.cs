@@ -16,7 +16,7 @@ public class FinalScreen : MonoBehaviour {
 
 	public virtual void OnGUI() {
 		// The texture is stretched over the whole screen on every GUI pass.
-		GUI.Box(new Rect(0, 0, Screen.width, Screen.height), (this.texture as Texture));
+		GUI.Box(new Rect(0, 0, Screen.width, Screen.height), this.texture);
 	}
 
 	public virtual void Start() {

@@ -45,7 +45,7 @@ public class IceCubeSequence : MonoBehaviour
 			
 			if (!(currAlpha <= 1)) 
 			{
-				if (currentCube == (((System.Array) (cubes)).Length - 1)) 
+				if (currentCube == cubes.Length - 1) 
 				{
 					state = 2;
 									
@@ -62,14 +62,14 @@ public class IceCubeSequence : MonoBehaviour
 				
 			}
 			// Once currIce passes 1, one nextCube coroutine waits and then resets it.
-			if (!(currIce <= 1) && currIceCube < (((System.Array) (cubes)).Length - 1)) 
+			if (!(currIce <= 1) && currIceCube < cubes.Length - 1) 
 			{
 				if (!waitingForCube)
 					StartCoroutine(nextCube());
 			} 
 			else 
 			{
-				if (!(currIce <= 1) && currIceCube >= (((System.Array) (cubes)).Length - 1)) 
+				if (!(currIce <= 1) && currIceCube >= cubes.Length - 1) 
 				{
 					state = 2;
 				} //close else if
@@ -92,7 +92,7 @@ public class IceCubeSequence : MonoBehaviour
 		if (!(iceValue is GameObject[]))
 			iceValue = RuntimeServices.Coerce(iceValue, typeof(GameObject[]));
 		ice = (GameObject[])iceValue;
-		for (int i = 0; i < (((System.Array) (ice)).Length); i++)
+		for (int i = 0; i < ice.Length; i++)
 		{
 			RuntimeServices.SetProperty(ice[i].GetComponent("IcicleStab"), "state",1);
 		}
@@ -111,11 +111,11 @@ public class IceCubeSequence : MonoBehaviour
 			if (!(iceValue is GameObject[]))
 				iceValue = RuntimeServices.Coerce(iceValue, typeof(GameObject[]));
 			ice = (GameObject[])iceValue;
-			for (int i = 0; i < (((System.Array) (ice)).Length); i++)
+			for (int i = 0; i < ice.Length; i++)
 			{
 				RuntimeServices.SetProperty(ice[i].GetComponent("IcicleStab"), "state",1);
 			}
-			for (int i = 0; i < (((System.Array) (dust)).Length); i++)
+			for (int i = 0; i < dust.Length; i++)
 			{
 				dust[i].particleEmitter.maxEmission = 500; //amount emitted per second.
 				dust[i].particleEmitter.minEmission = 500;

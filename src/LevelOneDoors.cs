@@ -26,7 +26,7 @@ public class LevelOneDoors : MonoBehaviour
 	{
 		// Sized to match doorControlArray so that index i in both arrays refers to the same door.
 		// The loop below fills it.
-		eventComponentArray = (new Component[(((System.Array) (doorControlArray)).Length)]);
+		eventComponentArray = (new Component[doorControlArray.Length]);
 		
 		//checkpoint
 		PlayerPrefs.SetString("Level", "Level1Real");
@@ -74,7 +74,7 @@ public class LevelOneDoors : MonoBehaviour
 		MonoBehaviour.print(RuntimeServices.op_Addition("Fuel: ", PlayerPrefs.GetInt("Fuel")));	
 		
 		
-		for (int i = 0; i < (((System.Array) (eventComponentArray)).Length); i++)
+		for (int i = 0; i < eventComponentArray.Length; i++)
 		{
 			// Every entry of doorControlArray needs an Event_DoorControl. Without it the slot
 			// stays null and Update fails when it reads index 0.

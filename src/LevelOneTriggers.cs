@@ -32,7 +32,7 @@ public class LevelOneTriggers : MonoBehaviour
 
 	public virtual void  Start ()
 	{
-		for (int i = 0; i < (((System.Array) (redLights)).Length); i++)
+		for (int i = 0; i < redLights.Length; i++)
 			redLights[i].light.intensity = 0;
 	}
 
@@ -61,34 +61,34 @@ public class LevelOneTriggers : MonoBehaviour
 				// 0.5 and 0 with gaps of 0.1 to 0.2 s and settle at 0.5.
 				yield return new WaitForSeconds(1);
 				
-				for (int i = 0; i < (((System.Array) (lights)).Length); i++)
+				for (int i = 0; i < lights.Length; i++)
 					lights[i].light.intensity = 0;
 				
 				RenderSettings.ambientLight = new Color(0,0,0,255); 
 				
 				yield return new WaitForSeconds(1);
 				
-				for (int i = 0; i < (((System.Array) (redLights)).Length); i++)
+				for (int i = 0; i < redLights.Length; i++)
 					redLights[i].light.intensity = 0.5F;
 				
 				yield return new WaitForSeconds(0.1f);
 				
-				for (int i = 0; i < (((System.Array) (redLights)).Length); i++)
+				for (int i = 0; i < redLights.Length; i++)
 					redLights[i].light.intensity = 0;
 				
 				yield return new WaitForSeconds(0.1f);
 				
-				for (int i = 0; i < (((System.Array) (redLights)).Length); i++)
+				for (int i = 0; i < redLights.Length; i++)
 					redLights[i].light.intensity = 0.5F;
 				
 				yield return new WaitForSeconds(0.1f);
 				
-				for (int i = 0; i < (((System.Array) (redLights)).Length); i++)
+				for (int i = 0; i < redLights.Length; i++)
 					redLights[i].light.intensity = 0;
 				
 				yield return new WaitForSeconds(0.2f);
 				
-				for (int i = 0; i < (((System.Array) (redLights)).Length); i++)
+				for (int i = 0; i < redLights.Length; i++)
 					redLights[i].light.intensity = 0.5F;
 				
 				UnityRuntimeServices.Invoke(Camera.main.GetComponent("CameraShake"), "Shake", new object[]{0.25f, .004f}, typeof(MonoBehaviour));
@@ -96,12 +96,12 @@ public class LevelOneTriggers : MonoBehaviour
 				yield return new WaitForSeconds(0.5f);
 				
 				// The speaker lights turn green for three seconds, then red.
-				for (int i = 0; i < (((System.Array) (speakerlights)).Length); i++)
+				for (int i = 0; i < speakerlights.Length; i++)
 					speakerlights[i].light.color = new Color(0, 1, 0, 1);
 				
 				yield return new WaitForSeconds(3);
 				
-				for (int i = 0; i < (((System.Array) (speakerlights)).Length); i++)
+				for (int i = 0; i < speakerlights.Length; i++)
 					speakerlights[i].light.color = new Color(1, 0, 0, 1); 
 				
 			}						
@@ -122,7 +122,7 @@ public class LevelOneTriggers : MonoBehaviour
 				ceiling = true; 
 				
 				// Adding a Rigidbody lets each piece fall under physics.
-				for (int i = 0; i < (((System.Array) (fallingObj)).Length); i++)
+				for (int i = 0; i < fallingObj.Length; i++)
 					fallingObj[i].AddComponent ("Rigidbody");
 				
 				yield return new WaitForSeconds(0.7f);
@@ -163,7 +163,7 @@ public class LevelOneTriggers : MonoBehaviour
 		
 		yield return new WaitForSeconds(1);
 				
-		for (int i = 0; i < (((System.Array) (lights)).Length); i++)
+		for (int i = 0; i < lights.Length; i++)
 		{
 			lights[i].light.intensity = 0;
 		}
@@ -172,35 +172,35 @@ public class LevelOneTriggers : MonoBehaviour
 				
 		yield return new WaitForSeconds(1);
 				
-		for (int i = 0; i < (((System.Array) (redLights)).Length); i++)
+		for (int i = 0; i < redLights.Length; i++)
 		{
 			redLights[i].light.intensity = 0.5F;
 		}
 				
 		yield return new WaitForSeconds(0.1f);
 				
-		for (int i = 0; i < (((System.Array) (redLights)).Length); i++)
+		for (int i = 0; i < redLights.Length; i++)
 		{
 			redLights[i].light.intensity = 0;
 		}
 				
 		yield return new WaitForSeconds(0.1f);
 				
-		for (int i = 0; i < (((System.Array) (redLights)).Length); i++)
+		for (int i = 0; i < redLights.Length; i++)
 		{
 			redLights[i].light.intensity = 0.5F;
 		}
 				
 		yield return new WaitForSeconds(0.1f);
 				
-		for (int i = 0; i < (((System.Array) (redLights)).Length); i++)
+		for (int i = 0; i < redLights.Length; i++)
 		{
 			redLights[i].light.intensity = 0;
 		}
 				
 		yield return new WaitForSeconds(0.2f);
 				
-		for (int i = 0; i < (((System.Array) (redLights)).Length); i++)
+		for (int i = 0; i < redLights.Length; i++)
 		{
 			redLights[i].light.intensity = 0.5F;
 		}

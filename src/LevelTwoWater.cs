@@ -77,13 +77,13 @@ public class LevelTwoWater : MonoBehaviour
 		{
 			state = 1;
 			
-			for (i = 0; i < (((System.Array) (waterWalls)).Length); i++)
+			for (i = 0; i < waterWalls.Length; i++)
 				waterWalls[i].particleEmitter.emit = false;
 			
-			for (int x = 0; x < (((System.Array) (coldAreas)).Length); x++)
+			for (int x = 0; x < coldAreas.Length; x++)
 				RuntimeServices.SetProperty(coldAreas[x].GetComponent("HeatChange"), "change", 0);
 			
-			for (int j = 0; j < (((System.Array) (stupidWaterFountains)).Length); j++)
+			for (int j = 0; j < stupidWaterFountains.Length; j++)
 				stupidWaterFountains[j].particleEmitter.emit = false;
 
 			waterOff = false;
@@ -93,13 +93,13 @@ public class LevelTwoWater : MonoBehaviour
 		{
 			state = 0;
 			
-			for (int x = 0; x < (((System.Array) (waterWalls)).Length); x++)
+			for (int x = 0; x < waterWalls.Length; x++)
 				waterWalls[x].particleEmitter.emit = true;
 			
-			for (int x = 0; x < (((System.Array) (coldAreas)).Length); x++)
+			for (int x = 0; x < coldAreas.Length; x++)
 				RuntimeServices.SetProperty(coldAreas[x].GetComponent("HeatChange"), "change", -5);
 			
-			for (int j = 0; j < (((System.Array) (stupidWaterFountains)).Length); j++)
+			for (int j = 0; j < stupidWaterFountains.Length; j++)
 				stupidWaterFountains[j].particleEmitter.emit = true;
 			
 			waterOn = false;

@@ -37,14 +37,14 @@ public class Lighter : MonoBehaviour
         playerController = GameObject.FindGameObjectWithTag("Player");
         // The flame light and the particle emitter are found by child index under child 1, so
         // reordering that hierarchy breaks both lookups.
-        flameLight = ((Transform) transform.GetChild(1).GetChild(0).GetChild(0)).gameObject;
+        flameLight = transform.GetChild(1).GetChild(0).GetChild(0).gameObject;
         flameLight.light.range = startRange;
         flameLight.light.enabled = false;
         flameLight.transform.localRotation = Quaternion.identity;
         sprintComponent = (Sprint) playerController.GetComponent(typeof (Sprint));
         motor = (CharacterMotor) playerController.GetComponent(typeof (CharacterMotor));
         rayCaster = (RayCaster) playerController.GetComponent(typeof (RayCaster));
-        particleOne = ((Transform) transform.GetChild(1).GetChild(0).GetChild(1)).gameObject;
+        particleOne = transform.GetChild(1).GetChild(0).GetChild(1).gameObject;
         particleOne.particleSystem.enableEmission = false;
         particleOne.particleSystem.Clear();
         finishedPuttingDown = true;
@@ -63,22 +63,22 @@ public class Lighter : MonoBehaviour
                 isSprinting = false;
             // Flicker: intensity and range drift by up to 0.1 each frame, then get clamped to
             // 0..actIntensity and 0..maxRange.
-            float i = Random.Range(((float) -0.1), ((float) 0.1));
-            flameLight.light.intensity = (float) (flameLight.light.intensity + i);
-            flameLight.light.range = (float) (flameLight.light.range + i);
+            float i = Random.Range(-0.1f, 0.1f);
+            flameLight.light.intensity = flameLight.light.intensity + i;
+            flameLight.light.range = flameLight.light.range + i;
             if (!(flameLight.light.intensity <= actIntensity))
                 flameLight.light.intensity = actIntensity;
             if (!(flameLight.light.range <= maxRange))
                 flameLight.light.range = maxRange;
             if (!(flameLight.light.intensity >= 0))
-                flameLight.light.intensity = ((float) 0);
+                flameLight.light.intensity = 0;
             if (!(flameLight.light.range >= 0))
-                flameLight.light.range = ((float) 0);
+                flameLight.light.range = 0;
             try
             {
                 // A missing rayCaster or a missing animation clip throws here, and the catch below
                 // falls back to toggling the flag on F alone.
-                if (!(bool) rayCaster.holdingBox)
+                if (!rayCaster.holdingBox)
                 {
                     // Striking only works when not sprinting and after the previous put-down has
                     // finished; pressing again while lit starts the put-down.
@@ -89,14 +89,14 @@ public class Lighter : MonoBehaviour
                                 if (animationControl)
                                     animationControl = false;
                                 animation.CrossFade("LighterStrike");
-                                animation.CrossFadeQueued("LighterIdle", ((float) 0.9), QueueMode.CompleteOthers);
+                                animation.CrossFadeQueued("LighterIdle", 0.9f, QueueMode.CompleteOthers);
                             }
                             else
                                 if (lighter && !finishedPuttingDown)
                                 animation.CrossFade("LighterDown");
                     // The open sound fires once, at 30% of the strike clip; isPlayingZippoAudio
                     // stops it repeating until the lighter is put down.
-                    if (!(animation["LighterStrike"].normalizedTime < ((float) 0.3)) &&
+                    if (!(animation["LighterStrike"].normalizedTime < 0.3f) &&
                         !particleOne.particleSystem.enableEmission && finishedPuttingDown && !isPlayingZippoAudio)
                     {
                         isPlayingZippoAudio = true;
@@ -104,7 +104,7 @@ public class Lighter : MonoBehaviour
                     }
                     // At 48% of the strike the flame comes on. Clearing finishedPuttingDown makes
                     // this block run only once per strike.
-                    if (!(animation["LighterStrike"].normalizedTime < ((float) 0.48)) &&
+                    if (!(animation["LighterStrike"].normalizedTime < 0.48f) &&
                         !particleOne.particleSystem.enableEmission && finishedPuttingDown)
                     {
                         finishedPuttingDown = false;
@@ -138,7 +138,7 @@ public class Lighter : MonoBehaviour
                 if (Input.GetKeyDown("f"))
                     lighter = !lighter;
             }
-            ((Transform) transform.GetChild(1).GetChild(0)).transform.position = transform.GetChild(1).renderer.bounds.center;
+            transform.GetChild(1).GetChild(0).transform.position = transform.GetChild(1).renderer.bounds.center;
             // The ray goes from the screen centre out to 10 units. Each successful use costs one
             // unit of the Fuel stored in PlayerPrefs, and nothing happens at zero fuel.
             if (Input.GetKeyDown("e") && lighter ||
@@ -195,7 +195,7 @@ public class Lighter : MonoBehaviour
     {
         // Put-down counts as finished at half of the LighterDown clip; this resets the state so
         // the next strike can start.
-        if (!(animation["LighterDown"].normalizedTime < ((float) 0.5)) && !finishedPuttingDown)
+        if (!(animation["LighterDown"].normalizedTime < 0.5f) && !finishedPuttingDown)
         {
             finishedPuttingDown = true;
             isPlayingZippoAudio = false;

@@ -54,14 +54,14 @@ public class SwitchController : MonoBehaviour
 						    // before rotating back.
 						    state = 2;
 						    frames = 90;
-						    ((dynamic)GameObject.FindGameObjectWithTag ("GameController").GetComponent ("LevelOneDoors")).opening = 2;
-						    ((dynamic)GameObject.FindGameObjectWithTag ("GameController").GetComponent ("LevelOneDoors")).doorTwoOpen = !((dynamic)GameObject.FindGameObjectWithTag ("GameController").GetComponent ("LevelOneDoors")).doorTwoOpen;
+						    ((LevelOneDoors)GameObject.FindGameObjectWithTag ("GameController").GetComponent ("LevelOneDoors")).opening = 2;
+						    ((LevelOneDoors)GameObject.FindGameObjectWithTag ("GameController").GetComponent ("LevelOneDoors")).doorTwoOpen = !((LevelOneDoors)GameObject.FindGameObjectWithTag ("GameController").GetComponent ("LevelOneDoors")).doorTwoOpen;
 						}
 				    }
 				    else if (hit.collider.gameObject.name == "Switch02")
 				    {
-				    	((dynamic)GameObject.FindGameObjectWithTag ("GameController").GetComponent ("LevelOneDoors")).opening = 3;
-						((dynamic)GameObject.FindGameObjectWithTag ("GameController").GetComponent ("LevelOneDoors")).doorThreeOpen = !((dynamic)GameObject.FindGameObjectWithTag ("GameController").GetComponent ("LevelOneDoors")).doorThreeOpen;
+				    	((LevelOneDoors)GameObject.FindGameObjectWithTag ("GameController").GetComponent ("LevelOneDoors")).opening = 3;
+						((LevelOneDoors)GameObject.FindGameObjectWithTag ("GameController").GetComponent ("LevelOneDoors")).doorThreeOpen = !((LevelOneDoors)GameObject.FindGameObjectWithTag ("GameController").GetComponent ("LevelOneDoors")).doorThreeOpen;
 					}
 			    }
 		    }
@@ -99,8 +99,8 @@ public class SwitchController : MonoBehaviour
 		    // in state 3.
 		    if (state == 1)
 		    {
-		        ((dynamic)GameObject.FindGameObjectWithTag ("GameController").GetComponent ("LevelOneDoors")).opening = 2;
-                ((dynamic)GameObject.FindGameObjectWithTag ("GameController").GetComponent ("LevelOneDoors")).doorTwoOpen = !((dynamic)GameObject.FindGameObjectWithTag ("GameController").GetComponent ("LevelOneDoors")).doorTwoOpen;
+		        ((LevelOneDoors)GameObject.FindGameObjectWithTag ("GameController").GetComponent ("LevelOneDoors")).opening = 2;
+                ((LevelOneDoors)GameObject.FindGameObjectWithTag ("GameController").GetComponent ("LevelOneDoors")).doorTwoOpen = !((LevelOneDoors)GameObject.FindGameObjectWithTag ("GameController").GetComponent ("LevelOneDoors")).doorTwoOpen;
 		        state = 3;
 		    }
 		    else if (state == 2)

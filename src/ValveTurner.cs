@@ -56,7 +56,7 @@ public class ValveTurner : MonoBehaviour
 	
 	public virtual void Update ()
 	{
-		hit = (RaycastHit)((dynamic)GameObject.FindGameObjectWithTag ("Player").GetComponent ("RayCaster")).hit;
+		hit = ((RayCaster)GameObject.FindGameObjectWithTag ("Player").GetComponent ("RayCaster")).hit;
 		    // Each valve is told apart only by its object name; once its flag is set it ignores
 		    // input for good.
 		    if ((gameObject.name == "Valve1" && !valve1 ||
@@ -67,12 +67,12 @@ public class ValveTurner : MonoBehaviour
 				{
 				    counterHandle--;
 					// Player controls are locked only while no cutscene camera is running.
-					if (((dynamic)player.GetComponent ("EndOfLevelCutscene")).camPos == 0)
+					if (((EndOfLevelCutscene)player.GetComponent ("EndOfLevelCutscene")).camPos == 0)
 					{
 				 		Camera.main.GetComponent<CameraBob>().enabled = false;
 						player.GetComponent<MouseLook>().enabled = false;
 						Camera.main.GetComponent<MouseLook>().enabled = false;
-		    			((dynamic)player.gameObject.GetComponent("CharacterMotor")).canControl = false;
+		    			((CharacterMotor)player.gameObject.GetComponent("CharacterMotor")).canControl = false;
 					    if (counterHandle <= 80)
 				    		if (lighter.animation.IsPlaying ("LighterStrike") || lighter.animation.IsPlaying ("LighterIdle"))
 				    			lighter.animation.CrossFade ("LighterDown");
@@ -93,7 +93,7 @@ public class ValveTurner : MonoBehaviour
 								audio.Stop ();
 								isValveRotating = false;
 								onOff = true;
-								((dynamic)levelManager.GetComponent ("WaterLevel")).lower = true;
+								((WaterLevel)levelManager.GetComponent ("WaterLevel")).lower = true;
 				}
 			}
 			

@@ -35,7 +35,7 @@ public class WaterLevel : MonoBehaviour
 		    PlayerPrefs.SetFloat ("PlayerZ", GameObject.FindGameObjectWithTag ("Player").transform.position.z);
 		    PlayerPrefs.SetFloat ("PlayerRotX", Camera.main.transform.eulerAngles.x);
 		    PlayerPrefs.SetFloat ("PlayerRotY", GameObject.FindGameObjectWithTag ("Player").transform.eulerAngles.y);
-			((dynamic)GameObject.FindGameObjectWithTag ("GameController").GetComponent ("checkpoint")).Reset ();
+			((checkpoint)GameObject.FindGameObjectWithTag ("GameController").GetComponent ("checkpoint")).Reset ();
 		}
 	    else
 	    {
@@ -49,9 +49,9 @@ public class WaterLevel : MonoBehaviour
 			cameraRotation = Quaternion.Euler (PlayerPrefs.GetFloat ("PlayerRotX"), cameraRotation.eulerAngles.y, cameraRotation.eulerAngles.z);
 			Camera.main.transform.rotation = cameraRotation;
 		}
-		((dynamic)GameObject.FindGameObjectWithTag ("Player").GetComponent ("HeatManagement")).heatLevel = PlayerPrefs.GetFloat ("HeatLevel", 65);
+		((HeatManagement)GameObject.FindGameObjectWithTag ("Player").GetComponent ("HeatManagement")).heatLevel = PlayerPrefs.GetFloat ("HeatLevel", 65);
 		PlayerPrefs.SetFloat ("HeatLevel", 65);
-		((dynamic)GameObject.FindGameObjectWithTag ("GameController").GetComponent ("checkpoint")).LevelStart ();
+		((checkpoint)GameObject.FindGameObjectWithTag ("GameController").GetComponent ("checkpoint")).LevelStart ();
 	}
 	
 	/// <summary>

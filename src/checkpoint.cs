@@ -116,8 +116,8 @@ public class checkpoint : MonoBehaviour
 			for (int i = 0; i < fallingObjs.Length; i++)
 			{
 				fallingObjs[i].AddComponent(typeof(Rigidbody));
-				((Rigidbody)(object)fallingObjs[i].GetComponent(typeof(Rigidbody))).mass = 10f;
-				((Rigidbody)(object)fallingObjs[i].GetComponent(typeof(Rigidbody))).collisionDetectionMode = CollisionDetectionMode.ContinuousDynamic;
+				((Rigidbody)fallingObjs[i].GetComponent(typeof(Rigidbody))).mass = 10f;
+				((Rigidbody)fallingObjs[i].GetComponent(typeof(Rigidbody))).collisionDetectionMode = CollisionDetectionMode.ContinuousDynamic;
 			}
 			// Gravity is raised to -18 for 1.5 s so the objects settle quickly, then set back to
 			// -9.81. Physics.gravity is global, so everything in the scene falls faster during
@@ -149,7 +149,7 @@ public class checkpoint : MonoBehaviour
 		MonoBehaviour.print("Loading Level 3");
 		if (PlayerPrefs.GetInt("3WaterLevel") == 1)
 		{
-			UnityRuntimeServices.Invoke(((Camera)Camera.main).GetComponent("CameraShake"), "Shake", new object[] {0.25f, 0.008f}, typeof(MonoBehaviour));
+			UnityRuntimeServices.Invoke(Camera.main.GetComponent("CameraShake"), "Shake", new object[] {0.25f, 0.008f}, typeof(MonoBehaviour));
 			bool value = true;
 			Component __ref_obj = GameObject.FindGameObjectWithTag("Player").GetComponent("Level3Triggers");
 			object _leftobj = UnityRuntimeServices.GetProperty(__ref_obj, "fountain1");

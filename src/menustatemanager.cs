@@ -25,7 +25,7 @@ public class menustatemanager : MonoBehaviour
         // Scale relative to 1920x1080; for example, a 1280x720 screen gives 0.667 on both axes.
         scale.x = (float) Screen.width/lowResX;
         scale.y = (float) Screen.height/lowResY;
-        scale.z = ((float) 1);
+        scale.z = 1;
         ResolutionTransformMatrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, scale);
         mainMenuScript = (mainmenu) GetComponent(typeof (mainmenu));
         optionsMenuScript = (optionsmenu) GetComponent(typeof (optionsmenu));
@@ -41,7 +41,7 @@ public class menustatemanager : MonoBehaviour
         // Recomputed every frame so that resolution changes take effect straight away.
         scale.x = (float) Screen.width/lowResX;
         scale.y = (float) Screen.height/lowResY;
-        scale.z = ((float) 1);
+        scale.z = 1;
         ResolutionTransformMatrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, scale);
     }
 

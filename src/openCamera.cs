@@ -34,10 +34,10 @@ public class openCamera : MonoBehaviour
 		// at exactly count 1350.
 		if (count < 1350)
 		{
-			((CameraBob)((Camera)Camera.main).GetComponent(typeof(CameraBob))).enabled = false;
-			((MouseLook)((MouseLook)this.GetComponent(typeof(MouseLook)))).enabled = false;
-			((MouseLook)((MouseLook)((Camera)Camera.main).GetComponent(typeof(MouseLook)))).enabled = false;
-			((CharacterMotor)(object)((CharacterMotor)this.GetComponent(typeof(CharacterMotor)))).canControl = false;
+			((CameraBob)Camera.main.GetComponent(typeof(CameraBob))).enabled = false;
+			((MouseLook)this.GetComponent(typeof(MouseLook))).enabled = false;
+			((MouseLook)Camera.main.GetComponent(typeof(MouseLook))).enabled = false;
+			((CharacterMotor)this.GetComponent(typeof(CharacterMotor))).canControl = false;
 			// The camera height snaps between two shots at frame 575.
 			if ((count < 575))
 			{
@@ -54,10 +54,10 @@ public class openCamera : MonoBehaviour
 		}
 		if (count == 1350)
 		{
-			((CameraBob)((Camera)Camera.main).GetComponent(typeof(CameraBob))).enabled = true;
-			((MouseLook)((MouseLook)this.GetComponent(typeof(MouseLook)))).enabled = true;
-			((MouseLook)((MouseLook)((Camera)Camera.main).GetComponent(typeof(MouseLook)))).enabled = true;
-			((CharacterMotor)(object)((CharacterMotor)this.GetComponent(typeof(CharacterMotor)))).canControl = true;
+			((CameraBob)Camera.main.GetComponent(typeof(CameraBob))).enabled = true;
+			((MouseLook)this.GetComponent(typeof(MouseLook))).enabled = true;
+			((MouseLook)Camera.main.GetComponent(typeof(MouseLook))).enabled = true;
+			((CharacterMotor)this.GetComponent(typeof(CharacterMotor))).canControl = true;
 		}
 		if (count < 1500)
 		{

@@ -40,8 +40,8 @@ public class optionsmenu : MonoBehaviour
     {
         // Each setting is captured twice, as current and as old, so Cancel can restore the old
         // values.
-        verticalSyncSettings = (object) QualitySettings.vSyncCount;
-        oldVerticalSyncSettings = (object) QualitySettings.vSyncCount;
+        verticalSyncSettings = QualitySettings.vSyncCount;
+        oldVerticalSyncSettings = QualitySettings.vSyncCount;
         AntiAliasSettings[0] = 0;
         AntiAliasSettings[1] = 2;
         AntiAliasSettings[2] = 4;
@@ -71,8 +71,8 @@ public class optionsmenu : MonoBehaviour
             "button", "box", listStyle);
         oldResolution.width = Screen.width;
         oldResolution.height = Screen.height;
-        oldAniostropicFilterSetting = (object) QualitySettings.anisotropicFiltering;
-        oldQualitySettings = (object) QualitySettings.GetQualityLevel();
+        oldAniostropicFilterSetting = QualitySettings.anisotropicFiltering;
+        oldQualitySettings = QualitySettings.GetQualityLevel();
     }
 
     public virtual void OnGUI()
@@ -106,8 +106,8 @@ public class optionsmenu : MonoBehaviour
             oldAntiAliasPointer = aliasArrayPointer;
             oldResolution.width = Screen.width;
             oldResolution.height = Screen.height;
-            oldAniostropicFilterSetting = (object) QualitySettings.anisotropicFiltering;
-            oldVerticalSyncSettings = (object) QualitySettings.vSyncCount;
+            oldAniostropicFilterSetting = QualitySettings.anisotropicFiltering;
+            oldVerticalSyncSettings = QualitySettings.vSyncCount;
             oldFullScreenSetting = Screen.fullScreen;
         }
         if (GUI.Button(new Rect(110, 20, 100, 20), "Cancel"))
