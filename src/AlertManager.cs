@@ -48,10 +48,9 @@ public class AlertManager : MonoBehaviour {
 					// as a key name.
 					if ( alert . removalKey == "0" || alert . removalKey == "1" || alert . removalKey == "2" ) { 
 						//if the removal key from the current alert is a mouse key
-						string temp = alert . removalKey; //obtains the current removal key as temp
 						
-						     if ( Input . GetMouseButtonDown ( int.Parse ( temp ) ) ) { 
-							//intParse converts the temp string into an integer, which then gets the current mousebutton by 0,1,2
+						     if ( Input . GetMouseButtonDown ( int.Parse ( alert . removalKey ) ) ) { 
+							//intParse converts the removal key into an integer, which then gets the current mousebutton by 0,1,2
 						     	alert . StartCoroutine ( alert . FadeOutCoroutine (  ) ); //fades out the popup
 						}
 					}
@@ -70,8 +69,7 @@ public class AlertManager : MonoBehaviour {
 			else if ( alert . takesInput ) { //if the alert wants to take input.
 				if ( alert . removalKey == "0" || alert . removalKey == "1" || alert . removalKey == "2" ) { 
 					//if it is a mouse key the action needs to be taken.
-					string newTemp = alert . removalKey; //obtains the current removal key
-					     if ( Input . GetMouseButtonDown ( int.Parse ( newTemp ) ) ) { 
+					     if ( Input . GetMouseButtonDown ( int.Parse ( alert . removalKey ) ) ) { 
 					     	alert . StartCoroutine ( alert . FadeOutCoroutine (  ) ); 
 					     }//same as up above
 				}

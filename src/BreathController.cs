@@ -42,36 +42,36 @@ public class BreathController : MonoBehaviour
 	{
 		// Starts looping at zero volume, and Update raises the volume instead of restarting
 		// playback.
-		AudioSource temp = (AudioSource)audioSources[1];
-		temp.loop = true;
+		AudioSource source = (AudioSource)audioSources[1];
+		source.loop = true;
 		
-		temp.playOnAwake = true;
-		temp.Play();
+		source.playOnAwake = true;
+		source.Play();
 		
-		temp.volume = 0;
+		source.volume = 0;
 	}
     
 	
 	public void Heat_TeethChattering_Ini () //the settings for the loops
 	{
-		AudioSource temp = (AudioSource)audioSources[2];
-		temp.loop = true;
+		AudioSource source = (AudioSource)audioSources[2];
+		source.loop = true;
 		
-		temp.playOnAwake = true;
-		temp.Play();
+		source.playOnAwake = true;
+		source.Play();
 		
-		temp.volume = 0;
+		source.volume = 0;
 	}
 	
 	
 	public void Heat_ReliefBreath_Ini () //the settings for the loops
 	{
-		AudioSource temp = (AudioSource)audioSources[3];
-		temp.loop = false;
+		AudioSource source = (AudioSource)audioSources[3];
+		source.loop = false;
 		
-		temp.playOnAwake = false;
+		source.playOnAwake = false;
 		
-		temp.volume = 1;
+		source.volume = 1;
 	}
 
 
@@ -105,10 +105,10 @@ public class BreathController : MonoBehaviour
 		// negative.
 		if(heatManagementComponent.heatLevel <= heatManagementComponent.stableHeatLevel)
 		{
-			float temp = (1-(2)*(heatManagementComponent.heatLevel/heatManagementComponent.stableHeatLevel));
+			float volTemp = (1-(2)*(heatManagementComponent.heatLevel/heatManagementComponent.stableHeatLevel));
 		
-			if(temp < 0.45f) //set a cap
-			{((AudioSource)audioSources[2]).volume = temp;}
+			if(volTemp < 0.45f) //set a cap
+			{((AudioSource)audioSources[2]).volume = volTemp;}
 			else 
 			{((AudioSource)audioSources[2]).volume = 0.45f;}
 		}

@@ -40,15 +40,12 @@ public class CameraShake : MonoBehaviour {
 				
 				// Factor 1/100 × 30 = 0.3, so each frame removes 30% of the remaining y tilt until
 				// it is 0.001 or less.
-				var num1 = UnityEngine.Mathf.Lerp (transform.localRotation.y, 0, 1f / 100 * 30);
 				Quaternion rotation = transform.localRotation;
-				rotation.y = num1;
+				rotation.y = UnityEngine.Mathf.Lerp (transform.localRotation.y, 0, 1f / 100 * 30);
 				transform.localRotation = rotation;
 			} else {
-				
-				var num2 = 0;
 				Quaternion rotation = transform.localRotation;
-				rotation.y = num2;
+				rotation.y = 0;
 				transform.localRotation = rotation;
 				centered = true;
 			}

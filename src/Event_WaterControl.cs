@@ -124,21 +124,21 @@ public class Event_WaterControl : MonoBehaviour
 	{
 		if(controlsWaterLevel)
 		{
-			float temp;
+			float opacity;
 			bool killSwitch;
 			for(var y = 0; y < waterLevels.Length; y++)
 			{
 				((IcicleStab)waterLevels[y].GetComponent("IcicleStab")).StartStab();
 			
-				temp = waterLevels[y].renderer.material.GetFloat("_Opacity");
+				opacity = waterLevels[y].renderer.material.GetFloat("_Opacity");
 				// Captures the valve state; a new press flips onOff and ends this drain partway.
 				killSwitch = onOff;
 				// Lowers opacity by 0.0007 per step down to -0.18, so a full drain from 0.18 takes
 				// about 515 steps, at most one per frame.
-				while(temp > -.18f)
+				while(opacity > -.18f)
 				{
-					temp = temp -.0007f;
-					waterLevels[y].renderer.material.SetFloat("_Opacity", temp);
+					opacity = opacity -.0007f;
+					waterLevels[y].renderer.material.SetFloat("_Opacity", opacity);
 					yield return new WaitForSeconds(.0001f);
 					if(killSwitch != onOff)
 						yield break;
@@ -152,20 +152,20 @@ public class Event_WaterControl : MonoBehaviour
 	{
 		if(controlsWaterLevel)
 		{
-			float temp;
+			float opacity;
 			bool killSwitch;
 			for(var y = 0; y < waterLevels.Length; y++)
 			{
 				((IcicleStab)waterLevels[y].GetComponent("IcicleStab")).state = 0;
 				((IcicleStab)waterLevels[y].GetComponent("IcicleStab")).Reset();
 				
-				temp = waterLevels[y].renderer.material.GetFloat("_Opacity");
+				opacity = waterLevels[y].renderer.material.GetFloat("_Opacity");
 				killSwitch = onOff;
 				// Raises opacity by 0.0007 per step up to 0.18, and each pool fills in turn.
-				while(temp < .18f)
+				while(opacity < .18f)
 				{
-					temp = temp +.0007f;
-					waterLevels[y].renderer.material.SetFloat("_Opacity", temp);
+					opacity = opacity +.0007f;
+					waterLevels[y].renderer.material.SetFloat("_Opacity", opacity);
 					yield return new WaitForSeconds(.0001f);
 					if(killSwitch != onOff)
 						yield break;

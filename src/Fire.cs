@@ -25,9 +25,9 @@ public class Fire : MonoBehaviour
     {
         // One random step of up to ±0.5 per frame is shared by intensity and range, so they rise
         // and fall together.
-        var f = UnityEngine.Random.Range(-.5f, .5f);
-        this.light.intensity = this.light.intensity + f;
-        this.light.range = this.light.range + f;
+        var step = UnityEngine.Random.Range(-.5f, .5f);
+        this.light.intensity = this.light.intensity + step;
+        this.light.range = this.light.range + step;
         // Intensity is kept between startIntensity and maxIntensity, and range between startRange
         // and maxRange.
         if (this.light.intensity > this.maxIntensity)

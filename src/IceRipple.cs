@@ -61,7 +61,7 @@ public class IceRipple : MonoBehaviour{
 			formationPositions[i] = new Vector3(minX.x + distanceBetweenColumns * currentDivision, minX.y + distancePlacementFactorY *currentOffsetY, minX.z);
 			formationPositions[i] = transform.TransformPoint(formationPositions[i]);
 		currentDivision ++;
-		SpawnIclcles(formationPositions[i], prefab, i);
+		SpawnIcicles(formationPositions[i], prefab, i);
 		}
 		
 		// Holds the first index of each row: 0, 10, 20 and so on. Adding column j selects that
@@ -129,7 +129,7 @@ public IEnumerator EventTriggered() {
 /// <summary>
 /// The prefab argument is replaced by a coin toss: Random.Range(1,3) gives 1 or 2.
 /// </summary>
-public void SpawnIclcles(Vector3 position, GameObject prefab, int offset) {
+public void SpawnIcicles(Vector3 position, GameObject prefab, int offset) {
 		if(Random.Range(1,3) == 1) {
 		prefab = prefabOriginal;
 		}else{

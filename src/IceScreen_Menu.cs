@@ -660,32 +660,32 @@ public class IceScreen_Menu : MonoBehaviour
 			breath = null;
 			breath = Instantiate(breathEffect, new Vector3(player.gameObject.transform.position.x, player.gameObject.transform.position.y, player.gameObject.transform.position.z), Quaternion.Euler(0f, 180f, 0f));
 			Transform cameraTransform = Camera.main.transform;
-			object value = UnityRuntimeServices.GetProperty(breath, "transform");
-			RuntimeServices.SetProperty(value, "parent", cameraTransform);
+			object breathTransform = UnityRuntimeServices.GetProperty(breath, "transform");
+			RuntimeServices.SetProperty(breathTransform, "parent", cameraTransform);
 			// Writes the modified transform back through the runtime, so the parent assignment
 			// reaches the real object.
-			UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(breath, "transform", value) });
+			UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(breath, "transform", breathTransform) });
 			Destroy((UnityEngine.Object)breath, 4f);
 		}
 		if (!RuntimeServices.EqualityOperator(breath, null))
 		{
 			float xPositionPlayer = Camera.main.transform.localPosition.x;
-			object value2 = UnityRuntimeServices.GetProperty(breath, "transform");
-			object value3 = UnityRuntimeServices.GetProperty(value2, "localPosition");
-			RuntimeServices.SetProperty(value3, "x", xPositionPlayer);
-			UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(value2, "localPosition", value3), new UnityRuntimeServices.MemberValueTypeChange(breath, "transform", value2) });
+			object transformX = UnityRuntimeServices.GetProperty(breath, "transform");
+			object positionX = UnityRuntimeServices.GetProperty(transformX, "localPosition");
+			RuntimeServices.SetProperty(positionX, "x", xPositionPlayer);
+			UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(transformX, "localPosition", positionX), new UnityRuntimeServices.MemberValueTypeChange(breath, "transform", transformX) });
 			// The cloud is placed 0.85 ahead of and 2.4 below the camera's own local position, in
 			// the camera's local space.
 			float zPositionPlayer = Camera.main.transform.localPosition.z + 85f / 100f;
-			object value4 = UnityRuntimeServices.GetProperty(breath, "transform");
-			object value5 = UnityRuntimeServices.GetProperty(value4, "localPosition");
-			RuntimeServices.SetProperty(value5, "z", zPositionPlayer);
-			UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(value4, "localPosition", value5), new UnityRuntimeServices.MemberValueTypeChange(breath, "transform", value4) });
+			object transformZ = UnityRuntimeServices.GetProperty(breath, "transform");
+			object positionZ = UnityRuntimeServices.GetProperty(transformZ, "localPosition");
+			RuntimeServices.SetProperty(positionZ, "z", zPositionPlayer);
+			UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(transformZ, "localPosition", positionZ), new UnityRuntimeServices.MemberValueTypeChange(breath, "transform", transformZ) });
 			float yPositionPlayer = Camera.main.transform.localPosition.y - 2.4f;
-			object value6 = UnityRuntimeServices.GetProperty(breath, "transform");
-			object value7 = UnityRuntimeServices.GetProperty(value6, "localPosition");
-			RuntimeServices.SetProperty(value7, "y", yPositionPlayer);
-			UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(value6, "localPosition", value7), new UnityRuntimeServices.MemberValueTypeChange(breath, "transform", value6) });
+			object transformY = UnityRuntimeServices.GetProperty(breath, "transform");
+			object positionY = UnityRuntimeServices.GetProperty(transformY, "localPosition");
+			RuntimeServices.SetProperty(positionY, "y", yPositionPlayer);
+			UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(transformY, "localPosition", positionY), new UnityRuntimeServices.MemberValueTypeChange(breath, "transform", transformY) });
 		}
 		breathCount++;
 	}

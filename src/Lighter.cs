@@ -63,9 +63,9 @@ public class Lighter : MonoBehaviour
                 isSprinting = false;
             // Flicker: intensity and range drift by up to 0.1 each frame, then get clamped to
             // 0..actIntensity and 0..maxRange.
-            float i = Random.Range(-0.1f, 0.1f);
-            flameLight.light.intensity = flameLight.light.intensity + i;
-            flameLight.light.range = flameLight.light.range + i;
+            float flicker = Random.Range(-0.1f, 0.1f);
+            flameLight.light.intensity = flameLight.light.intensity + flicker;
+            flameLight.light.range = flameLight.light.range + flicker;
             if (!(flameLight.light.intensity <= actIntensity))
                 flameLight.light.intensity = actIntensity;
             if (!(flameLight.light.range <= maxRange))

@@ -55,10 +55,8 @@ public class PlayerAlert : MonoBehaviour
 	public virtual void Start() {
 		// Positions are authored for a 1920x1080 screen; at 1280x720 the scale is 0.667 on both
 		// axes.
-		float a = 1920;
-		float c = 1080;
-		scale.x = Screen.width / a;
-		scale.y = Screen.height / c;
+		scale.x = Screen.width / 1920f;
+		scale.y = Screen.height / 1080f;
 		scale.z = 1;
 		readyForLerpIn = true;
 		readyForLerpOut = false;

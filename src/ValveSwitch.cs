@@ -24,11 +24,11 @@ public class ValveSwitch : MonoBehaviour
 		{
 			// Casts a ray from the screen centre, where the player looks, with a reach of 10
 			// units.
-			Ray ray1 = Camera.main.ScreenPointToRay(new Vector3((Screen.width / 2), (Screen.height / 2), 0));
+			Ray ray = Camera.main.ScreenPointToRay(new Vector3((Screen.width / 2), (Screen.height / 2), 0));
 			RaycastHit raycastHit;
 			raycastHit = default(RaycastHit);
 		
-			if (Physics.Raycast(ray1, out raycastHit, 10f)) 
+			if (Physics.Raycast(ray, out raycastHit, 10f)) 
 			{
 				if (raycastHit.collider.gameObject.tag == "Switch")
 				{
@@ -67,19 +67,18 @@ public class ValveSwitch : MonoBehaviour
 		// state only picks the rotation direction. It drops back to 0 once frames run out.
 		if (frames > 0) 
 		{
-			int currentState = state;
-			if (currentState == 0)
+			if (state == 0)
 			{
 			} 
 			else 
 			{
-				if (currentState == 1)
+				if (state == 1)
 				{
 					valve.transform.RotateAround(valve.transform.position, Vector3.right, 1); //get the object to rotate
 				} 
 				else 
 				{
-					if (currentState == 2)
+					if (state == 2)
 						valve.transform.RotateAround(valve.transform.position, Vector3.right, -1);
 				}
 			}

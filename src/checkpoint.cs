@@ -150,56 +150,50 @@ public class checkpoint : MonoBehaviour
 		if (PlayerPrefs.GetInt("3WaterLevel") == 1)
 		{
 			UnityRuntimeServices.Invoke(Camera.main.GetComponent("CameraShake"), "Shake", new object[] {0.25f, 0.008f}, typeof(MonoBehaviour));
-			bool value = true;
-			Component __ref_obj = GameObject.FindGameObjectWithTag("Player").GetComponent("Level3Triggers");
-			object _leftobj = UnityRuntimeServices.GetProperty(__ref_obj, "fountain1");
-			object __ref_obj0 = UnityRuntimeServices.GetProperty(_leftobj, "particleEmitter");
-			RuntimeServices.SetProperty(__ref_obj0, "emit", value);
+			Component triggers = GameObject.FindGameObjectWithTag("Player").GetComponent("Level3Triggers");
+			object waterObject = UnityRuntimeServices.GetProperty(triggers, "fountain1");
+			object emitter = UnityRuntimeServices.GetProperty(waterObject, "particleEmitter");
+			RuntimeServices.SetProperty(emitter, "emit", true);
 			// The emitter values are written back through the chain of members, in case any link
 			// is a value type and the set only changed a copy.
 			UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] {
-				new UnityRuntimeServices.MemberValueTypeChange(_leftobj, "particleEmitter", __ref_obj0),
-				new UnityRuntimeServices.MemberValueTypeChange(__ref_obj, "fountain1", _leftobj)});
-			bool value0 = true;
-			Component __ref_obj1 = GameObject.FindGameObjectWithTag("Player").GetComponent("Level3Triggers");
-			object _leftobj0 = UnityRuntimeServices.GetProperty(__ref_obj1, "fountain2");
-			object __ref_obj2 = UnityRuntimeServices.GetProperty(_leftobj0, "particleEmitter");
-			RuntimeServices.SetProperty(__ref_obj2, "emit", value0);
+				new UnityRuntimeServices.MemberValueTypeChange(waterObject, "particleEmitter", emitter),
+				new UnityRuntimeServices.MemberValueTypeChange(triggers, "fountain1", waterObject)});
+			triggers = GameObject.FindGameObjectWithTag("Player").GetComponent("Level3Triggers");
+			waterObject = UnityRuntimeServices.GetProperty(triggers, "fountain2");
+			emitter = UnityRuntimeServices.GetProperty(waterObject, "particleEmitter");
+			RuntimeServices.SetProperty(emitter, "emit", true);
 			UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] {
-				new UnityRuntimeServices.MemberValueTypeChange(_leftobj0, "particleEmitter", __ref_obj2),
-				new UnityRuntimeServices.MemberValueTypeChange(__ref_obj1, "fountain2", _leftobj0)});
-			bool value1 = true;
-			Component __ref_obj3 = GameObject.FindGameObjectWithTag("Player").GetComponent("Level3Triggers");
-			object _leftobj1 = UnityRuntimeServices.GetProperty(__ref_obj3, "fountain3");
-			object __ref_obj4 = UnityRuntimeServices.GetProperty(_leftobj1, "particleEmitter");
-			RuntimeServices.SetProperty(__ref_obj4, "emit", value1);
+				new UnityRuntimeServices.MemberValueTypeChange(waterObject, "particleEmitter", emitter),
+				new UnityRuntimeServices.MemberValueTypeChange(triggers, "fountain2", waterObject)});
+			triggers = GameObject.FindGameObjectWithTag("Player").GetComponent("Level3Triggers");
+			waterObject = UnityRuntimeServices.GetProperty(triggers, "fountain3");
+			emitter = UnityRuntimeServices.GetProperty(waterObject, "particleEmitter");
+			RuntimeServices.SetProperty(emitter, "emit", true);
 			UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] {
-				new UnityRuntimeServices.MemberValueTypeChange(_leftobj1, "particleEmitter", __ref_obj4),
-				new UnityRuntimeServices.MemberValueTypeChange(__ref_obj3, "fountain3", _leftobj1)});
-			bool value2 = true;
-			Component __ref_obj5 = GameObject.FindGameObjectWithTag("Player").GetComponent("Level3Triggers");
-			object _leftobj2 = UnityRuntimeServices.GetProperty(__ref_obj5, "fountain4");
-			object __ref_obj6 = UnityRuntimeServices.GetProperty(_leftobj2, "particleEmitter");
-			RuntimeServices.SetProperty(__ref_obj6, "emit", value2);
+				new UnityRuntimeServices.MemberValueTypeChange(waterObject, "particleEmitter", emitter),
+				new UnityRuntimeServices.MemberValueTypeChange(triggers, "fountain3", waterObject)});
+			triggers = GameObject.FindGameObjectWithTag("Player").GetComponent("Level3Triggers");
+			waterObject = UnityRuntimeServices.GetProperty(triggers, "fountain4");
+			emitter = UnityRuntimeServices.GetProperty(waterObject, "particleEmitter");
+			RuntimeServices.SetProperty(emitter, "emit", true);
 			UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] {
-				new UnityRuntimeServices.MemberValueTypeChange(_leftobj2, "particleEmitter", __ref_obj6),
-				new UnityRuntimeServices.MemberValueTypeChange(__ref_obj5, "fountain4", _leftobj2)});
-			bool value3 = true;
-			Component __ref_obj7 = GameObject.FindGameObjectWithTag("Player").GetComponent("Level3Triggers");
-			object _leftobj3 = UnityRuntimeServices.GetProperty(__ref_obj7, "fountain5");
-			object __ref_obj8 = UnityRuntimeServices.GetProperty(_leftobj3, "particleEmitter");
-			RuntimeServices.SetProperty(__ref_obj8, "emit", value3);
+				new UnityRuntimeServices.MemberValueTypeChange(waterObject, "particleEmitter", emitter),
+				new UnityRuntimeServices.MemberValueTypeChange(triggers, "fountain4", waterObject)});
+			triggers = GameObject.FindGameObjectWithTag("Player").GetComponent("Level3Triggers");
+			waterObject = UnityRuntimeServices.GetProperty(triggers, "fountain5");
+			emitter = UnityRuntimeServices.GetProperty(waterObject, "particleEmitter");
+			RuntimeServices.SetProperty(emitter, "emit", true);
 			UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] {
-				new UnityRuntimeServices.MemberValueTypeChange(_leftobj3, "particleEmitter", __ref_obj8),
-				new UnityRuntimeServices.MemberValueTypeChange(__ref_obj7, "fountain5", _leftobj3)});
-			bool value4 = true;
-			Component __ref_obj9 = GameObject.FindGameObjectWithTag("Player").GetComponent("Level3Triggers");
-			object _leftobj4 = UnityRuntimeServices.GetProperty(__ref_obj9, "waterfall1");
-			object __ref_obj10 = UnityRuntimeServices.GetProperty(_leftobj4, "particleEmitter");
-			RuntimeServices.SetProperty(__ref_obj10, "emit", value4);
+				new UnityRuntimeServices.MemberValueTypeChange(waterObject, "particleEmitter", emitter),
+				new UnityRuntimeServices.MemberValueTypeChange(triggers, "fountain5", waterObject)});
+			triggers = GameObject.FindGameObjectWithTag("Player").GetComponent("Level3Triggers");
+			waterObject = UnityRuntimeServices.GetProperty(triggers, "waterfall1");
+			emitter = UnityRuntimeServices.GetProperty(waterObject, "particleEmitter");
+			RuntimeServices.SetProperty(emitter, "emit", true);
 			UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] {
-				new UnityRuntimeServices.MemberValueTypeChange(_leftobj4, "particleEmitter", __ref_obj10),
-				new UnityRuntimeServices.MemberValueTypeChange(__ref_obj9, "waterfall1", _leftobj4)});
+				new UnityRuntimeServices.MemberValueTypeChange(waterObject, "particleEmitter", emitter),
+				new UnityRuntimeServices.MemberValueTypeChange(triggers, "waterfall1", waterObject)});
 			// waterRise is the flag Level3Save checks, so it must stay set for a later save to
 			// keep "3WaterLevel".
 			RuntimeServices.SetProperty(GameObject.FindGameObjectWithTag("Player").GetComponent("Level3Triggers"), "waterRise", true);

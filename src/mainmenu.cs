@@ -94,7 +94,7 @@ public class mainmenu : MonoBehaviour
         if (Input.GetMouseButtonDown(0))
             @bool = true;
         Screen.showCursor = true;
-        float a = Input.GetAxis("Horizontal");
+        float horizontal = Input.GetAxis("Horizontal");
         if (Input.GetKeyDown(KeyCode.Return) || Input.GetKeyDown(KeyCode.JoystickButton0))
             use = true;
         else
@@ -112,10 +112,10 @@ public class mainmenu : MonoBehaviour
             currentSelection--;
             print(currentSelection);
         }
-        if (a != 0 && !joystickActive)
+        if (horizontal != 0 && !joystickActive)
             joystickActive = true;
         else
-            if (a == 0 && joystickActive)
+            if (horizontal == 0 && joystickActive)
             joystickActive = false;
         // The selection wraps around within the four buttons, 0 to 3.
         if (currentSelection > 3)

@@ -14,8 +14,8 @@ public class optionsmenu : MonoBehaviour
     private bool fullScreen;
     private bool bConfirmationWindow;
     private ComboBox comboBoxControl;
-    private object oldAniostropicFilterSetting;
-    private object aniostropicFilterSetting;
+    private object oldAnisotropicFilterSetting;
+    private object anisotropicFilterSetting;
     private object oldVerticalSyncSettings;
     private object verticalSyncSettings;
     private Resolution oldResolution;
@@ -71,7 +71,7 @@ public class optionsmenu : MonoBehaviour
             "button", "box", listStyle);
         oldResolution.width = Screen.width;
         oldResolution.height = Screen.height;
-        oldAniostropicFilterSetting = QualitySettings.anisotropicFiltering;
+        oldAnisotropicFilterSetting = QualitySettings.anisotropicFiltering;
         oldQualitySettings = QualitySettings.GetQualityLevel();
     }
 
@@ -106,7 +106,7 @@ public class optionsmenu : MonoBehaviour
             oldAntiAliasPointer = aliasArrayPointer;
             oldResolution.width = Screen.width;
             oldResolution.height = Screen.height;
-            oldAniostropicFilterSetting = QualitySettings.anisotropicFiltering;
+            oldAnisotropicFilterSetting = QualitySettings.anisotropicFiltering;
             oldVerticalSyncSettings = QualitySettings.vSyncCount;
             oldFullScreenSetting = Screen.fullScreen;
         }
@@ -118,7 +118,7 @@ public class optionsmenu : MonoBehaviour
             QualitySettings.antiAliasing = AntiAliasSettings[oldAntiAliasPointer];
             QualitySettings.SetQualityLevel(Convert.ToInt32(oldQualitySettings));
             QualitySettings.vSyncCount = Convert.ToInt32(oldVerticalSyncSettings);
-            QualitySettings.anisotropicFiltering = (AnisotropicFiltering) oldAniostropicFilterSetting;
+            QualitySettings.anisotropicFiltering = (AnisotropicFiltering) oldAnisotropicFilterSetting;
             Screen.SetResolution(oldResolution.width, oldResolution.height, fullScreen);
         }
     }
