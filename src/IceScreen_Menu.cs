@@ -198,8 +198,7 @@ public class IceScreen_Menu : MonoBehaviour
 		{
 			if (!(heatOneAlpha >= guiAlpha))
 			{
-				bool condition = heatOneAlpha < 1f;
-				if (condition)
+				if (heatOneAlpha < 1f)
 				{
 					heatOneAlpha += 0.1f;
 				}

@@ -162,8 +162,8 @@ public class Level2Triggers : MonoBehaviour {
 		}
 
 		if (lbState == 3) {
-			var angleb = Mathf.MoveTowardsAngle(transform.eulerAngles.y, 180, 200*Time.deltaTime);
-			transform.eulerAngles = new Vector3(0, angleb, 0);
+			var angle = Mathf.MoveTowardsAngle(transform.eulerAngles.y, 180, 200*Time.deltaTime);
+			transform.eulerAngles = new Vector3(0, angle, 0);
 			// A y of 1 is a 180-degree yaw.
 			if(transform.rotation.y== 1) {
 				lbState = 4;

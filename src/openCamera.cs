@@ -41,15 +41,15 @@ public class openCamera : MonoBehaviour
 			// The camera height snaps between two shots at frame 575.
 			if ((count < 575))
 			{
-				Vector3 tempVec = transform.position;
-				tempVec.y = (2.2f);
-				transform.position = tempVec;
+				Vector3 position = transform.position;
+				position.y = (2.2f);
+				transform.position = position;
 			}
 			else
 			{
-				Vector3 tempVec0 = transform.position;
-				tempVec0.y = (4.9305f);
-				transform.position = tempVec0;
+				Vector3 position = transform.position;
+				position.y = (4.9305f);
+				transform.position = position;
 			}
 		}
 		if (count == 1350)
